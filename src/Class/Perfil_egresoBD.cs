@@ -1,0 +1,161 @@
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using AccesoABD;
+
+namespace Portal_Institucional.Class
+{
+    public class Perfil_egresoBD : ControladorConexion
+    {
+        public Perfil_egresoBD() { }
+        public Perfil_egresoBD(SqlConnection cnSQL) : base(cnSQL) { }
+        public Perfil_egresoBD(SqlConnection cnSQL, SqlTransaction trSQL) : base(cnSQL, trSQL) { }
+        public string publicado(string clave)
+        {
+            string query = "";
+            string id_publicado = "";
+            System.Data.DataSet dsPublicado = new DataSet();
+            query = "  SELECT cesc.PROGRAMAS_CE.ID_PROGRAMA,cesc.ENCABEZADO_DISENO_CURRICULAR_CE.ID_DISENO_CURRICULAR, cesc.ENCABEZADO_DISENO_CURRICULAR_CE.PUBLICADO_OFERTA_EDUCATIVA" +
+                                " FROM cesc.PROGRAMAS_CE" +
+                                " INNER JOIN cesc.ENCABEZADO_DISENO_CURRICULAR_CE ON cesc.ENCABEZADO_DISENO_CURRICULAR_CE.ID_PROGRAMA = cesc.PROGRAMAS_CE.ID_PROGRAMA" +
+                                " WHERE CVE_PROGRAMA = @clave and PUBLICADO_OFERTA_EDUCATIVA = 1";
+            SqlCommand cmdPublicado = new SqlCommand(query, ConexionActiva, TransaccionActiva);
+            cmdPublicado.Parameters.AddWithValue("@clave", clave);
+            new SqlDataAdapter(cmdPublicado).Fill(dsPublicado);
+            int filas_publicado = dsPublicado.Tables[0].Rows.Count;
+            if (filas_publicado > 0)
+            {
+                id_publicado += dsPublicado.Tables[0].Rows[0]["PUBLICADO_OFERTA_EDUCATIVA"].ToString();
+            }
+            return id_publicado;
+        }
+        public string publicado2(string clave)
+        {
+            string query = "";
+            string id_publicado = "";
+            System.Data.DataSet dsPublicado = new DataSet();
+            query = "  SELECT cesc.PROGRAMAS_CE.ID_PROGRAMA,cesc.ENCABEZADO_DISENO_CURRICULAR_CE.ID_DISENO_CURRICULAR, cesc.ENCABEZADO_DISENO_CURRICULAR_CE.PUBLICADO_OFERTA_EDUCATIVA" +
+                                " FROM cesc.PROGRAMAS_CE" +
+                                " INNER JOIN cesc.ENCABEZADO_DISENO_CURRICULAR_CE ON cesc.ENCABEZADO_DISENO_CURRICULAR_CE.ID_PROGRAMA = cesc.PROGRAMAS_CE.ID_PROGRAMA" +
+                                " WHERE CVE_PROGRAMA = @clave and PUBLICADO_OFERTA_EDUCATIVA = 1";
+            SqlCommand cmdPublicado = new SqlCommand(query, ConexionActiva, TransaccionActiva);
+            cmdPublicado.Parameters.AddWithValue("@clave", clave);
+            new SqlDataAdapter(cmdPublicado).Fill(dsPublicado);
+            int filas_publicado = dsPublicado.Tables[0].Rows.Count;
+            if (filas_publicado > 0)
+            {
+                id_publicado += dsPublicado.Tables[0].Rows[0]["ID_PROGRAMA"].ToString();
+            }
+            return id_publicado;
+        }
+        public List<Perfil_egreso> Obtener_Perfil_egreso(string ID, string tipo, string clave)
+        {
+            Perfil_egreso elTipo;
+            List<Perfil_egreso> losTipos = new List<Perfil_egreso>();
+            string consulta_sql = "";
+            string Eje_registrados = "";
+            if (tipo == "0")
+            {
+                consulta_sql = "SELECT enc.DESC_PERFIL_EGRESO egreso, DESC_PERFIL_EGRESO_CONOCIMIENTOS con, DESC_PERFIL_EGRESO_HABILIDADES hab, DESC_PERFIL_EGRESO_ACTITUDES act, DESC_PERFIL_EGRESO_VALORES val FROM cesc.ENCABEZADO_DISENO_CURRICULAR_CE enc WHERE enc.ID_DISENO_CURRICULAR = @id ";
+
+            }
+            else if (tipo == "1")
+            {
+                consulta_sql = "SELECT enc.DESC_PERFIL_EGRESO egreso, DESC_PERFIL_EGRESO_CONOCIMIENTOS con, DESC_PERFIL_EGRESO_HABILIDADES hab, DESC_PERFIL_EGRESO_ACTITUDES act, DESC_PERFIL_EGRESO_VALORES val FROM cesc.ENCABEZADO_DISENO_CURRICULAR_CE enc WHERE enc.ID_DISENO_CURRICULAR = @id ";
+            }
+            DataSet Ds_Tipos = new DataSet();
+            try
+            {
+                IniciarConexion();
+                SqlCommand cmdTipos = new SqlCommand(consulta_sql, ConexionActiva);
+                cmdTipos.Parameters.AddWithValue("@id", ID);
+                new SqlDataAdapter(cmdTipos).Fill(Ds_Tipos);
+                elTipo = new Perfil_egreso();
+                if (Ds_Tipos.Tables[0].Rows[0]["egreso"].ToString() == "")
+                {
+                    if (tipo == "1")
+                    {
+                        elTipo.Descripcion = "Falta Perfil de Egreso";
+                    }
+                    else
+                    {
+                        elTipo.Descripcion = "";
+                    }
+
+                }
+                else
+                {
+                    elTipo.Descripcion = Ds_Tipos.Tables[0].Rows[0]["egreso"].ToString();
+                }
+                if (Ds_Tipos.Tables[0].Rows[0]["con"].ToString() == "")
+                {
+                    if (tipo == "1")
+                    {
+                        elTipo.conocimientos = "Falta Conocimientos";
+                    }
+                    else
+                    {
+                        elTipo.conocimientos = "";
+                    }
+                }
+                else
+                {
+                    elTipo.conocimientos = Ds_Tipos.Tables[0].Rows[0]["con"].ToString();
+                }
+                if (Ds_Tipos.Tables[0].Rows[0]["hab"].ToString() == "")
+                {
+                    if (tipo == "1")
+                    {
+                        elTipo.habilidades = "Falta Habilidades";
+                    }
+                    else
+                    {
+                        elTipo.habilidades = "";
+                    }
+                   
+                }
+                else
+                {
+                    elTipo.habilidades = Ds_Tipos.Tables[0].Rows[0]["hab"].ToString();
+                }
+                if (Ds_Tipos.Tables[0].Rows[0]["act"].ToString() == "")
+                {
+                    if (tipo == "1")
+                    {
+                        elTipo.actitudes = "Falta Actitudes";
+                    }
+                    else
+                    {
+                        elTipo.actitudes = "";
+                    }
+                }
+                else
+                {
+                    elTipo.actitudes = Ds_Tipos.Tables[0].Rows[0]["act"].ToString();
+                }
+                if (Ds_Tipos.Tables[0].Rows[0]["val"].ToString() == "")
+                {
+                    if (tipo == "1")
+                    {
+                        elTipo.valores = "Falta Valores";
+                    }
+                    else
+                    {
+                        elTipo.valores = "";
+                    }
+                }
+                else
+                {
+                    elTipo.valores = Ds_Tipos.Tables[0].Rows[0]["val"].ToString();
+                }
+                losTipos.Add(elTipo);
+            }
+            catch (SqlException Ex)
+            {
+                TerminarConexion();
+                losTipos = new List<Perfil_egreso>();
+            }
+            return losTipos;
+        }
+    }
+}

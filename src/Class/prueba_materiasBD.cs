@@ -1,0 +1,74 @@
+using Portal_Institucional.AccesoABD;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Web;
+
+/// <summary>
+/// 
+/// BASE DE DATOS 
+/// 
+/// </summary>
+
+namespace Portal_Institucional.Class
+{
+    public class prueba_materiasBD: ControladorConexion
+    {
+        public prueba_materiasBD() : base()
+        {
+        }
+        #region Constructor parametrizado
+        public prueba_materiasBD(SqlConnection cnSQL) : base(cnSQL)
+        {
+        }
+
+        public prueba_materiasBD(SqlConnection cnSQL, SqlTransaction trSQL) : base(cnSQL, trSQL)
+        {
+        }
+        #endregion
+
+
+        public List<prueba_materias> Obtener_prueba_materias()
+        {
+
+            prueba_materias proyecto;
+            List<prueba_materias> listaproyecto = new List<prueba_materias>();
+
+            
+            string sql = "select ID_DISENO_CURRICULAR, ID_CARTA_DESCRIPTIVA, TIPO_MATERIA, NIVEL FROM cesc.DET_DISENO_CURRICULAR_MATERIAS_CE WHERE ID_DISENO_CURRICULAR = 259";
+            
+            DataSet CONSULTA = new DataSet();
+            try
+            {
+                IniciarConexion();
+                ObtenerDatosSQL consulta = new ObtenerDatosSQL(ConexionActiva);
+                CONSULTA = consulta.ObtenerDatosDS(sql);
+                foreach (DataRow fila in CONSULTA.Tables[0].Rows)
+                {
+
+                    proyecto = new prueba_materias();
+
+
+                    proyecto.id_disenio += (fila["ID_DISENO_CURRICULAR"].ToString());
+                    proyecto.id_carta_descriptiva+=(fila["ID_CARTA_DESCRIPTIVA"].ToString());
+                    proyecto.Nivel += (fila["NIVEL"].ToString());
+                    proyecto.Tipo_Materia+=(fila["TIPO_MATERIA"].ToString());
+
+                    
+
+                    listaproyecto.Add(proyecto);
+                }
+
+                
+            }
+            catch (SqlException)
+            {
+                TerminarConexion();
+                listaproyecto = new List<prueba_materias>();
+            }
+
+
+            return listaproyecto;
+        }
+    }
+}

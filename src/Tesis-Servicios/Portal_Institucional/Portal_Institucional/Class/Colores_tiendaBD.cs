@@ -1,0 +1,73 @@
+using AccesoABD;
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.Linq;
+using System.Web;
+using Newtonsoft.Json;
+namespace Portal_Institucional.Class
+{
+    public class Colores_tiendaBD : ControladorConexion
+    {
+        #region Constructores
+        public Colores_tiendaBD() : base() { }
+        public Colores_tiendaBD(SqlConnection cnSQL) : base(cnSQL) { }
+        public Colores_tiendaBD(SqlConnection cnSQL, SqlTransaction trSQL) : base(cnSQL, trSQL) { }
+        #endregion
+        public string Obtener_Productos(string ID)
+        {
+            string k = "";
+            string st = ID;
+            string id = "";
+            string[] etiquetas = st.Split(',');
+            string consulta = "select top 1 ID_INVENTARIO from ING.V_INVENTARIO_TIENDA_PRIVORIX_ING WHERE CLAVE like '"+ValorSQL.Texto(etiquetas[0])+"%' and COLOR LIKE '"+ValorSQL.Texto(etiquetas[1])+"%' ";
+            DataSet dt = new DataSet();
+            try
+            {
+                this.IniciarConexion();
+                ObtenerDatosSQL obtenerDatos = new ObtenerDatosSQL(ConexionActiva);
+                dt = obtenerDatos.ObtenerDatosDS(consulta);
+                foreach (DataRow row in dt.Tables[0].Rows)
+                {
+                    id += row["ID_INVENTARIO"].ToString();
+                }
+            }
+            catch (SqlException s)
+            { }
+            k=get_img(id);
+                return k;            
+        }
+        public string get_img(string id)
+        {
+            string k = "";
+            string consulta = "select top 1 RUTA_IMAGEN FROM ing.IMAGENES_INV_CAJA_ESP_ING WHERE ID_INVENTARIO = " + ValorSQL.Numero(id) + " ORDER BY ID_IMAGEN_INVENTARIO DESC";
+            DataSet dt = new DataSet();
+            try
+            {
+                this.IniciarConexion();
+                ObtenerDatosSQL obtenerDatos = new ObtenerDatosSQL(ConexionActiva);
+                dt = obtenerDatos.ObtenerDatosDS(consulta);
+                
+                if (dt.Tables.Count > 0)
+                {
+                    if (dt.Tables[0].Rows.Count > 0)
+                    {
+                        foreach (DataRow row in dt.Tables[0].Rows)
+                        {
+                            k = "?" + row["RUTA_IMAGEN"].ToString();
+                            k = k.Replace("8405", "8415");
+                        }
+                    }
+                    else
+                    {
+                        k = "?no encontrado";
+                    }
+                }
+
+            }
+            catch (SqlException s)
+            { }
+            return k;
+        }
+    }
+}
