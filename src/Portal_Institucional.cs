@@ -1,4 +1,3 @@
-using AccesoDatos;
 using Microsoft.SharePoint.Client;
 using Microsoft.Identity.Client;
 using MySql.Data.MySqlClient;

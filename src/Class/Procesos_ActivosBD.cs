@@ -20,7 +20,7 @@ namespace Portal_Institucional.Class
             {
                 IniciarConexion();
                 string jsontxt;
-                using (System.IO.StreamReader sr = new System.IO.StreamReader(@"C:\inetpub\wwwroot\WebService\Portal_Institucional\bin\procesosactivos.json"))
+                using (System.IO.StreamReader sr = new System.IO.StreamReader(AppDomain.CurrentDomain.BaseDirectory + "procesosactivos.json"))
                 {
                     jsontxt = sr.ReadToEnd().ToString();
                 }

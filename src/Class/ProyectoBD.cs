@@ -1,4 +1,4 @@
-using Portal_Institucional.AccesoABD;
+using AccesoABD;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,4 +1,4 @@
-using Portal_Institucional.AccesoABD;
+using AccesoABD;
 using System;
 using System.Data;
 using System.Data.SqlClient;

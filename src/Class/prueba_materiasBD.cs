@@ -1,4 +1,4 @@
-using Portal_Institucional.AccesoABD;
+using AccesoABD;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;

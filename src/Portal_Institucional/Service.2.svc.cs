@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml;
-using AccesoDatos;
 using Portal_Institucional.Class;
 
 namespace Portal_Institucional
@@ -457,7 +456,7 @@ namespace Portal_Institucional
         public string Calendario_Conecta()
         {
             string lectura;
-            string routePathJSON = @"C:\inetpub\wwwroot\WebService\Portal_Institucional\bin\calendar.json";            
+            string routePathJSON = AppDomain.CurrentDomain.BaseDirectory + "calendar.json";            
             using (StreamReader r = new StreamReader(routePathJSON))
             {
                 lectura = r.ReadToEnd();
@@ -469,7 +468,7 @@ namespace Portal_Institucional
         public string Banco_Preguntas()
         {
             string lectura;
-            string routePathJSON = @"C:\inetpub\wwwroot\WebService\Portal_Institucional\bin\banco.json";
+            string routePathJSON = AppDomain.CurrentDomain.BaseDirectory + "banco.json";
             using (StreamReader r = new StreamReader(routePathJSON))
             {
                 lectura = r.ReadToEnd();
@@ -482,7 +481,7 @@ namespace Portal_Institucional
         public string Servicios_Conecta()
         {
             string lectura;
-            string routePathJSON = @"C:\inetpub\wwwroot\WebService\Portal_Institucional\bin\servicios.json";
+            string routePathJSON = AppDomain.CurrentDomain.BaseDirectory + "servicios.json";
             using (StreamReader r = new StreamReader(routePathJSON))
             {
                 lectura = r.ReadToEnd();

@@ -1,4 +1,3 @@
-using AccesoDatos;
 
 using MySql.Data.MySqlClient;
 

@@ -8,6 +8,7 @@ namespace Portal_Institucional
     public partial class Service : IService
     {
         private MySqlConnection conn;
+        private string connectionString = System.Configuration.ConfigurationManager.ConnectionStrings["WordPress"].ConnectionString;
         public string imagen (string id)
         {
             string Resultado = "";

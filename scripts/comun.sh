@@ -1,0 +1,50 @@
+# Shared by scripts/test and scripts/start: installs what is missing, builds, starts the servers,
+# the stand-ins and the host on loopback. Everything it starts is written to .run/pids.
+set -euo pipefail
+RAIZ="$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)"
+RUN="$RAIZ/.run"
+mkdir -p "$RUN"
+: > "$RUN/pids"
+
+instalar() {
+  local faltan=()
+  command -v mono >/dev/null || faltan+=(mono-complete)
+  if [ ${#faltan[@]} -gt 0 ]; then
+    apt-get update -qq
+    DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "${faltan[@]}" >/dev/null
+  fi
+}
+
+compilar() {
+  dotnet build "$RAIZ/host" -nologo -v q
+}
+
+esperar_puerto() {  # puerto, nombre
+  for _ in $(seq 1 120); do
+    (exec 3<>/dev/tcp/127.0.0.1/"$1") 2>/dev/null && return 0
+    sleep 0.5
+  done
+  echo "$2 did not open port $1" >&2; return 1
+}
+
+fondo() {  # nombre, comando...: runs in the background, log in .run/<nombre>.log
+  local nombre=$1; shift
+  "$@" > "$RUN/$nombre.log" 2>&1 &
+  echo $! >> "$RUN/pids"
+}
+
+iniciar_host() {
+  fondo host mono "$RAIZ/host/bin/Debug/net48/Portal_Institucional.Host.exe"
+  esperar_puerto 8085 host
+}
+
+iniciar_todo() {
+  instalar
+  compilar
+  iniciar_host
+}
+
+detener() {
+  [ -f "$RUN/pids" ] && tac "$RUN/pids" | while read -r pid; do kill "$pid" 2>/dev/null || true; done
+  : > "$RUN/pids"
+}
