@@ -9,6 +9,7 @@ mkdir -p "$RUN"
 instalar() {
   local faltan=()
   command -v mono >/dev/null || faltan+=(mono-complete)
+  command -v mariadbd >/dev/null || faltan+=(mariadb-server)
   if [ ${#faltan[@]} -gt 0 ]; then
     apt-get update -qq
     DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "${faltan[@]}" >/dev/null
@@ -33,6 +34,23 @@ fondo() {  # nombre, comando...: runs in the background, log in .run/<nombre>.lo
   echo $! >> "$RUN/pids"
 }
 
+# WordPress database: MariaDB in a private data folder on 127.0.0.1:33306, schema and sample data loaded anew.
+iniciar_mariadb() {
+  local datos="$RUN/mariadb"
+  rm -rf "$datos"; mkdir -p "$datos"
+  mariadb-install-db --no-defaults --datadir="$datos" --user=root --auth-root-authentication-method=socket >/dev/null
+  fondo mariadb mariadbd --no-defaults --datadir="$datos" --socket="$RUN/mariadb.sock" --pid-file="$RUN/mariadb.pid" \
+    --port=33306 --bind-address=127.0.0.1 --user=root --skip-log-bin
+  esperar_puerto 33306 MariaDB
+  mariadb --no-defaults --socket="$RUN/mariadb.sock" -u root <<SQL
+CREATE DATABASE wordpress CHARACTER SET utf8mb4;
+CREATE USER 'portal'@'127.0.0.1' IDENTIFIED BY 'portal';
+GRANT SELECT ON wordpress.* TO 'portal'@'127.0.0.1';
+SQL
+  cat "$RAIZ/src/WordPress/esquema.sql" "$RAIZ/stubs/WordPress/datos.sql" |
+    mariadb --no-defaults --socket="$RUN/mariadb.sock" -u root --default-character-set=utf8mb4 wordpress
+}
+
 iniciar_host() {
   fondo host mono "$RAIZ/host/bin/Debug/net48/Portal_Institucional.Host.exe"
   esperar_puerto 8085 host
@@ -41,6 +59,7 @@ iniciar_host() {
 iniciar_todo() {
   instalar
   compilar
+  iniciar_mariadb
   iniciar_host
 }
 
