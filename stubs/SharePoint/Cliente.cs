@@ -2,8 +2,9 @@
 // and which can't be reached here. It holds only the types and members that Portal_Institucional calls.
 // A site's lists are JSON files in the folder named by the appSetting "SharePointDatos":
 //   <folder>/<site path>/Lists/<list title>.json    an array of items, each an object of field name -> value:
-//     ISO dates ("...Z", UTC as SharePoint gives them) -> DateTime; [{"LookupValue": ...}] -> FieldLookupValue[];
-//     {"Url": ...} -> FieldUrlValue; "Id" is the item's id.
+//     ISO dates ("...Z", UTC as SharePoint gives them) -> DateTime; [{"LookupValue": ...}] -> FieldLookupValue[]
+//     (a multi-valued lookup), {"LookupValue": ...} -> FieldLookupValue (single-valued); {"Url": ...} -> FieldUrlValue;
+//     "Id" is the item's id.
 //   <folder>/<site path>/Lists/<list title>/Attachments/<item id>/<file>    the item's attachments.
 // Sign-in is not rebuilt: the credentials are kept as given. No CAML is evaluated (the program sets no ViewXml).
 using System;
@@ -158,11 +159,18 @@ namespace Microsoft.SharePoint.Client
             {
                 case JTokenType.Null: return null;
                 case JTokenType.Integer: return valor.Value<int>();
-                case JTokenType.Object: return new FieldUrlValue { Url = (string)valor["Url"], Description = (string)valor["Description"] };
-                case JTokenType.Array:
-                    return valor.Select(v => new FieldLookupValue { LookupId = (int?)v["LookupId"] ?? 0, LookupValue = (string)v["LookupValue"] }).ToArray();
+                case JTokenType.Object:
+                    if (valor["LookupValue"] != null)
+                        return Busqueda(valor);
+                    return new FieldUrlValue { Url = (string)valor["Url"], Description = (string)valor["Description"] };
+                case JTokenType.Array: return valor.Select(Busqueda).ToArray();
                 default: return ((JValue)valor).Value;
             }
+        }
+
+        private static FieldLookupValue Busqueda(JToken valor)
+        {
+            return new FieldLookupValue { LookupId = (int?)valor["LookupId"] ?? 0, LookupValue = (string)valor["LookupValue"] };
         }
 
         public object this[string fieldName]
