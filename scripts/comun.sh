@@ -4,7 +4,7 @@ set -euo pipefail
 RAIZ="$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)"
 RUN="$RAIZ/.run"
 mkdir -p "$RUN"
-: > "$RUN/pids"
+touch "$RUN/pids"
 
 instalar() {
   local faltan=()
@@ -18,6 +18,7 @@ instalar() {
 
 compilar() {
   dotnet build "$RAIZ/host" -nologo -v q
+  dotnet build "$RAIZ/stubs/Repositorio" -nologo -v q
 }
 
 esperar_puerto() {  # puerto, nombre
@@ -51,15 +52,26 @@ SQL
     mariadb --no-defaults --socket="$RUN/mariadb.sock" -u root --default-character-set=utf8mb4 wordpress
 }
 
+# Repository stand-in: the portal's Solr on 18983; the repository's Solr (and its test host) and the employees service on 18984.
+iniciar_repositorio() {
+  local dir="$RAIZ/stubs/Repositorio"
+  fondo solr-portal dotnet "$dir/bin/Debug/net10.0/Repositorio.dll" 18983 "$dir/documentos-portal.json" "$dir/empleados.json"
+  fondo repositorio dotnet "$dir/bin/Debug/net10.0/Repositorio.dll" 18984 "$dir/documentos.json" "$dir/empleados.json"
+  esperar_puerto 18983 "Solr stand-in"
+  esperar_puerto 18984 "repository stand-in"
+}
+
 iniciar_host() {
   fondo host mono "$RAIZ/host/bin/Debug/net48/Portal_Institucional.Host.exe"
   esperar_puerto 8085 host
 }
 
 iniciar_todo() {
+  detener  # what an earlier run left
   instalar
   compilar
   iniciar_mariadb
+  iniciar_repositorio
   iniciar_host
 }
 

@@ -31,11 +31,11 @@ namespace Portal_Institucional
             XmlDocument rss = new XmlDocument();
             if (subtipo.ToUpper() == "TODOS")
             {
-                rss.Load("https://repositorio.portal.example/solr/search/select?q=*%3A*&sort=handle+desc&fq=dc.type%3A%22" + EscaparSolr(tipo) + "%22&fq=dc.fechapublicacion.inicio%3A%5B" + Fecha_Anterior + "+TO+" + Fecha_Actual + "%5D&fq=dc.fechapublicacion.fin%3A%5B" + Fecha_Actual + "+TO+" + Fecha_Despues + "%5D&wt=xml&indent=true&rows=1000");
+                rss.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorioPortal"] + "/solr/search/select?q=*%3A*&sort=handle+desc&fq=dc.type%3A%22" + EscaparSolr(tipo) + "%22&fq=dc.fechapublicacion.inicio%3A%5B" + Fecha_Anterior + "+TO+" + Fecha_Actual + "%5D&fq=dc.fechapublicacion.fin%3A%5B" + Fecha_Actual + "+TO+" + Fecha_Despues + "%5D&wt=xml&indent=true&rows=1000");
             }
             else
             {
-                rss.Load("https://repositorio.portal.example/solr/search/select?q=*%3A*&sort=handle+desc&fq=dc.type%3A%22" + EscaparSolr(tipo) + "%22&fq=dc.subtipo%3A%22" + EscaparSolr(subtipo) + "%22&fq=dc.fechapublicacion.inicio%3A%5B" + Fecha_Anterior + "+TO+" + Fecha_Actual + "%5D&fq=dc.fechapublicacion.fin%3A%5B" + Fecha_Actual + "+TO+" + Fecha_Despues + "%5D&wt=xml&indent=true&rows=1000");
+                rss.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorioPortal"] + "/solr/search/select?q=*%3A*&sort=handle+desc&fq=dc.type%3A%22" + EscaparSolr(tipo) + "%22&fq=dc.subtipo%3A%22" + EscaparSolr(subtipo) + "%22&fq=dc.fechapublicacion.inicio%3A%5B" + Fecha_Anterior + "+TO+" + Fecha_Actual + "%5D&fq=dc.fechapublicacion.fin%3A%5B" + Fecha_Actual + "+TO+" + Fecha_Despues + "%5D&wt=xml&indent=true&rows=1000");
             }
             
             XmlElement root = rss.DocumentElement;
@@ -286,13 +286,13 @@ namespace Portal_Institucional
             XmlDocument rss = new XmlDocument();
             if (subtipo.ToUpper() == "TODOS")
             {
-                rss.Load("https://repositorio.portal.example/solr/search/select?q=*%3A*&sort=handle+desc&fq=dc.type%3A%22" + EscaparSolr(tipo) + "%22&fq=dc.fechapublicacion.inicio%3A%5B" + Fecha_Anterior + "+TO+" + Fecha_Actual + "%5D&wt=xml&indent=true&rows=1000");
+                rss.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorioPortal"] + "/solr/search/select?q=*%3A*&sort=handle+desc&fq=dc.type%3A%22" + EscaparSolr(tipo) + "%22&fq=dc.fechapublicacion.inicio%3A%5B" + Fecha_Anterior + "+TO+" + Fecha_Actual + "%5D&wt=xml&indent=true&rows=1000");
 
 
             }
             else
             {
-                rss.Load("https://repositorio.portal.example/solr/search/select?q=*%3A*&sort=handle+desc&fq=dc.type%3A%22" + EscaparSolr(tipo) + "%22&fq=dc.subtipo%3A%22" + EscaparSolr(subtipo) + "%22&fq=dc.fechapublicacion.inicio%3A%5B" + Fecha_Anterior + "+TO+" + Fecha_Actual + "%5D&wt=xml&indent=true&rows=1000");
+                rss.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorioPortal"] + "/solr/search/select?q=*%3A*&sort=handle+desc&fq=dc.type%3A%22" + EscaparSolr(tipo) + "%22&fq=dc.subtipo%3A%22" + EscaparSolr(subtipo) + "%22&fq=dc.fechapublicacion.inicio%3A%5B" + Fecha_Anterior + "+TO+" + Fecha_Actual + "%5D&wt=xml&indent=true&rows=1000");
 
 
             }
@@ -363,6 +363,7 @@ namespace Portal_Institucional
                                         break;
                                 }
                             }
+                            evento_temporal.imagen = img + id_temp + "/" + nombre_imagen;
                             lista_eventos_temp.Add(evento_temporal);
                         }
                     }

@@ -127,7 +127,7 @@ namespace Portal_Institucional
             string años = "";
             string nombre = "";
             List<Evento> contenido = new List<Evento>();
-            xDoc.Load("https://repositorio.example/solr/search/select?q=*%3A*&sort=handle+desc&fq=dc.type%3A%22" + tipo + "%22&fq=dc.fechapublicacion.inicio%3A%5B" + Fecha_Anterior + "+TO+" + Fecha_Actual + "%5D&fq=dc.fechapublicacion.fin%3A%5B" + Fecha_Actual + "+TO+" + Fecha_Despues + "%5D&wt=xml&indent=true&rows=1000"); //Cargamos el reporte
+            xDoc.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorio"] + "/solr/search/select?q=*%3A*&sort=handle+desc&fq=dc.type%3A%22" + tipo + "%22&fq=dc.fechapublicacion.inicio%3A%5B" + Fecha_Anterior + "+TO+" + Fecha_Actual + "%5D&fq=dc.fechapublicacion.fin%3A%5B" + Fecha_Actual + "+TO+" + Fecha_Despues + "%5D&wt=xml&indent=true&rows=1000"); //Cargamos el reporte
             XmlElement root = xDoc.DocumentElement;
             string id = "";
             foreach (XmlNode node in root.ChildNodes)
@@ -218,7 +218,7 @@ namespace Portal_Institucional
             string años = "";
             DateTime fecha = DateTime.Now;
             XmlDocument xDoc = new XmlDocument(); //Instanciamos el objeto XMLDocument
-            xDoc.Load("https://repositorio.example/solr/search/select?q=*%3A*&fq=handle%3A%22123456789%2F" + handle + "%22&wt=XML&indent=true");
+            xDoc.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorio"] + "/solr/search/select?q=*%3A*&fq=handle%3A%22123456789%2F" + handle + "%22&wt=XML&indent=true");
             handle = handle + "/123456789/" + handle;
             XmlElement root = xDoc.DocumentElement;
             //Recorremos los nodos del elemento principal del documento
@@ -340,7 +340,7 @@ namespace Portal_Institucional
             string liga_handle = "https://repositorio.example/bitstream/handle/";
             string nombre = "";
             List<Evento> eventos = new List<Evento>();
-            xDoc.Load("https://repositorio.example/solr/search/select?q=*%3A*&fq=dc.type%3A%22Avisos%22&wt=xml&indent=true"); //Cargamos el reporte
+            xDoc.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorio"] + "/solr/search/select?q=*%3A*&fq=dc.type%3A%22Avisos%22&wt=xml&indent=true"); //Cargamos el reporte
             string ss = "";
             XmlElement root = xDoc.DocumentElement;
             string id = "";
@@ -430,7 +430,7 @@ namespace Portal_Institucional
 
                 if (item.liga_masinfo == null && nombre != null)
                 {
-                    string imagen = "https://repositorio.example/bitstream/handle/123456789/" + item.id + "/" + nombre ?? "";
+                    string imagen = item.imagen;
                     ss += "<div id='" + item.titulo + "' style='display: none;'>";
                     ss += "<b><a href='" + imagen + "' style='font-size:16px;'>" + item.titulo + "</a></b>";
                     ss += "<br>";
@@ -498,7 +498,7 @@ namespace Portal_Institucional
             string años = "";
             string nombre = "";
             List<Evento> contenido = new List<Evento>();
-            xDoc.Load("https://repositorio.example/solr/search/select?q=*%3A*&sort=handle+desc&fq=dc.type%3A%22" + tipo + "%22&fq=dc.fechapublicacion.inicio%3A%5B" + Fecha_Anterior + "+TO+" + Fecha_Actual + "%5D&fq=dc.fechapublicacion.fin%3A%5B" + Fecha_Actual + "+TO+" + Fecha_Despues + "%5D&wt=xml&indent=true&rows=1000"); //Cargamos el reporte
+            xDoc.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorio"] + "/solr/search/select?q=*%3A*&sort=handle+desc&fq=dc.type%3A%22" + tipo + "%22&fq=dc.fechapublicacion.inicio%3A%5B" + Fecha_Anterior + "+TO+" + Fecha_Actual + "%5D&fq=dc.fechapublicacion.fin%3A%5B" + Fecha_Actual + "+TO+" + Fecha_Despues + "%5D&wt=xml&indent=true&rows=1000"); //Cargamos el reporte
             XmlElement root = xDoc.DocumentElement;
             string id = "";
             foreach (XmlNode node in root.ChildNodes)
@@ -632,7 +632,7 @@ namespace Portal_Institucional
             string años = "";
             string nombre = "";
             List<Evento> contenido = new List<Evento>();
-            xDoc.Load("https://repositorio.example/solr/search/select?q=*%3A*&sort=handle+desc&fq=dc.type%3A%22" + tipo + "%22&fq=dc.fechapublicacion.inicio%3A%5B" + Fecha_Anterior + "+TO+" + Fecha_Actual + "%5D&fq=dc.fechapublicacion.fin%3A%5B" + Fecha_Actual + "+TO+" + Fecha_Despues + "%5D&wt=xml&indent=true&rows=1000"); //Cargamos el reporte
+            xDoc.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorio"] + "/solr/search/select?q=*%3A*&sort=handle+desc&fq=dc.type%3A%22" + tipo + "%22&fq=dc.fechapublicacion.inicio%3A%5B" + Fecha_Anterior + "+TO+" + Fecha_Actual + "%5D&fq=dc.fechapublicacion.fin%3A%5B" + Fecha_Actual + "+TO+" + Fecha_Despues + "%5D&wt=xml&indent=true&rows=1000"); //Cargamos el reporte
             XmlElement root = xDoc.DocumentElement;
             string id = "";
             foreach (XmlNode node in root.ChildNodes)

@@ -736,7 +736,7 @@ namespace Portal_Institucional
                 c += ur[4];
                 string[] num = c.Split('/');
                 XmlDocument Doclibro = new XmlDocument();
-                Doclibro.Load("http://repositorio.example/solr/search/select?q=*%3A*&fq=handle%3A%22" + num[0] + "%2F" + num[1] + "%22&wt=xml&indent=true");
+                Doclibro.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorio"] + "/solr/search/select?q=*%3A*&fq=handle%3A%22" + num[0] + "%2F" + num[1] + "%22&wt=xml&indent=true");
 
                 XmlElement rootlibro = Doclibro.DocumentElement;
 
@@ -799,7 +799,7 @@ namespace Portal_Institucional
         {
             string resultado = "";
             XmlDocument Doc = new XmlDocument();
-            Doc.Load("http://webapi.example/empleados/metodos.asmx/ObtenerDetalle_Empleado?UserName=" + ID);
+            Doc.Load(System.Configuration.ConfigurationManager.AppSettings["UrlEmpleados"] + "/empleados/metodos.asmx/ObtenerDetalle_Empleado?UserName=" + ID);
 
             XmlElement root = Doc.DocumentElement;
 

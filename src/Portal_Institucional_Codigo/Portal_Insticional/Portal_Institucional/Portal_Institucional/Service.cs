@@ -31,10 +31,11 @@ namespace Portal_Institucional
 
             if (subtipo.ToUpper() == "TODOS")
             {
+                xmlDoc2.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorio"] + "/solr/search/select?q=*%3A*&sort=lastModified+desc&fq=dc.type%3A%22" + tipo + "%22&wt=xml&indent=true&rows=1000");
             }
             else
             {
-                xmlDoc2.Load("https://repositorio.example/solr/search/select?q=*%3A*&sort=lastModified+desc&fq=dc.type%3A%22" + tipo + "%22&fq=dc.subtipo%3A%22" + subtipo + "%22&wt=xml&indent=true&rows=1000");
+                xmlDoc2.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorio"] + "/solr/search/select?q=*%3A*&sort=lastModified+desc&fq=dc.type%3A%22" + tipo + "%22&fq=dc.subtipo%3A%22" + subtipo + "%22&wt=xml&indent=true&rows=1000");
             }
            
             System.Xml.XmlElement rootElement = xmlDoc2.DocumentElement;
@@ -232,7 +233,7 @@ namespace Portal_Institucional
             DateTime hoy = DateTime.Now;
 
             XmlDocument xmlDoc2 = new XmlDocument();
-            xmlDoc2.Load("https://repositorio.example/solr/search/select?q=*%3A*&fq=handle%3A%22123456789%2F" + handle + "%22&wt=XML&indent=true");
+            xmlDoc2.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorio"] + "/solr/search/select?q=*%3A*&fq=handle%3A%22123456789%2F" + handle + "%22&wt=XML&indent=true");
 
             handle = handle + "/123456789/" + handle;
             System.Xml.XmlElement rootElement = xmlDoc2.DocumentElement;
@@ -602,7 +603,7 @@ namespace Portal_Institucional
             DateTime hoy = DateTime.Now;
 
             XmlDocument xmlDoc2 = new XmlDocument();
-            xmlDoc2.Load("http://solr-pruebas.example:8983/solr/search/select?q=*%3A*&sort=handle%20desc&wt=xml&indent=true&rows=1000");
+            xmlDoc2.Load(System.Configuration.ConfigurationManager.AppSettings["UrlSolrPruebas"] + "/solr/search/select?q=*%3A*&sort=handle%20desc&wt=xml&indent=true&rows=1000");
             System.Xml.XmlElement rootElement = xmlDoc2.DocumentElement;
 
             foreach (XmlNode item in rootElement.ChildNodes)
@@ -649,7 +650,7 @@ namespace Portal_Institucional
             string html = "";
 
             XmlDocument xmlDoc2 = new XmlDocument();
-            xmlDoc2.Load("https://repositorio.example/solr/search/select?q=*%3A*&sort=handle+desc&fq=dc.type%3A%22" + tipo + "%22&fq=dc.fechapublicacion.inicio%3A%5B" + Fecha_Anterior + "+TO+" + Fecha_Actual + "%5D&fq=dc.fechapublicacion.fin%3A%5B" + Fecha_Actual + "+TO+" + Fecha_Despues + "%5D&wt=xml&indent=true&rows=1000");
+            xmlDoc2.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorio"] + "/solr/search/select?q=*%3A*&sort=handle+desc&fq=dc.type%3A%22" + tipo + "%22&fq=dc.fechapublicacion.inicio%3A%5B" + Fecha_Anterior + "+TO+" + Fecha_Actual + "%5D&fq=dc.fechapublicacion.fin%3A%5B" + Fecha_Actual + "+TO+" + Fecha_Despues + "%5D&wt=xml&indent=true&rows=1000");
             System.Xml.XmlElement rootElement = xmlDoc2.DocumentElement;
 
             foreach (XmlNode item in rootElement.ChildNodes)
