@@ -10,6 +10,7 @@ instalar() {
   local faltan=()
   command -v mono >/dev/null || faltan+=(mono-complete)
   command -v mariadbd >/dev/null || faltan+=(mariadb-server)
+  ls /usr/lib/postgresql/*/bin/postgres >/dev/null 2>&1 || faltan+=(postgresql)
   if [ ${#faltan[@]} -gt 0 ]; then
     apt-get update -qq
     DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "${faltan[@]}" >/dev/null
@@ -19,6 +20,7 @@ instalar() {
 compilar() {
   dotnet build "$RAIZ/host" -nologo -v q
   dotnet build "$RAIZ/stubs/Repositorio" -nologo -v q
+  dotnet build "$RAIZ/stubs/SqlServer" -nologo -v q
 }
 
 esperar_puerto() {  # puerto, nombre
@@ -52,6 +54,23 @@ SQL
     mariadb --no-defaults --socket="$RUN/mariadb.sock" -u root --default-character-set=utf8mb4 wordpress
 }
 
+# PostgreSQL for the SQL Server stand-in, in a private data folder on 127.0.0.1:54329 (it runs as the user postgres);
+# the T-SQL compatibility, the schema and the sample data loaded anew. Then the stand-in itself on 127.0.0.1:14330.
+iniciar_sqlserver() {
+  local bin datos=/tmp/privorix-postgres  # outside the clone: the user postgres must reach it
+  bin=$(ls -d /usr/lib/postgresql/*/bin | sort -V | tail -1)
+  rm -rf "$datos"; mkdir -p "$datos"; chown postgres "$datos"
+  runuser -u postgres -- "$bin/initdb" -D "$datos" -A trust -U postgres -E UTF8 --locale=C.UTF-8 >/dev/null
+  runuser -u postgres -- "$bin/pg_ctl" start -s -w -D "$datos" -l "$datos/log" \
+    -o "-p 54329 -c listen_addresses=127.0.0.1 -c unix_socket_directories=$datos"
+  echo "postgres $bin/pg_ctl $datos" >> "$RUN/pids"
+  local psql=(psql -h 127.0.0.1 -p 54329 -U postgres -q -v ON_ERROR_STOP=1)
+  "${psql[@]}" -c "CREATE DATABASE privorix"
+  "${psql[@]}" -d privorix -f "$RAIZ/stubs/SqlServer/compatibilidad.sql" -f "$RAIZ/src/AccesoABD/esquema.sql" -f "$RAIZ/stubs/SqlServer/datos.sql"
+  fondo sqlserver dotnet "$RAIZ/stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll" 14330 "Host=127.0.0.1;Port=54329;Username=postgres;Database=privorix"
+  esperar_puerto 14330 "SQL Server stand-in"
+}
+
 # Repository stand-in: the portal's Solr on 18983; the repository's Solr (and its test host) and the employees service on 18984.
 iniciar_repositorio() {
   local dir="$RAIZ/stubs/Repositorio"
@@ -72,10 +91,14 @@ iniciar_todo() {
   compilar
   iniciar_mariadb
   iniciar_repositorio
+  iniciar_sqlserver
   iniciar_host
 }
 
 detener() {
-  [ -f "$RUN/pids" ] && tac "$RUN/pids" | while read -r pid; do kill "$pid" 2>/dev/null || true; done
+  [ -f "$RUN/pids" ] && tac "$RUN/pids" | while read -r pid ctl datos; do
+    if [ "$pid" = postgres ]; then runuser -u postgres -- "$ctl" stop -s -m fast -D "$datos" || true
+    else kill "$pid" 2>/dev/null || true; fi
+  done
   : > "$RUN/pids"
 }
