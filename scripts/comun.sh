@@ -81,7 +81,8 @@ iniciar_repositorio() {
 }
 
 iniciar_host() {
-  fondo host mono "$RAIZ/host/bin/Debug/net48/Portal_Institucional.Host.exe"
+  # The program formats dates with the culture of the server it ran on (en-US: "M/d/yyyy h:mm:ss tt").
+  LANG=en_US.UTF-8 fondo host mono "$RAIZ/host/bin/Debug/net48/Portal_Institucional.Host.exe"
   esperar_puerto 8085 host
 }
 

@@ -49,7 +49,7 @@ CREATE TABLE cesc.ALUMNOS (ID_ALUMNOS int PRIMARY KEY, NOMBRE varchar(60), APELL
 CREATE TABLE cesc.PERIODOS_CE (ID_PERIODO_CE int PRIMARY KEY, CVE_PERIODO varchar(10));
 CREATE TABLE cesc.CARDEX_CE (ID_PERIODO int, ID_MATERIA int, ID_GRUPO int, MATRICULA int, ESTATUS_CARDEX varchar(10));
 CREATE TABLE cesc.GRUPOS_CE (ID_GRUPO int PRIMARY KEY, ID_MATERIA int, ESTATUS_GRUPO varchar(10), CVE_GRUPO varchar(10),
-  MODALIDAD_INSC varchar(20), TIPO_GRUPO varchar(10), ID_ESPACIO int);
+  MODALIDAD_INSC varchar(20), TIPO_GRUPO varchar(20), ID_ESPACIO int);
 CREATE TABLE cesc.GRUPO_DOCENTE_CE (ID_GRUPO int, DOCENTE int);
 CREATE TABLE cesc.GRUPOS_HORARIOS_CE (ID_GRUPO int, DIA_SEMANA varchar(10), HORA_INICIO timestamp, HORA_FIN timestamp);
 CREATE TABLE cesc.GRUPOS_CAMPUS_V (ID_GRUPO int, URL varchar(200));
@@ -123,3 +123,18 @@ CREATE TABLE sm.MEDICOS_SM (ID_MEDICO int PRIMARY KEY, NOMBRE varchar(60), APELL
 
 -- provisional
 CREATE TABLE provisional.CONTADOR_ASISTENCIA_EVENTOS_PROV (TOTAL int);
+
+-- The enrolment block of a student in a period: the published configuration of the student's level, and the
+-- block whose surname letters hold the student's first surname; its start is the block's date at its hour.
+CREATE FUNCTION cesc.fn_CESC_ObtBloqueAvanceInsc(p_id_periodo int, p_matricula int)
+RETURNS TABLE (NOMBRE_BLOQUE varchar, HORA_INICIO timestamp) LANGUAGE sql STABLE AS $$
+  SELECT det.NOMBRE_BLOQUE, det.FECHA_INICIO + (det.HORA_INICIO - date_trunc('day', det.HORA_INICIO))
+  FROM cesc.DET_ALUMNOS_CE da
+  JOIN cesc.PLANES_ESTUDIO_CE pe ON pe.ID_PLAN_ESTUDIOS = da.ID_PLAN_ESTUDIOS
+  JOIN cesc.ALUMNOS_MATRICULA am ON am.MATRICULA = da.MATRICULA AND am.TIPO_ALUMNO = da.TIPO_ALUMNO
+  JOIN cesc.ALUMNOS a ON a.ID_ALUMNOS = am.ID_ALUMNOS
+  JOIN cesc.CFG_INSCRIPCION_AVANCE_CE cfg ON cfg.ID_PERIODO_CE = p_id_periodo AND cfg.NIVEL_ESTUDIO = pe.NIVEL_ACADEMICO AND cfg.PUBLICADA
+  JOIN cesc.DET_INSCRIPCION_AVANCE_CE det ON det.ID_INSCRIPCION_AVANCE = cfg.ID_INSCRIPCION_AVANCE
+  WHERE da.MATRICULA = p_matricula
+    AND upper(left(a.APELLIDO_PATERNO, 1)) BETWEEN det.DESDE_LETRA_APELLIDO AND det.HASTA_LETRA_APELLIDO
+$$;

@@ -393,11 +393,15 @@ namespace SqlServerStandIn
         Resultado Consultar(List<Token> sentencia)
         {
             string sql = Reescritura.Sentencia(sentencia, Literal);
-            var r = new Resultado();
-            using var comando = new NpgsqlCommand(sql, postgres);
             NpgsqlDataReader lector;
-            try { lector = comando.ExecuteReader(); }
+            try { lector = new NpgsqlCommand(sql, postgres).ExecuteReader(); }
+            catch (PostgresException ex) when (ex.SqlState == "22P02" && ex.MessageText.EndsWith("\"\""))
+            {
+                // T-SQL converts '' to 0 where a number is wanted: so do the empty values of variables here.
+                lector = Ejecutar(Reescritura.Sentencia(sentencia, v => Literal(v) == "''" ? "0" : Literal(v)));
+            }
             catch (PostgresException) { Console.Error.WriteLine("failed statement: " + sql); throw; }
+            var r = new Resultado();
             using var cerrar = lector;
             if (lector.FieldCount > 0)
             {
@@ -420,6 +424,12 @@ namespace SqlServerStandIn
             else
                 r.Cuenta = Math.Max(0, lector.RecordsAffected);
             return r;
+        }
+
+        NpgsqlDataReader Ejecutar(string sql)
+        {
+            try { return new NpgsqlCommand(sql, postgres).ExecuteReader(); }
+            catch (PostgresException) { Console.Error.WriteLine("failed statement: " + sql); throw; }
         }
 
         static TipoColumna Tipo(Type t)

@@ -39,3 +39,105 @@ INSERT INTO tutoria.ALUMNOS_TESIS_POSG_TUTORIA (MATRICULA, TIPO_ALUMNO, TIPO_PRO
 
 -- Event attendance counter (provisional)
 INSERT INTO provisional.CONTADOR_ASISTENCIA_EVENTOS_PROV VALUES (120);
+
+-- Programmes (cesc): a master's (diseño 100), an undergraduate programme (200), an unpublished design (300).
+INSERT INTO cesc.DEPARTAMENTOS_CE VALUES
+ (1, 'Departamento de Ciencias Sociales', 'Instituto de Ciencias Sociales y Administrativas', 'CS'),
+ (2, 'Departamento de Computación', 'Instituto de Ingeniería y Tecnología', 'IC'),
+ (3, 'Departamento de Diseño', 'Instituto de Arquitectura y Diseño', 'DI');
+INSERT INTO cesc.PROGRAMAS_CE VALUES
+ (10, '52200', 'Maestría en Ciencias Sociales', 1), (20, '41500', 'Licenciatura en Ingeniería de Software', 2),
+ (30, '52800', 'Maestría en Diseño Gráfico', 3);
+INSERT INTO cesc.CAMPOS_ORIENTACION_CE VALUES (1, 'Investigación'), (2, 'Profesionalizante');
+INSERT INTO cesc.ENCABEZADO_DISENO_CURRICULAR_CE (ID_DISENO_CURRICULAR, ID_PROGRAMA, ID_CAMPO_ORIENTACION, PUBLICADO_OFERTA_EDUCATIVA,
+  DESC_PERFIL_INGRESO, DESC_PERFIL_CONOCIMIENTOS, DESC_PERFIL_HABILIDADES, DESC_PERFIL_ACTITUDES,
+  DESC_PERFIL_EGRESO, DESC_PERFIL_EGRESO_CONOCIMIENTOS, DESC_PERFIL_EGRESO_HABILIDADES, DESC_PERFIL_EGRESO_ACTITUDES, DESC_PERFIL_EGRESO_VALORES,
+  DESC_PROGRAMA_OBJETIVOS, DESC_PROGRAMA_MISION, DESC_PROGRAMA_VISION, DESC_PROGRAMA_ESPECIFICOS, DESC_VINCULACION_CONVENIOS,
+  NOMBRE_PROYECTO, CAMPUS, DESC_ORIENTACION_MODALIDAD, DURACION_PROGRAMA, VALOR_CREDITOS, VALOR_CREDITOS_OBLIGATORIOS, VALOR_CREDITOS_OPTATIVOS) VALUES
+ (100, 10, 1, true, E'Egresados de licenciatura en ciencias sociales.\nCon interés en la investigación.', 'Teoría social', 'Lectura crítica', 'Compromiso',
+  'Investigadores de la realidad social.', 'Métodos de investigación', 'Redacción científica', 'Ética', 'Responsabilidad',
+  'Formar investigadores.', 'Ser un programa de calidad.', 'Ser referente regional.', E'Publicar.\nVincular.', 'Convenios con el Colegio de la Región.',
+  'Maestría en Ciencias Sociales', 'Campus Norte', 'Escolarizada, ', 'Dos años', 80, 64, 16),
+ (200, 20, 2, true, 'Bachillerato concluido.', 'Matemáticas', 'Lógica', 'Trabajo en equipo',
+  'Ingenieros de software.', 'Programación', 'Diseño de sistemas', 'Liderazgo', 'Honestidad',
+  'Formar ingenieros de software.', 'Formar profesionistas.', 'Ser líderes en tecnología.', 'Desarrollar software.', 'Convenios con la industria.',
+  'Licenciatura en Ingeniería de Software', 'Campus Norte', 'Escolarizada', 'Cuatro años', 300.5, 280, 20.5),
+ (300, 20, NULL, false, '', NULL, '', NULL, NULL, NULL, '', '', NULL, NULL, NULL, NULL, NULL, NULL,
+  'Ingeniería de Software (plan anterior)', NULL, NULL, NULL, NULL, NULL, NULL);
+INSERT INTO cesc.DET_DISENO_CURRICULAR_CAMPUS_IMPARTE_CE VALUES (100, 'ICSA'), (200, 'IIT'), (200, 'CU');
+INSERT INTO cesc.DET_DISENO_CURRICULAR_EJE_CE VALUES (1, 'Eje de especialización'), (2, 'Eje metodológico'), (3, 'Eje conceptual');
+INSERT INTO cesc.MATERIAS_CE VALUES
+ (1, 'CS', 101, 21, 'Teoría Social Clásica', 8, 1), (2, 'CS', 102, 21, 'Metodología de la Investigación', 8, 1),
+ (3, 'CS', 201, 21, 'Seminario de Tesis', 8, 1), (4, 'CS', 202, 21, 'Estudios Regionales', 6, 1),
+ (5, 'IC', 1101, 9, 'Programación I', 8, 2), (6, 'IC', 1102, 9, 'Estructuras de Datos', 8, 2),
+ (7, 'IC', 2101, 9, 'Ingeniería de Requisitos', 6, 2);
+INSERT INTO cesc.ENC_CARTAS_DESCRIPTIVAS_CE (ID_CARTA_DESCRIPTIVA, ID_DEPARTAMENTO, ID_PROGRAMA, ID_MATERIA, ID_ESTATUS, CONDICIONES_NUM_DESEABLE,
+  CREDITOS, HORAS_TEORIA, HORAS_PRACTICA, CONDICIONES_LABORATORIO, CLAVE_MATERIA, NOMBRE_MATERIA, CARACTER, INSTITUTO, NIVEL, MODALIDAD, NIVEL_ESTUDIO, TIPO,
+  ANTECEDENTES_CONOCIMIENTOS, ANTECEDENTES_HABILIDADES, ANTECEDENTES_ACTITUDES_VALORES, PROPOSITOS_GENERALES, COMPROMISOS_CONOCIMIENTOS,
+  COMPROMISOS_HABILIDADES, COMPROMISOS_ACTITUDES, COMPROMISOS_PROBLEMAS, CONDICIONES_ESPACIO, CONDICIONES_MATERIAL, CONDICIONES_CONDICION) VALUES
+ (501, 1, 10, 1, 3, 25, 8, 3, 1, false, 'CS-101', 'Teoría Social Clásica', 'Obligatoria', 'ICSA', 'Maestría', 'Presencial', 'Posgrado', 'Curso',
+  'Sociología general', 'Lectura', 'Apertura', 'Conocer a los clásicos.', 'Autores clásicos', 'Análisis', 'Rigor', 'Explicar fenómenos sociales', 'Aula', 'Antología', 'Ninguna'),
+ (502, 1, 10, 2, 3, 20, 8, 2, 2, false, 'CS-102', 'Metodología de la Investigación', 'Obligatoria', 'ICSA', 'Maestría', 'Presencial', 'Posgrado', 'Taller',
+  'Estadística', 'Redacción', 'Disciplina', 'Diseñar proyectos.', 'Métodos', 'Diseño', 'Constancia', 'Plantear problemas', 'Aula', 'Software', 'Ninguna'),
+ (503, 1, 10, 3, 1, 15, 8, 1, 3, false, 'CS-201', 'Seminario de Tesis', 'Obligatoria', 'ICSA', 'Maestría', 'Presencial', 'Posgrado', 'Seminario',
+  'Metodología', 'Escritura', 'Constancia', 'Avanzar la tesis.', 'Estado del arte', 'Argumentación', 'Ética', 'Concluir la tesis', 'Aula', 'Ninguno', 'Ninguna'),
+ (505, 2, 20, 5, 3, 30, 8, 3, 2, true, 'IC-1101', 'Programación I', 'Obligatoria', 'IIT', 'Licenciatura', 'Presencial', 'Licenciatura', 'Curso',
+  'Álgebra', 'Lógica', 'Curiosidad', 'Programar.', 'Algoritmos', 'Codificar', 'Orden', 'Resolver problemas', 'Laboratorio', 'Computadoras', 'Red'),
+ (506, 2, 20, 6, 3, 30, 8, 3, 2, true, 'IC-1102', 'Estructuras de Datos', 'Obligatoria', 'IIT', 'Licenciatura', 'Presencial', 'Licenciatura', 'Curso',
+  'Programación', 'Abstracción', 'Paciencia', 'Organizar datos.', 'Listas y árboles', 'Implementar', 'Precisión', 'Elegir estructuras', 'Laboratorio', 'Computadoras', 'Red'),
+ (507, 2, 20, NULL, 3, 25, 6, 3, 0, false, 'IC-OPT1', 'Tópicos Selectos', 'Optativa', 'IIT', 'Licenciatura', 'En línea', 'Licenciatura', 'Curso',
+  'Ninguno', 'Autonomía', 'Interés', 'Explorar temas.', 'Temas actuales', 'Investigar', 'Apertura', 'Actualizarse', 'Virtual', 'Plataforma', 'Internet');
+INSERT INTO cesc.DET_CARTAS_ANTECEDENTE_CONSECUENTE_CE VALUES (502, 501, NULL), (502, NULL, 503), (506, 505, NULL);
+INSERT INTO cesc.DET_DISENO_CURRICULAR_MATERIAS_CE VALUES
+ (100, 1, 501, 3, 'Obligatoria', NULL, 1), (100, 2, 502, 2, 'Obligatoria', NULL, 1), (100, 4, NULL, 1, 'Optativa', NULL, 2),
+ (100, 3, 503, 2, 'Obligatoria', NULL, 2),
+ (200, 5, 505, NULL, 'OBLIGATORIA', 'Principiante', 1), (200, 6, 506, NULL, 'OBLIGATORIA', 'Intermedio', 3),
+ (200, 7, NULL, NULL, 'OBLIGATORIA', 'Avanzado', 5), (200, NULL, 507, NULL, NULL, 'Avanzado', 6);
+
+-- Contacts (poa, SIANA, sii, cesc)
+INSERT INTO sii.DIRECCIONES_UBICS_SII VALUES (1, 'Av. Universidad 100', 'Centro'), (2, 'Calle 5 de Febrero 818', 'Centro Sur');
+INSERT INTO sii.UBICACIONES_SII VALUES (1, 1, 'CN-A-101'), (2, 2, 'CS-B-204'), (3, 1, 'CN-LC-3');
+INSERT INTO poa.UNIDADES_RESPONSABLES_POA VALUES
+ (1, 'RECTORÍA', 1, NULL, 1004, 1, 1000, '644 410 0900'),
+ (2, 'VICERRECTORÍA ACADÉMICA', 2, 1, 1002, 1, 1100, '644 410 0901'),
+ (3, 'DIRECCIÓN DE CIENCIAS SOCIALES', 3, 2, 1001, 1, 2100, '644 410 0902'),
+ (4, 'COORDINACIÓN DE POSGRADO EN CIENCIAS SOCIALES', 4, 3, 1003, 2, 2150, '644 410 0903'),
+ (5, 'DIRECCIÓN DE INGENIERÍA', 3, 2, 1005, 2, 3100, '644 410 0904'),
+ (6, 'VICERRECTORÍA ADMINISTRATIVA', 2, 1, NULL, 1, 1200, '644 410 0905');
+INSERT INTO siana.EXTENSIONES_SIANA VALUES
+ (1, 1, 1000, true, true, 1), (2, 2, 1100, true, true, 1), (3, 3, 2100, true, true, 1), (4, 4, 2150, true, true, 2),
+ (5, 5, 3100, true, true, 2), (6, 6, 1200, true, false, 1), (7, 5, 3150, false, true, 2);
+INSERT INTO siana.UBICACIONES_EXTENSIONES_SIANA VALUES (1, 'Edificio de Rectoría', true), (2, 'Edificio A', true), (3, 'Edificio B', true),
+ (4, 'Edificio C', true), (5, 'Edificio D', true), (6, 'Edificio E', true), (7, 'Edificio D', false);
+INSERT INTO siana.EMPLEADOS_EXTENSIONES_SIANA VALUES (1, 1004), (2, 1002), (3, 1001), (4, 1003), (5, 1005);
+INSERT INTO cesc.PROGRAMAS_UR_CE VALUES (10, extract(year FROM localtimestamp) - 1, 3), (10, extract(year FROM localtimestamp), 4), (20, extract(year FROM localtimestamp), 5);
+INSERT INTO cesc.ENC_PARAMETROS_OFERTAWEB VALUES
+ ('posgradocs', 4, 'posgrado.cs@universidad.example', 'Posgrado en Ciencias Sociales', 'https://facebook.example/posgradocs', 'https://instagram.example/posgradocs',
+  NULL, NULL, NULL, '6444100903', NULL, NULL, 'Lunes a viernes de 8:00 a 15:00');
+
+-- Enrolment (cesc): period 456, blocks for new (N) undergraduates by surname letters, re-enrolment (R) by progress;
+-- postgraduate configuration not published.
+INSERT INTO cesc.PERIODOS_CE VALUES (456, '20250206'), (455, '20240806');
+INSERT INTO cesc.PLANES_ESTUDIO_CE VALUES (1, 20, 1, '2016'), (2, 10, 2, '2021');
+INSERT INTO cesc.ALUMNOS VALUES (1, 'ANDREA', 'ACOSTA', 'BELTRÁN', NULL, NULL, NULL), (2, 'BRUNO', 'MORALES', 'SOTO', NULL, NULL, NULL),
+ (3, 'CARLA', 'VALDEZ', 'NÚÑEZ', NULL, NULL, NULL), (4, 'DIEGO', 'ZAMORA', 'PAZ', NULL, NULL, NULL);
+INSERT INTO cesc.ALUMNOS_MATRICULA VALUES (20001, 'L', 1), (20002, 'L', 2), (20003, 'P', 3), (20004, 'L', 4);
+INSERT INTO cesc.DET_ALUMNOS_CE VALUES (20001, 1, 'L', 456, NULL, 'Vigente'), (20002, 1, 'L', 455, NULL, 'Vigente'),
+ (20003, 2, 'P', 456, NULL, 'Vigente'), (20004, 1, 'L', 456, NULL, 'Vigente');
+INSERT INTO cesc.CFG_INSCRIPCION_AVANCE_CE VALUES (1, true, 456, 1, 'N'), (2, true, 456, 1, 'R'), (3, false, 456, 2, 'N');
+INSERT INTO cesc.DET_INSCRIPCION_AVANCE_CE VALUES
+ (1, '2027-01-11', '1900-01-01 09:00', 'G1', 'A', 'L', NULL, NULL),
+ (1, '2027-01-12', '1900-01-01 14:30', 'G2', 'M', 'R', NULL, NULL),
+ (2, '2027-01-13', '1900-01-01 10:00', 'AV1', NULL, NULL, 75, 85.5),
+ (2, '2027-01-14', '1900-01-01 10:00', 'AV2', NULL, NULL, 40, 70);
+
+-- Timetable (cesc) of student 20001 in period 20250206.
+INSERT INTO cesc.DOCENTES_CE (DOCENTE, NOMBRE, APELLIDO_PATERNO, APELLIDO_MATERNO, ID_DEPARTAMENTO) VALUES
+ (1001, 'JUANA', 'PÉREZ', 'LÓPEZ', 1), (1002, 'MARIO', 'GARCÍA', 'RUIZ', 2), (1005, 'ANA', 'RAMOS', '', 2);
+INSERT INTO cesc.GRUPOS_CE VALUES (71, 5, 'A', '01', 'Presencial', 'Teoría', 1), (72, 5, 'A', '51', 'Presencial', 'Laboratorio', 3),
+ (73, 6, 'A', '02', 'En línea', 'Teoría', NULL);
+INSERT INTO cesc.GRUPO_DOCENTE_CE VALUES (71, 1002), (72, 1005), (73, 1002);
+INSERT INTO cesc.GRUPOS_HORARIOS_CE VALUES (71, 'Lunes', '1900-01-01 07:00', '1900-01-01 09:00'), (72, 'Martes', '1900-01-01 11:00', '1900-01-01 13:00'),
+ (73, 'Miércoles', '1900-01-01 16:00', '1900-01-01 18:00');
+INSERT INTO cesc.GRUPOS_CAMPUS_V VALUES (73, 'https://campusvirtual.example/curso/73');
+INSERT INTO cesc.CARDEX_CE VALUES (456, 5, 71, 20001, 'IN'), (456, 5, 72, 20001, 'IN'), (456, 6, 73, 20001, 'IN'), (455, 5, 71, 20002, 'AC');
