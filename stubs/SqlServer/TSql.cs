@@ -47,7 +47,7 @@ namespace SqlServerStandIn
             return lista;
         }
 
-        // [x] and "x" name what T-SQL names without case; ##x and #x are temporary tables of the session.
+        // [x] and "x" name what T-SQL names without case; ##x and #x (temporary tables) stay as they are.
         static string Identificador(string texto)
         {
             if (texto.StartsWith("[") || texto.StartsWith("\""))
@@ -55,7 +55,7 @@ namespace SqlServerStandIn
                 string nombre = texto.Substring(1, texto.Length - 2);
                 return Regex.IsMatch(nombre, @"^[A-Za-z_]\w*$") ? nombre : "\"" + nombre + "\"";
             }
-            return texto.TrimStart('#');
+            return texto;
         }
 
         public static string Texto(IEnumerable<Token> tokens) { return string.Concat(tokens.Select(t => t.Texto)); }
@@ -118,8 +118,10 @@ namespace SqlServerStandIn
                 int s = Lexico.Siguiente(t, i);
                 if (t[i].Es("AS") && s < t.Count && t[s].Clase == Clase.Cadena && !t[s].Texto.StartsWith("'@"))
                     t[s] = new Token(Clase.Palabra, "\"" + t[s].Texto.Substring(1, t[s].Texto.Length - 2).Replace("''", "'") + "\"");
-                if (t[i].Es("CREATE") && s < t.Count && t[s].Es("TABLE") && tokens.Skip(i).Any(x => x.Texto.StartsWith("#")))
+                if (t[i].Es("CREATE") && s < t.Count && t[s].Es("TABLE") && t[Lexico.Siguiente(t, s)].Texto.StartsWith("#"))
                     t[i] = new Token(Clase.Palabra, "CREATE TEMP");
+                if (t[i].Clase == Clase.Palabra && t[i].Texto.StartsWith("#"))
+                    t[i] = new Token(Clase.Palabra, t[i].Texto.TrimStart('#'));
             }
             return Lexico.Texto(t) + (limite == null ? "" : " LIMIT " + limite);
         }

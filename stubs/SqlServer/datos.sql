@@ -141,3 +141,63 @@ INSERT INTO cesc.GRUPOS_HORARIOS_CE VALUES (71, 'Lunes', '1900-01-01 07:00', '19
  (73, 'Miércoles', '1900-01-01 16:00', '1900-01-01 18:00');
 INSERT INTO cesc.GRUPOS_CAMPUS_V VALUES (73, 'https://campusvirtual.example/curso/73');
 INSERT INTO cesc.CARDEX_CE VALUES (456, 5, 71, 20001, 'IN'), (456, 5, 72, 20001, 'IN'), (456, 6, 73, 20001, 'IN'), (455, 5, 71, 20002, 'AC');
+
+-- Store (ing): T-shirts in two colours and sizes for men, one for women with an image path holding 8405,
+-- a sweatshirt without images; a category with a dot and one of another family are not listed.
+INSERT INTO ing.ABREVIATURAS_TIENDA_PRIVORIX_ING VALUES (1, 3, 'CAM', 'CAMISETAS'), (2, 3, 'SUD', 'SUDADERAS'),
+ (3, 3, 'CAM.ESP', 'CAMISETAS ESPECIALES'), (4, 2, 'TAZ', 'TAZAS');
+INSERT INTO ing.INVENTARIO_CAJA_ESP_ING VALUES
+ (101, 'CAM/00101-AZU-M', 'CAMISETA PRIVORIX HOMBRE'), (102, 'CAM/00101-AZU-G', 'CAMISETA PRIVORIX HOMBRE'),
+ (103, 'CAM/00101-BLA-M', 'CAMISETA PRIVORIX HOMBRE'), (104, 'CAM/00102-ROJ-C', 'CAMISETA DEPORTIVA MUJER'),
+ (201, 'SUD/00201-GRI-G', 'SUDADERA UNIVERSITARIA UNISEX');
+INSERT INTO ing.V_INVENTARIO_TIENDA_PRIVORIX_ING VALUES
+ (101, 'CAMISETA PRIVORIX HOMBRE', 250, 'AZUL', 'HOMBRE', 'CAM/00101-AZU-M', 'M'),
+ (102, 'CAMISETA PRIVORIX HOMBRE', 250, 'AZUL', 'HOMBRE', 'CAM/00101-AZU-G', 'G'),
+ (103, 'CAMISETA PRIVORIX MUJER', 250, 'BLANCO', 'MUJER', 'CAM/00101-BLA-M', 'M'),
+ (104, 'CAMISETA DEPORTIVA MUJER', 199.5, 'ROJO', 'MUJER', 'CAM/00102-ROJ-C', 'CH'),
+ (201, 'SUDADERA UNIVERSITARIA UNISEX', 480, 'GRIS', 'UNISEX', 'SUD/00201-GRI-G', 'G');
+INSERT INTO ing.IMAGENES_INV_CAJA_ESP_ING VALUES
+ (1, 101, E'C:\\imagenes\\tienda\\CAM\\00101\\azul_frente.jpg'), (2, 101, E'C:\\imagenes\\tienda\\CAM\\00101\\azul_espalda.jpg'),
+ (3, 103, E'C:\\imagenes\\tienda\\CAM\\00101\\blanca.jpg'), (4, 104, E'C:\\imagenes\\tienda\\CAM\\8405\\roja.jpg');
+
+-- Teachers, research lines, academic bodies and the basic academic nuclei (rhum, cesc, poa, pinv, sii)
+INSERT INTO rhum.V_RHUM_NOMBRE_EMPLEADO VALUES
+ (1006, 'SOFÍA', 'NAVARRO', 'GIL', 'snavarro@universidad.example', 'IMSS', 'Activo', 'Dra.', 2),
+ (1007, 'TOMÁS', 'REYES', 'LARA', 'treyes@universidad.example', 'IMSS', 'Activo', 'Mtro.', 1);
+INSERT INTO sii.NIVELES_ESTUDIO VALUES (1, 'Licenciatura'), (2, 'Maestría'), (3, 'Doctorado');
+UPDATE cesc.DOCENTES_CE SET ID_PROGRAMA_ADSCRIPCION = 10, NIVEL_ESTUDIO = 3, INSTITUTO = 'ICSA' WHERE DOCENTE = 1001;
+INSERT INTO cesc.DOCENTES_CE (DOCENTE, NOMBRE, APELLIDO_PATERNO, APELLIDO_MATERNO, ID_DEPARTAMENTO, NIVEL_ESTUDIO, ID_PROGRAMA_ADSCRIPCION, INSTITUTO) VALUES
+ (1006, 'SOFÍA', 'NAVARRO', 'GIL', 3, 3, 30, 'IADA'), (1007, 'TOMÁS', 'REYES', 'LARA', 3, 2, 30, 'IADA'),
+ (1003, 'LUISA', 'HERNÁNDEZ', NULL, 1, 2, 10, 'ICSA');
+INSERT INTO poa.NIV_PROF_POA VALUES (1, 'Candidato', 'C'), (2, 'Nivel I', 'I'), (3, 'Nivel II', 'II');
+INSERT INTO poa.DET_HIST_PROF_POA VALUES
+ (1001, true, true, true, 2, date_trunc('year', localtimestamp) - interval '1 year', date_trunc('year', localtimestamp) + interval '2 years'),
+ (1006, true, true, false, 1, date_trunc('year', localtimestamp) - interval '1 year', date_trunc('year', localtimestamp) + interval '2 years'),
+ (1007, true, false, false, 3, date_trunc('year', localtimestamp) - interval '5 years', date_trunc('year', localtimestamp) - interval '2 years');
+INSERT INTO pinv.LINEAS_GEN_AP_CON_PINV VALUES (1, 'Estudios urbanos', 'Ciudad y territorio'), (2, 'Diseño y sociedad', 'Diseño social'),
+ (3, 'Cultura visual', 'Imagen y comunicación');
+INSERT INTO pinv.CUERPOS_ACADEMICOS_PINV VALUES
+ (0, 'SIN INSTITUTO', 'CA-00', 'Sin cuerpo académico', 1004, false, false, false),
+ (1, 'ICSA', 'CA-01', 'Estudios Sociales', 1001, true, false, false),
+ (2, 'IADA', 'CA-02', 'Diseño Contemporáneo', 1006, false, true, false),
+ (3, 'IIT', 'CA-03', 'Ingeniería de Software', 1003, false, false, true);
+INSERT INTO pinv.DOCENTES_CUERPOS_ACAD_PINV VALUES (1, 1001, NULL), (2, 1006, NULL), (2, 1007, NULL), (1, 1007, '2020-01-01');
+INSERT INTO pinv.LGAC_CUERPOS_ACAD_PINV VALUES (1, 1), (2, 2), (2, 3);
+INSERT INTO pinv.SOLICITUDES_NAB_PINV VALUES (1, 10), (2, 30);
+INSERT INTO pinv.DET_SOLICITUDES_NAB_DOCENTES_PINV VALUES (1001, 1, 'TCOM', NULL), (1003, 1, 'TIPI', NULL), (1002, 1, 'TCOM', '2023-01-01'),
+ (1006, 2, 'TCOM', NULL), (1007, 2, 'OTRO', NULL);
+INSERT INTO pinv.DET_SOLICITUDES_NAB_LGAC_AUX_PINV VALUES (1, 1001, 1), (1, 1003, 1), (2, 1006, 2), (2, 1006, 3), (2, 1007, 3);
+INSERT INTO cesc.EXCEP_PUBLIC_PRIVORIX_CE VALUES ('1003', 'TODO'), ('1007', 'FOTO');
+
+-- Graduate products (cesc, TUTORIA): four graduates with their theses' directors, co-directors, readers and tutors.
+INSERT INTO cesc.ALUMNOS VALUES (5, 'ELENA', 'ROJAS', 'MEZA', NULL, NULL, NULL), (6, 'FELIPE', 'SALAS', NULL, NULL, NULL, NULL),
+ (7, 'GABRIELA', 'TORRES', 'URIBE', NULL, NULL, NULL), (8, 'HUGO', 'ÁVILA', 'BRAVO', NULL, NULL, NULL);
+INSERT INTO cesc.ALUMNOS_MATRICULA VALUES (5001, 'P', 5), (5002, 'P', 6), (5011, 'P', 7), (5013, 'P', 8);
+INSERT INTO cesc.DET_ALUMNOS_CE VALUES (5001, 2, 'P', 455, 456, 'Egresado'), (5002, 2, 'P', 455, 456, 'Egresado'),
+ (5011, 2, 'P', 455, 456, 'Egresado'), (5013, 2, 'P', 455, NULL, 'Vigente');
+UPDATE tutoria.ALUMNOS_TESIS_POSG_TUTORIA SET ID_LINEA_GEN_AP_CON = 1 WHERE MATRICULA = 5001;
+INSERT INTO tutoria.EXTERNOS_REV_TESIS_TUTORIA VALUES (1, 'LAURA', 'MEDINA', 'ORTIZ'), (2, 'ÓSCAR', 'VIDAL', NULL);
+INSERT INTO tutoria.TUTOR_ALUMNOS_REV_TESIS_TUTORIA VALUES
+ (5001, 1001, NULL, true, false, false), (5001, NULL, 1, false, false, false), (5001, 1002, NULL, false, true, false),
+ (5001, 1003, NULL, false, false, true), (5001, 1007, NULL, false, true, false),
+ (5002, NULL, 2, true, false, false), (5011, 1006, NULL, true, false, false);
