@@ -201,3 +201,41 @@ INSERT INTO tutoria.TUTOR_ALUMNOS_REV_TESIS_TUTORIA VALUES
  (5001, 1001, NULL, true, false, false), (5001, NULL, 1, false, false, false), (5001, 1002, NULL, false, true, false),
  (5001, 1003, NULL, false, false, true), (5001, 1007, NULL, false, true, false),
  (5002, NULL, 2, true, false, false), (5011, 1006, NULL, true, false, false);
+
+-- Researchers and their output (cesc, tutoria, RPI, pinv, sii): ORCID, SNI, research lines, products of each
+-- type (one validated out), projects with hours, courses taught.
+UPDATE cesc.DOCENTES_CE SET ORCID = '0000-0001-0000-0001', DESC_TITULO = 'Doctora en Sociología', CUERPO_ACADEMICO = 'Estudios Sociales', NIVEL_SNI = 'Nivel I' WHERE DOCENTE = 1001;
+UPDATE cesc.DOCENTES_CE SET ORCID = '0000-0002-0000-0006', DESC_TITULO = 'Doctora en Diseño', CUERPO_ACADEMICO = 'Diseño Contemporáneo', NIVEL_SNI = 'Candidato' WHERE DOCENTE = 1006;
+UPDATE cesc.DOCENTES_CE SET ORCID = '0000-0003-0000-0003', NIVEL_SNI = '' WHERE DOCENTE = 1003;
+INSERT INTO tutoria.ENC_HORARIO_TUTOR_TUTORIA VALUES (1001, 'Estudios urbanos; migración', 456), (1006, 'Diseño social', 456);
+INSERT INTO sii.LOCALIDADES VALUES (1, 'México'), (2, 'Ciudad de México'), (3, 'Sonora');
+INSERT INTO sii.ESCUELAS_PROCEDENCIA_SII VALUES (1, 'Universidad Nacional', 1, 2), (2, 'Instituto Tecnológico', 1, 3);
+INSERT INTO rpi.TIPO_PRODUCTOS_RPI VALUES (1, 'Artículo'), (2, 'Libro'), (3, 'capítulo de libro'), (4, 'Software'), (5, 'Patente'),
+ (6, 'Premio'), (7, 'Creación Artística');
+INSERT INTO rpi.REVISTAS_RPI VALUES (1, 'Revista Mexicana de Sociología'), (2, 'Región y Sociedad');
+INSERT INTO rpi.PRODUCTOS_RPI VALUES
+ (1, 1, 1, 'Migración y ciudad', '2024-03-01', 'http://cathi.universidad.example/20.500.12345/77', false),
+ (2, 1, 2, 'Redes vecinales', '2023-05-10', 'http://cathi.universidad.example/20.500.12345/79', false),
+ (3, 1, 1, 'Artículo retirado', '2022-01-15', NULL, true),
+ (4, 2, NULL, 'Ciudades del norte', '2021-09-01', 'http://cathi.universidad.example/20.500.12345/78', false),
+ (5, 3, NULL, 'La frontera como objeto', '2020-06-01', 'https://otro.example/cap5', false),
+ (6, 4, NULL, 'SIGA: sistema de gestión', '2024-02-01', 'http://cathi.universidad.example/20.500.12345/80', false),
+ (7, 5, NULL, 'Filtro solar de agua', '2022-08-01', NULL, false),
+ (8, 6, NULL, 'Premio estatal de ciencias', '2023-11-20', NULL, false),
+ (9, 7, NULL, 'Serie gráfica Desierto', '2024-04-01', NULL, false),
+ (10, 1, 2, 'Agua y territorio', '2022-07-01', 'https://revista.example/agua', false),
+ (11, 1, 1, 'Sin enlace en el repositorio', '2021-02-01', 'http://cathi.universidad.example/20.500.12345/80', false),
+ (12, 2, NULL, 'Diseño en el desierto', '2023-03-01', 'https://editorial.example/diseno', false),
+ (13, 2, NULL, 'Manual de campo', '2019-01-01', NULL, false),
+ (14, 3, NULL, 'Vivienda y migración', '2022-04-01', 'https://otro.example/cap14', false),
+ (15, 3, NULL, 'Color y territorio', '2021-05-01', 'https://otro.example/cap15', false);
+INSERT INTO rpi.DET_PRODUCTOS_RPI VALUES (1, 1001, NULL), (1, NULL, 'Carlos Ibarra'), (2, 1001, NULL), (2, 1003, NULL), (3, 1001, NULL),
+ (4, 1001, NULL), (5, 1001, NULL), (6, 1002, NULL), (7, 1001, NULL), (8, 1001, NULL), (9, 1006, NULL), (10, 1006, NULL),
+ (11, 1003, NULL), (12, 1006, NULL), (13, 1001, NULL), (14, 1001, NULL), (15, 1006, NULL);
+INSERT INTO pinv.PROY_AREAS_CONOCIMIENTO_PINV VALUES (1), (2), (3), (4);
+INSERT INTO pinv.DIST_HORAS_INVESTIGACION_PINV VALUES (1, 1001), (4, 1001), (3, 1003);
+INSERT INTO cesc.MATERIAS_NIVEL_ESTUDIO_CE VALUES (1, 2), (2, 2), (5, 1);
+INSERT INTO cesc.GRUPOS_CE VALUES (74, 1, 'Activo', '01', 'Presencial', 'Teoría', 1), (75, 2, 'Activo', '01', 'Presencial', 'Teoría', 1),
+ (76, 4, 'Cancelado', '01', 'Presencial', 'Teoría', 1);
+INSERT INTO cesc.GRUPO_DOCENTE_CE VALUES (74, 1001), (75, 1001), (76, 1001);
+UPDATE rhum.V_RHUM_NOMBRE_EMPLEADO SET ID_ESCUELA_PROCEDENCIA = 1 WHERE NUM_EMPLEADO = 1001;

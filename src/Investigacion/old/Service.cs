@@ -429,7 +429,7 @@ namespace Portal_Institucional
                 cadena += "<ul style = 'list-style:none'>";
                 int k = 0;
                 int j = 1;
-                for (int i = 0; i < ma-1; i++)
+                for (int i = 0; i < ma; i++)
                 {
                     TextInfo Mayusar = new CultureInfo("en-US", false).TextInfo;
                     string ar = art[i];
@@ -518,7 +518,7 @@ namespace Portal_Institucional
                 cadena += "<span class='texto5' id='software'>Software</span>";
                 cadena += "<ul style = 'list-style:none'>";
                 int j = 1;
-                for (int i = 0; i < mso - 1; i++)
+                for (int i = 0; i < mso; i++)
                 {
                     string url = us[i];
                     us[i] = busca_url(url);
