@@ -92,6 +92,9 @@ namespace Portal_Institucional.Tests
             Assert.Equal(new[] { "1/11/2027 12:00:00 AM,1/12/2027 12:00:00 AM,", "1/1/1900 9:00:00 AM,1/1/1900 2:30:00 PM,", "G1,G2,", "A,M,", "L,R,", "" }, nuevo.Split('&'));
             Assert.Contains("&AV1,AV2,&75.00,40.00,&85.50,70.00,&", Servicio.Texto("Consulta_inscripciones", "id=1&nivel=20002&tipo=R"));
             Assert.Equal("&&&&&", Servicio.Texto("Consulta_inscripciones", "id=1&nivel=20003&tipo=N"));
+            // A matrícula that is no number leaves the statement incomplete: the server's error reaches the
+            // code as a SqlException, and the code answers empty.
+            Assert.Equal("", Servicio.Texto("Consulta_inscripciones", "id=1&nivel=abc&tipo=N"));
 
             string bloque = Servicio.Texto("get_inscripciones_conecta", "id_periodo=456&matricula=20002");
             Assert.Contains("Grupo: G2. Tu inscripción será el 12 de Enero a las 2:30 PM", bloque);
