@@ -8,15 +8,11 @@ namespace Portal_Institucional.Tests
     // repository stand-in for the DOI lookups.
     public class InvestigacionTests
     {
-        static string[][] Tabla(string operacion, string consulta = "")
-        {
-            return Servicio.Json(operacion, consulta).EnumerateArray().Select(f => f.EnumerateArray().Select(c => c.ValueKind == System.Text.Json.JsonValueKind.Null ? null : c.GetString()).ToArray()).ToArray();
-        }
 
         [Fact]
         public void Investigadores_con_orcid_y_su_perfil_salvo_exclusion()
         {
-            string[][] investigadores = Tabla("Investigadores");
+            string[][] investigadores = Servicio.Tabla("Investigadores");
             Assert.Equal(new[] { "JUANA PÉREZ LÓPEZ", "LUISA HERNÁNDEZ", "SOFÍA NAVARRO GIL" }, investigadores.Select(i => i[0]));
             Assert.Equal(new[] { "Doctorado", "I", "ESTUDIOS URBANOS; MIGRACIÓN", "Instituto de Ciencias Sociales y Administrativas" }, investigadores[0].Skip(1).Take(4));
             Assert.Contains("perfil.html?/jperez", investigadores[0][5]);
@@ -26,23 +22,23 @@ namespace Portal_Institucional.Tests
         [Fact]
         public void Productos_de_investigacion_por_tipo_sin_los_desvalidados()
         {
-            string[][] articulos = Tabla("Investigacion_Productos", "tipo=articulos");
+            string[][] articulos = Servicio.Tabla("Investigacion_Productos", "tipo=articulos");
             Assert.Equal(new[] { "Migración y ciudad|Juana Pérez, Carlos Ibarra|2024", "Redes vecinales|Juana Pérez, Luisa Hernández|2023" },
                 articulos.Take(2).Select(a => string.Join("|", a)));
             Assert.DoesNotContain(articulos, a => a[0] == "Artículo retirado");
-            Assert.Equal(new[] { "Diseño en el desierto", "Ciudades del norte", "Manual de campo" }, Tabla("Investigacion_Productos", "tipo=Libro").Select(l => l[0]));
-            Assert.Equal(3, Tabla("Investigacion_Productos", "tipo=cap%C3%ADtulo%20de%20libro").Length);
+            Assert.Equal(new[] { "Diseño en el desierto", "Ciudades del norte", "Manual de campo" }, Servicio.Tabla("Investigacion_Productos", "tipo=Libro").Select(l => l[0]));
+            Assert.Equal(3, Servicio.Tabla("Investigacion_Productos", "tipo=cap%C3%ADtulo%20de%20libro").Length);
         }
 
         [Fact]
         public void Estadisticas_de_investigacion()
         {
             Assert.Equal(new[] { "SOFÍA NAVARRO GIL|Doctora en Diseño|Diseño Contemporáneo|Candidato", "JUANA PÉREZ LÓPEZ|Doctora en Sociología|Estudios Sociales|Nivel I" },
-                Tabla("Investigacion_Estadisticas", "tipo=sni").Select(s => string.Join("|", s)).OrderByDescending(s => s.StartsWith("SOFÍA")));
+                Servicio.Tabla("Investigacion_Estadisticas", "tipo=sni").Select(s => string.Join("|", s)).OrderByDescending(s => s.StartsWith("SOFÍA")));
             Assert.Equal(new[] { "Modelos de aprendizaje", "Agua y energía en zonas áridas", "Biotecnología de cultivos" },
-                Tabla("Investigacion_Estadisticas", "tipo=proyectos_financiados").Select(p => p[0]));
+                Servicio.Tabla("Investigacion_Estadisticas", "tipo=proyectos_financiados").Select(p => p[0]));
             // NULL + text is NULL, as in T-SQL: the responsible without a second surname has no name.
-            Assert.Equal(new[] { "Historia oral de la región", "", "Humanidades" }, Tabla("Investigacion_Estadisticas", "tipo=proyectos_no_financiados").Single().Where((c, i) => i != 1));
+            Assert.Equal(new[] { "Historia oral de la región", "", "Humanidades" }, Servicio.Tabla("Investigacion_Estadisticas", "tipo=proyectos_no_financiados").Single().Where((c, i) => i != 1));
         }
 
         [Fact]

@@ -16,20 +16,16 @@ namespace Portal_Institucional.Tests
             return Regex.Matches(html, patron).Select(m => m.Groups[1].Value).ToArray();
         }
 
-        static string Filas(JsonElement lista)
-        {
-            return string.Concat(lista.EnumerateArray().Select(f => f[0].GetString()));
-        }
 
         [Fact]
         public void Comparte_da_lo_publicado_hoy_ordenado_por_fecha_del_evento()
         {
-            string eventos = Filas(Servicio.Json("Comparte", "tipo=Eventos&subtipo=TODOS&" + Espanol));
+            string eventos = Servicio.Filas("Comparte", "tipo=Eventos&subtipo=TODOS&" + Espanol);
             Assert.Equal(new[] { "102", "101" }, Ids(eventos));
             Assert.Contains("<span class='texto_fecha'>20 diciembre 2026  al 22 diciembre 2026</span>", eventos);
             Assert.Contains("src='https://repositorio.portal.example/bitstream/handle/123456789/101/cartel.jpg'", eventos);
 
-            string convocatorias = Filas(Servicio.Json("Comparte", "tipo=Convocatoria&subtipo=Investigaci%C3%B3n&" + Espanol));
+            string convocatorias = Servicio.Filas("Comparte", "tipo=Convocatoria&subtipo=Investigaci%C3%B3n&" + Espanol);
             Assert.Equal(new[] { "105" }, Ids(convocatorias, @"convocatorias/detalle\.html\?id=(\d+)'"));
             Assert.Contains("Cierre de la Convocatoria: 2099-12-31T00:00:00Z", convocatorias);
             Assert.Equal(0, Servicio.Json("Comparte", "tipo=Eventos&subtipo=Ninguno&" + Espanol).GetArrayLength());
@@ -38,7 +34,7 @@ namespace Portal_Institucional.Tests
         [Fact]
         public void Comparte_vencidas_no_filtra_el_fin_de_publicacion_y_muestra_la_imagen()
         {
-            string html = Filas(Servicio.Json("Comparte_vencidas", "tipo=Eventos&subtipo=Acad%C3%A9mico&idioma=en"));
+            string html = Servicio.Filas("Comparte_vencidas", "tipo=Eventos&subtipo=Acad%C3%A9mico&idioma=en");
             Assert.Equal(new[] { "103", "101" }, Ids(html));
             Assert.Contains("Coloquio 2020 (EN)", html);
             Assert.Contains("src='https://repositorio.portal.example/bitstream/handle/123456789/103/cartel.jpg'", html);
@@ -47,8 +43,8 @@ namespace Portal_Institucional.Tests
         [Fact]
         public void Comparte_historico_por_subtipo_y_con_TODOS()
         {
-            Assert.Equal(new[] { "232", "231" }, Ids(Filas(Servicio.Json("Comparte_historico", "tipo=Noticias&subtipo=Deportes&idioma=en"))));
-            Assert.Equal(new[] { "233", "232", "231" }, Ids(Filas(Servicio.Json("Comparte_historico", "tipo=Noticias&subtipo=TODOS&" + Espanol))));
+            Assert.Equal(new[] { "232", "231" }, Ids(Servicio.Filas("Comparte_historico", "tipo=Noticias&subtipo=Deportes&idioma=en")));
+            Assert.Equal(new[] { "233", "232", "231" }, Ids(Servicio.Filas("Comparte_historico", "tipo=Noticias&subtipo=TODOS&" + Espanol)));
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Net.Http;
 using System.Text.Json;
 
@@ -27,6 +28,19 @@ namespace Portal_Institucional.Tests
         public static string Texto(string operacion, string consulta = "")
         {
             return Json(operacion, consulta).GetString();
+        }
+
+        // An answer of type List<string[]>.
+        public static string[][] Tabla(string operacion, string consulta = "")
+        {
+            return Json(operacion, consulta).EnumerateArray()
+                .Select(f => f.EnumerateArray().Select(c => c.ValueKind == JsonValueKind.Null ? null : c.GetString()).ToArray()).ToArray();
+        }
+
+        // An answer of type List<string[]> whose rows hold one piece of HTML each, joined.
+        public static string Filas(string operacion, string consulta = "")
+        {
+            return string.Concat(Tabla(operacion, consulta).Select(f => f[0]));
         }
     }
 }

@@ -14,10 +14,6 @@ namespace Portal_Institucional.Tests
             return texto.Split(separador, StringSplitOptions.RemoveEmptyEntries);
         }
 
-        static string Filas(string operacion, string consulta = "")
-        {
-            return string.Concat(Servicio.Json(operacion, consulta).EnumerateArray().Select(f => f[0].GetString()));
-        }
 
         [Fact]
         public void Agenda_da_los_eventos_en_publicacion_y_filtra_por_subtipo()
@@ -71,7 +67,7 @@ namespace Portal_Institucional.Tests
         [Fact]
         public void Bases_de_datos_de_la_biblioteca()
         {
-            string libres = Filas("Bases_de_datos_privorix_libres");
+            string libres = Servicio.Filas("Bases_de_datos_privorix_libres");
             Assert.Contains("<span class='texto5'>Repositorio de tesis &amp; datos</span>", libres);
             Assert.Contains("<span>Tesis &lt;de&gt; la regi&#243;n</span>", libres);
 
@@ -80,10 +76,10 @@ namespace Portal_Institucional.Tests
             Assert.Equal(2, revistas.GetArrayLength());
             Assert.Equal(4, Regex.Matches(revistas[0][0].GetString(), "class='texto5'").Count);
             Assert.DoesNotContain("Suspendida", revistas.ToString());
-            string humanidades = Filas("Bases_de_datos_privorix_revistas", "area=Humanidades");
+            string humanidades = Servicio.Filas("Bases_de_datos_privorix_revistas", "area=Humanidades");
             Assert.Equal(new[] { "Historia Hoy", "Letras del Norte" }, Regex.Matches(humanidades, "class='texto5'>([^<]*)<").Select(m => m.Groups[1].Value));
 
-            string textos = Filas("Bases_de_datos_privorix_libros", "area=Texto");
+            string textos = Servicio.Filas("Bases_de_datos_privorix_libros", "area=Texto");
             Assert.Equal(new[] { "C&#225;lculo diferencial", "&#193;lgebra lineal" }, Regex.Matches(textos, "class='texto5'>([^<]*)<").Select(m => m.Groups[1].Value));
             Assert.Contains("<span>978-0-00-000001-1</span>", textos);
             Assert.Equal(0, Servicio.Json("Bases_de_datos_privorix_libros", "area=Ninguno").GetArrayLength());

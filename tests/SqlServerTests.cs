@@ -9,15 +9,11 @@ namespace Portal_Institucional.Tests
     // with the sample data of stubs/SqlServer/datos.sql.
     public class SqlServerTests
     {
-        static string[][] Tabla(string operacion, string consulta = "")
-        {
-            return Servicio.Json(operacion, consulta).EnumerateArray().Select(f => f.EnumerateArray().Select(c => c.GetString()).ToArray()).ToArray();
-        }
 
         [Fact]
         public void Medicos_activos_y_visibles_por_especialidad_con_la_direccion_de_su_clinica()
         {
-            string[][] medicos = Tabla("Medicos");
+            string[][] medicos = Servicio.Tabla("Medicos");
             Assert.Equal(new[] { "Alvarez Paz Jorge", "Martínez Luna Rosa", "Cruz  Elena" }, medicos.Select(m => m[1]));
             Assert.Equal(new[] { "GINECOLOGÍA y OBSTETRICIA", "Calle Hidalgo 25", "Particular", "3" }, new[] { medicos[0][0], medicos[0][2], medicos[0][3], medicos[0][4] });
             Assert.Equal("Av. Universidad 100", medicos[1][2]);
@@ -32,15 +28,15 @@ namespace Portal_Institucional.Tests
         [Fact]
         public void Proyectos_por_financiamiento()
         {
-            Assert.Equal(new[] { "Agua y energía en zonas áridas", "Biotecnología de cultivos" }, Tabla("Proyectos", "param=fe").Select(p => p[0]));
+            Assert.Equal(new[] { "Agua y energía en zonas áridas", "Biotecnología de cultivos" }, Servicio.Tabla("Proyectos", "param=fe").Select(p => p[0]));
             // Without funding and in process, or concluded this year.
-            Assert.Equal(new[] { "Historia oral de la región", "Modelos de aprendizaje" }, Tabla("Proyectos", "param=sf").Select(p => p[0]).OrderBy(n => n));
-            string[][] todos = Tabla("Proyectos", "param=todos");
+            Assert.Equal(new[] { "Historia oral de la región", "Modelos de aprendizaje" }, Servicio.Tabla("Proyectos", "param=sf").Select(p => p[0]).OrderBy(n => n));
+            string[][] todos = Servicio.Tabla("Proyectos", "param=todos");
             Assert.Equal(5, todos.Length);
             string[] historia = todos.Single(p => p[0] == "Historia oral de la región");
             Assert.Equal("LUISA HERNÁNDEZ ", historia[2]);
             Assert.Matches(@"^\S+ - \S+$", historia[1]);
-            Assert.Empty(Tabla("Proyectos", "param=otro"));
+            Assert.Empty(Servicio.Tabla("Proyectos", "param=otro"));
         }
 
         [Fact]

@@ -9,10 +9,6 @@ namespace Portal_Institucional.Tests
     // on the SQL Server stand-in.
     public class TiendaDirectorioTests
     {
-        static string[][] Tabla(string operacion, string consulta = "")
-        {
-            return Servicio.Json(operacion, consulta).EnumerateArray().Select(f => f.EnumerateArray().Select(c => c.GetString()).ToArray()).ToArray();
-        }
 
         static string[] Grupos(string html, string patron)
         {
@@ -46,7 +42,7 @@ namespace Portal_Institucional.Tests
         [Fact]
         public void Productos_de_posgrado_con_su_director()
         {
-            string[][] productos = Tabla("Productos_posgrado");
+            string[][] productos = Servicio.Tabla("Productos_posgrado");
             Assert.Equal(new[] { "Tesis número 1", "Tesis número 2", "Tesina de mercados", "Trabajo sobre redes" }, productos.Select(p => p[0]));
             Assert.Equal(new[] { "Tesis", "ELENA ROJAS MEZA", "JUANA PÉREZ LÓPEZ", "Maestría en Ciencias Sociales", "<a href='http://repositorio.example/handle/123456789/901'>Ver</a>" }, productos[0].Skip(1));
             Assert.Equal("ÓSCAR VIDAL", productos[1][3]);
@@ -57,13 +53,13 @@ namespace Portal_Institucional.Tests
         public void Cuerpos_academicos_por_estado_de_consolidacion()
         {
             Assert.Equal(new[] { "ICSA|CA-01 - Estudios Sociales|JUANA PÉREZ LÓPEZ|Consolidado", "IADA|CA-02 - Diseño Contemporáneo|SOFÍA NAVARRO GIL|En consolidacion",
-                "IIT|CA-03 - Ingeniería de Software|LUISA HERNÁNDEZ|En formación" }, Tabla("Cuerpos_Academicos").Select(c => string.Join("|", c)));
+                "IIT|CA-03 - Ingeniería de Software|LUISA HERNÁNDEZ|En formación" }, Servicio.Tabla("Cuerpos_Academicos").Select(c => string.Join("|", c)));
         }
 
         [Fact]
         public void Docentes_con_sus_lineas_y_las_exclusiones_de_publicacion()
         {
-            string[][] diseno = Tabla("Docentes_disenio_grafico");
+            string[][] diseno = Servicio.Tabla("Docentes_disenio_grafico");
             Assert.Equal(new[] { "NAVARRO GIL SOFÍA", "Doctorado", "Candidato", "Cultura visual/Diseño y sociedad", "IADA", "<a href='https://www.privorix.mx/perfil.html?/snavarro' target='_blank'>Ver</a>" },
                 diseno.Single(d => d[0].StartsWith("NAVARRO")));
             Assert.Equal("", diseno.Single(d => d[0].StartsWith("HERNÁNDEZ"))[5]);
@@ -89,7 +85,7 @@ namespace Portal_Institucional.Tests
             string detalle = Servicio.Texto("Directorio_Dependencias_Detalle", "ID=5");
             Assert.Equal(new[] { "Edificio D", "3100", "ANA RAMOS DÍAZ" }, Grupos(detalle, "<td>([^<]+)</td>"));
 
-            string[][] personas = Tabla("Directorio_Personas");
+            string[][] personas = Servicio.Tabla("Directorio_Personas");
             Assert.Equal(5, personas.Length);
             Assert.Equal(new[] { "LUISA HERNÁNDEZ", "COORDINACIÓN DE POSGRADO EN CIENCIAS SOCIALES", "2150" }, personas[0].Take(3));
             Assert.Equal("Juárez", personas[0][4]);
