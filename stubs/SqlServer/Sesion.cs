@@ -185,16 +185,11 @@ namespace SqlServerStandIn
                 if (!dentroDeProcedimiento)
                     tokens.Done(0, 0, false);
             }
-            catch (PostgresException ex)
+            catch (Exception ex) when (ex is PostgresException || ex is TSqlNoSoportado)
             {
-                Console.Error.WriteLine("PostgreSQL: " + ex.MessageText);
-                tokens.Error(50000, ex.MessageText);
-                if (dentroDeProcedimiento) tokens.DoneEnProcedimiento(0x02, 0); else tokens.Done(0x02, 0, false);
-            }
-            catch (TSqlNoSoportado ex)
-            {
-                Console.Error.WriteLine("T-SQL: " + ex.Message);
-                tokens.Error(50000, ex.Message);
+                string mensaje = ex is PostgresException pg ? pg.MessageText : ex.Message;
+                Console.Error.WriteLine("error: " + mensaje);
+                tokens.Error(50000, mensaje);
                 if (dentroDeProcedimiento) tokens.DoneEnProcedimiento(0x02, 0); else tokens.Done(0x02, 0, false);
             }
         }

@@ -116,7 +116,7 @@ namespace SqlServerStandIn
             for (int i = 0; i < t.Count; i++)
             {
                 int s = Lexico.Siguiente(t, i);
-                if (t[i].Es("AS") && s < t.Count && t[s].Clase == Clase.Cadena && !t[s].Texto.StartsWith("'@"))
+                if (t[i].Es("AS") && s < t.Count && t[s].Clase == Clase.Cadena)
                     t[s] = new Token(Clase.Palabra, "\"" + t[s].Texto.Substring(1, t[s].Texto.Length - 2).Replace("''", "'") + "\"");
                 if (t[i].Es("CREATE") && s < t.Count && t[s].Es("TABLE") && t[Lexico.Siguiente(t, s)].Texto.StartsWith("#"))
                     t[i] = new Token(Clase.Palabra, "CREATE TEMP");
