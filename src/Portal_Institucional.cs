@@ -88,6 +88,12 @@ namespace Portal_Institucional
                                     case "dc.horafin":
                                         evento_temporal.hora_fin = subchild.InnerText;
                                         break;
+                                    case "dc.minutoinicio":
+                                        evento_temporal.minuto_inicio = subchild.InnerText;
+                                        break;
+                                    case "dc.minutofin":
+                                        evento_temporal.minuto_fin = subchild.InnerText;
+                                        break;
                                     case "dc.type":
                                         evento_temporal.tipo = subchild.InnerText;
                                         break;

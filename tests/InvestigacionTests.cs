@@ -27,7 +27,7 @@ namespace Portal_Institucional.Tests
                 articulos.Take(2).Select(a => string.Join("|", a)));
             Assert.DoesNotContain(articulos, a => a[0] == "Artículo retirado");
             Assert.Equal(new[] { "Diseño en el desierto", "Ciudades del norte", "Manual de campo" }, Servicio.Tabla("Investigacion_Productos", "tipo=Libro").Select(l => l[0]));
-            Assert.Equal(3, Servicio.Tabla("Investigacion_Productos", "tipo=cap%C3%ADtulo%20de%20libro").Length);
+            Assert.Equal(3, Servicio.Tabla("Investigacion_Productos", "tipo=cap%C3%ADtulo+de+libro").Length);
         }
 
         [Fact]

@@ -24,6 +24,7 @@ namespace Portal_Institucional.Tests
             Assert.Equal(new[] { "102", "101" }, Ids(eventos));
             Assert.Contains("<span class='texto_fecha'>20 diciembre 2026  al 22 diciembre 2026</span>", eventos);
             Assert.Contains("src='https://repositorio.portal.example/bitstream/handle/123456789/101/cartel.jpg'", eventos);
+            Assert.Contains("</span><br>10:00 - 12:30<br>Auditorio", eventos);
 
             string convocatorias = Servicio.Filas("Comparte", "tipo=Convocatoria&subtipo=Investigaci%C3%B3n&" + Espanol);
             Assert.Equal(new[] { "105" }, Ids(convocatorias, @"convocatorias/detalle\.html\?id=(\d+)'"));
@@ -43,7 +44,9 @@ namespace Portal_Institucional.Tests
         [Fact]
         public void Comparte_historico_por_subtipo_y_con_TODOS()
         {
-            Assert.Equal(new[] { "232", "231" }, Ids(Servicio.Filas("Comparte_historico", "tipo=Noticias&subtipo=Deportes&idioma=en")));
+            string deportes = Servicio.Filas("Comparte_historico", "tipo=Noticias&subtipo=Deportes&idioma=en");
+            Assert.Equal(new[] { "232", "231" }, Ids(deportes));
+            Assert.Contains("15 December 2026<br>10:00 - 12:30<br>", deportes);
             Assert.Equal(new[] { "233", "232", "231" }, Ids(Servicio.Filas("Comparte_historico", "tipo=Noticias&subtipo=TODOS&" + Espanol)));
         }
 
@@ -111,7 +114,7 @@ namespace Portal_Institucional.Tests
             Assert.Equal("https://doi.example/10.1234/abcd.78", Servicio.Texto("busca_url", "url=http://cathi.universidad.example/20.500.12345/78"));
             Assert.Equal("https://editorial.example/libro79", Servicio.Texto("busca_url", "url=http://cathi.universidad.example/20.500.12345/79"));
             Assert.Equal("no tiene", Servicio.Texto("busca_url", "url=http://cathi.universidad.example/20.500.12345/80"));
-            Assert.Equal("https://otro.example/x", Servicio.Texto("busca_url", "url=https://otro.example/x"));
+            Assert.Equal("https://otro.example/x?a=1&b=2", Servicio.Texto("busca_url", "url=https%3A%2F%2Fotro.example%2Fx%3Fa%3D1%26b%3D2"));
         }
 
         [Fact]

@@ -90,6 +90,13 @@ namespace Portal_Institucional
                                     case "dc.horafin":
                                         evento.hora_fin = propiedad.InnerText;
                                         break;
+                                    case "dc.minutoinicio":
+                                        evento.minuto_inicio = propiedad.InnerText;
+                                        break;
+
+                                    case "dc.minutofin":
+                                        evento.minuto_fin = propiedad.InnerText;
+                                        break;
 
                                     case "dc.type":
                                         evento.tipo = propiedad.InnerText;
