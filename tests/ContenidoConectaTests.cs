@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Portal_Institucional.Tests
 {
-    // Job 7: Conecta content read from the JSON files shipped with the service.
+    // Calendario_Conecta, Banco_Preguntas and Servicios_Conecta: Conecta content read from the JSON files shipped with the service.
     public class ContenidoConectaTests
     {
         static string Archivo(string nombre)

@@ -4,8 +4,8 @@ using Xunit;
 
 namespace Portal_Institucional.Tests
 {
-    // Jobs 26-27: research output and the researcher card, on the SQL Server stand-in with the
-    // repository stand-in for the DOI lookups.
+    // Investigadores, Investigacion_Productos, Investigacion_Estadisticas, Productos_Estadisticas and Cedula: research
+    // output and the researcher card, on the SQL Server stand-in with the repository stand-in for the DOI lookups.
     public class InvestigacionTests
     {
 

@@ -4,7 +4,8 @@ using Xunit;
 
 namespace Portal_Institucional.Tests
 {
-    // Jobs 1-2: the front-page story and the news lists, read from the WordPress database (stubs/WordPress/datos.sql).
+    // Portada, Noticias, Noticias_Deportes, Noticias_Aniversario and Noticias_Editarial: the front-page story and the
+    // news lists, read from the WordPress database (stubs/WordPress/datos.sql).
     public class NoticiasTests
     {
         const string Espanol = "idioma=espa%C3%B1ol";

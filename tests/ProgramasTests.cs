@@ -4,8 +4,10 @@ using Xunit;
 
 namespace Portal_Institucional.Tests
 {
-    // Jobs 14-18: programme pages, curriculum maps, course descriptions, contacts and enrolment, on the
-    // SQL Server stand-in (designs 100: master's, 200: undergraduate, 300: unpublished and empty).
+    // Programme pages (Informacion_General, Perfil_ingreso, perfil_egreso, Objetivo, Vinculacion), curriculum maps
+    // (materias_posgrado, materias_pregrado, prueba_materias), Cartas_Descriptivas, the Contacto operations and
+    // enrolment (Consulta_inscripciones, get_inscripciones_conecta, horario_alumnos), on the SQL Server stand-in
+    // (designs 100: master's, 200: undergraduate, 300: unpublished and empty).
     public class ProgramasTests
     {
         static string[] Enlaces(string html)

@@ -5,8 +5,9 @@ using Xunit;
 
 namespace Portal_Institucional.Tests
 {
-    // Jobs 3-6 and the repository lookups of job 27: Solr of the portal and of the repository, and the
-    // employees service, served by stubs/Repositorio from its documents files.
+    // Comparte (and _vencidas, _historico), Detalle_Comparte, Destacados, susau_campanias(_detalle), Avisos_Conecta,
+    // Agenda_Eventos(_Titulos), prueba_sorl, busca_url and Foto_Perfil: Solr of the portal and of the repository,
+    // and the employees service, served by stubs/Repositorio from its documents files.
     public class RepositorioTests
     {
         const string Espanol = "idioma=espa%C3%B1ol";

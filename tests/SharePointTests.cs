@@ -6,7 +6,9 @@ using Xunit;
 
 namespace Portal_Institucional.Tests
 {
-    // Jobs 9-13: lists of the three SharePoint sites, served by stubs/SharePoint from stubs/SharePoint/datos.
+    // The agenda (AgendaPRIVORIX*, GetAdjuntosAgendaPRIVORIX, AdjuntosAgendaPRIVORIX), ConvocatoriasPRIVORIX, the
+    // library (Bases_de_datos_privorix_*, get_area_de_conocimiento, get_tipos_libro) and Avisos_Portal/geturlavisosportal:
+    // lists of the three SharePoint sites, served by stubs/SharePoint from stubs/SharePoint/datos.
     public class SharePointTests
     {
         static string[] Registros(string texto, char separador)

@@ -5,8 +5,9 @@ using Xunit;
 
 namespace Portal_Institucional.Tests
 {
-    // Jobs 8, 19, 21, 22 and the counts of 23: SQL Server statements run by stubs/SqlServer on PostgreSQL
-    // with the sample data of stubs/SqlServer/datos.sql.
+    // Medicos, Derechohabiente_Sm, Proyectos, Numero_proyectos, Productos_posgrado_estadisticas(2), concierto and
+    // Procesos_Activos: SQL Server statements run by stubs/SqlServer on PostgreSQL with the sample data of
+    // stubs/SqlServer/datos.sql.
     public class SqlServerTests
     {
 

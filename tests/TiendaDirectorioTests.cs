@@ -5,8 +5,9 @@ using Xunit;
 
 namespace Portal_Institucional.Tests
 {
-    // Jobs 20, 23, 24 and 25: store, graduate products, academic bodies and teachers, directory,
-    // on the SQL Server stand-in.
+    // The store (Tienda, Categorias_tienda, Colores_tienda, Detalle_tienda), Productos_posgrado, Cuerpos_Academicos,
+    // Docentes_disenio_grafico, Docentes_Posgrado and the directory (Directorio_Dependencias(_Detalle),
+    // Directorio_Personas), on the SQL Server stand-in.
     public class TiendaDirectorioTests
     {
 

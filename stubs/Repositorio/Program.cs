@@ -3,7 +3,7 @@
 //   dotnet Repositorio.dll <port> <documents.json> <employees.json>
 // Solr: answers from the documents file (an array of objects, field -> string or array of strings) by doing the
 // query's work: q and fq of the forms *:*, field:"value" and field:[from TO to] (ISO dates, * and NOW), sort
-// "field asc|desc", start, rows (10 when absent); the answer is Solr's XML (<response><result><doc>...).
+// "field asc|desc", rows (10 when absent); the answer is Solr's XML (<response><result><doc>...).
 // Employees: the <Imagen> (and name) of the employee whose UserName is asked, from the employees file.
 using System.Globalization;
 using System.Net;
@@ -67,10 +67,9 @@ string Buscar(Dictionary<string, List<string>> parametros)
             ? indices.OrderByDescending(clave, StringComparer.Ordinal) : indices.OrderBy(clave, StringComparer.Ordinal);
     }
     var lista = indices.ToList();
-    int inicio = int.Parse(parametros.GetValueOrDefault("start")?.FirstOrDefault() ?? "0");
     int filas = int.Parse(parametros.GetValueOrDefault("rows")?.FirstOrDefault() ?? "10");
-    var resultado = new XElement("result", new XAttribute("name", "response"), new XAttribute("numFound", lista.Count), new XAttribute("start", inicio));
-    foreach (var i in lista.Skip(inicio).Take(filas))
+    var resultado = new XElement("result", new XAttribute("name", "response"), new XAttribute("numFound", lista.Count));
+    foreach (var i in lista.Take(filas))
         resultado.Add(new XElement("doc", documentos[i].Select(c => multivaluados[i].Contains(c.Key)
             ? new XElement("arr", new XAttribute("name", c.Key), c.Value.Select(v => new XElement("str", v)))
             : new XElement("str", new XAttribute("name", c.Key), c.Value[0]))));

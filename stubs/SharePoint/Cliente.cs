@@ -6,7 +6,7 @@
 //     (a multi-valued lookup), {"LookupValue": ...} -> FieldLookupValue (single-valued); {"Url": ...} -> FieldUrlValue;
 //     "Id" is the item's id.
 //   <folder>/<site path>/Lists/<list title>/Attachments/<item id>/<file>    the item's attachments.
-// Sign-in is not rebuilt: the credentials are kept as given. No CAML is evaluated (the program sets no ViewXml).
+// Sign-in is not rebuilt: the credentials are not used. No CAML is evaluated (the program sends an empty CamlQuery).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,12 +20,11 @@ using Newtonsoft.Json.Linq;
 
 namespace Microsoft.SharePoint.Client
 {
-    public enum ClientAuthenticationMode { Default, FormsAuthentication, Anonymous }
+    public enum ClientAuthenticationMode { Default }
 
     public class SharePointOnlineCredentials : ICredentials
     {
-        public SharePointOnlineCredentials(string username, SecureString password) { UserName = username; }
-        public string UserName { get; }
+        public SharePointOnlineCredentials(string username, SecureString password) { }
         public NetworkCredential GetCredential(Uri uri, string authType) { return null; }
     }
 
@@ -81,7 +80,6 @@ namespace Microsoft.SharePoint.Client
 
     public class CamlQuery
     {
-        public string ViewXml { get; set; }
     }
 
     public class List
@@ -162,7 +160,7 @@ namespace Microsoft.SharePoint.Client
                 case JTokenType.Object:
                     if (valor["LookupValue"] != null)
                         return Busqueda(valor);
-                    return new FieldUrlValue { Url = (string)valor["Url"], Description = (string)valor["Description"] };
+                    return new FieldUrlValue { Url = (string)valor["Url"] };
                 case JTokenType.Array: return valor.Select(Busqueda).ToArray();
                 default: return ((JValue)valor).Value;
             }
@@ -170,7 +168,7 @@ namespace Microsoft.SharePoint.Client
 
         private static FieldLookupValue Busqueda(JToken valor)
         {
-            return new FieldLookupValue { LookupId = (int?)valor["LookupId"] ?? 0, LookupValue = (string)valor["LookupValue"] };
+            return new FieldLookupValue { LookupValue = (string)valor["LookupValue"] };
         }
 
         public object this[string fieldName]
@@ -194,14 +192,12 @@ namespace Microsoft.SharePoint.Client
 
     public class FieldLookupValue
     {
-        public int LookupId { get; set; }
         public string LookupValue { get; set; }
     }
 
     public class FieldUrlValue
     {
         public string Url { get; set; }
-        public string Description { get; set; }
     }
 
     public class AttachmentCollection : ClientObject, IEnumerable<Attachment>

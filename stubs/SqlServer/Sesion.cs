@@ -161,13 +161,8 @@ namespace SqlServerStandIn
         byte[] EjecutarRpc(byte[] datos)
         {
             var lector = new LectorRpc(datos);
-            string procedimiento = lector.NombreProcedimiento();
+            lector.Procedimiento();
             var tokens = new Tokens();
-            if (procedimiento != "sp_executesql")
-            {
-                tokens.Error(2812, "Could not find stored procedure '" + procedimiento + "'.").Done(0x02, 0, false);
-                return tokens.Bytes();
-            }
             var parametros = lector.Parametros();
             var valores = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
             foreach (var p in parametros.Skip(2))

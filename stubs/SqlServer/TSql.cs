@@ -110,7 +110,7 @@ namespace SqlServerStandIn
             ForXmlPath(t);
             Funcion(t, "IIF", a => "CASE WHEN " + Lexico.Texto(a[0]) + " THEN " + Lexico.Texto(a[1]) + " ELSE " + Lexico.Texto(a[2]) + " END");
             Funcion(t, "CONVERT", a => "CAST(" + Lexico.Texto(a[1]) + " AS " + Lexico.Texto(a[0]) + ")");
-            foreach (var f in new[] { "DATEADD", "DATEDIFF", "DATEPART" })
+            foreach (var f in new[] { "DATEADD", "DATEDIFF" })
                 Funcion(t, f, a => f + "('" + Lexico.Texto(a[0]).Trim() + "'," + string.Join(",", a.Skip(1).Select(Lexico.Texto)) + ")");
             string limite = Top(t);
             for (int i = 0; i < t.Count; i++)
