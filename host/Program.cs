@@ -47,7 +47,6 @@ namespace Portal_Institucional.Host
 
             public void DeserializeRequest(Message message, object[] parameters)
             {
-                original.DeserializeRequest(message, parameters);
                 NameValueCollection consulta = HttpUtility.ParseQueryString(message.Headers.To.Query);
                 for (int i = 0; i < parameters.Length; i++)
                     parameters[i] = consulta[operacion.Messages[0].Body.Parts[i].Name];
