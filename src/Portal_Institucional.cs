@@ -346,6 +346,12 @@ namespace Portal_Institucional
                                     case "dc.horafin":
                                         evento_temporal.hora_fin = subchild.InnerText;
                                         break;
+                                    case "dc.minutoinicio":
+                                        evento_temporal.minuto_inicio = subchild.InnerText;
+                                        break;
+                                    case "dc.minutofin":
+                                        evento_temporal.minuto_fin = subchild.InnerText;
+                                        break;
                                     case "dc.type":
                                         evento_temporal.tipo = subchild.InnerText;
                                         break;
@@ -367,6 +373,19 @@ namespace Portal_Institucional
                                         break;
                                     default:
                                         break;
+                                }
+                            }
+                            if (evento_temporal.hora_inicio != "")
+                            {
+                                try
+                                {
+                                    Convert.ToInt32(evento_temporal.hora_inicio);
+                                    evento_temporal.hora_completa = evento_temporal.hora_inicio + ":" + evento_temporal.minuto_inicio;
+                                    evento_temporal.hora_completa += evento_temporal.hora_fin == "" ? "" : " - " + evento_temporal.hora_fin + ":" + evento_temporal.minuto_fin;
+                                }
+                                catch
+                                {
+                                    evento_temporal.hora_completa = "Horario: " + evento_temporal.hora_inicio;
                                 }
                             }
                             evento_temporal.imagen = img + id_temp + "/" + nombre_imagen;

@@ -34,12 +34,16 @@ namespace Portal_Institucional.Tests
         }
 
         [Fact]
-        public void Comparte_vencidas_no_filtra_el_fin_de_publicacion_y_muestra_la_imagen()
+        public void Comparte_vencidas_no_filtra_el_fin_de_publicacion_y_muestra_la_imagen_y_la_hora()
         {
             string html = Servicio.Filas("Comparte_vencidas", "tipo=Eventos&subtipo=Acad%C3%A9mico&idioma=en");
             Assert.Equal(new[] { "103", "101" }, Ids(html));
             Assert.Contains("Coloquio 2020 (EN)", html);
             Assert.Contains("src='https://repositorio.portal.example/bitstream/handle/123456789/103/cartel.jpg'", html);
+
+            string eventos = Servicio.Filas("Comparte_vencidas", "tipo=Eventos&subtipo=TODOS&" + Espanol);
+            Assert.Contains("15 diciembre 2026<br>10:00 - 12:30<br>Auditorio", eventos);
+            Assert.Contains("12 diciembre 2026<br>10:00<br>Auditorio", eventos);
         }
 
         [Fact]
