@@ -51,6 +51,7 @@ namespace Portal_Institucional
                         if (child.Name == "doc")
                         {
                             Evento evento_temporal = new Evento();
+                            id_temp = ""; nombre_imagen = "";
                             foreach (XmlNode subchild in child.ChildNodes)
                             {
                                 switch (subchild.Attributes[0].Value)
@@ -178,7 +179,7 @@ namespace Portal_Institucional
                     {
                         temp[0] +=
                             "<i class='fa fa-calendar fa-lg' aria-hidden='true'" +
-                            "onclick='buildICSEntry(\"" + elemento.fecha_inicio.ToString("yyyy-MM-dd") + "T" + CodificarJs(elemento.hora_inicio) + ":00-07:00\", \"" + elemento.fecha_inicio.ToString("yyyy-MM-dd") + "T" + CodificarJs(elemento.hora_fin) + ":00-7:00\", " +
+                            "onclick='buildICSEntry(\"" + elemento.fecha_inicio.ToString("yyyy-MM-dd") + "T" + CodificarJs(elemento.hora_inicio) + ":" + CodificarJs(elemento.minuto_inicio ?? "00") + "-07:00\", \"" + elemento.fecha_inicio.ToString("yyyy-MM-dd") + "T" + CodificarJs(elemento.hora_inicio) + ":" + CodificarJs(elemento.minuto_inicio ?? "00") + "-07:00\", " +
                             "\"" + CodificarJs(elemento.titulo.Replace('“', ' ').Replace('”', ' ').Replace(':', ' ')) + "\", " +
                             "\"\", \"\")'>&nbsp;Agrega a tu calendario</i></span>";
                     }
@@ -186,7 +187,7 @@ namespace Portal_Institucional
                     {
                         temp[0] +=
                             "<i class='fa fa-calendar fa-lg' aria-hidden='true'" +
-                            "onclick='buildICSEntry(\"" + elemento.fecha_inicio.ToString("yyyy-MM-dd") + "T" + CodificarJs(elemento.hora_inicio) + ":00-07:00\", \"" + elemento.fecha_fin.ToString("yyyy-MM-dd") + "T" + CodificarJs(elemento.hora_fin) + ":00-07:00\", " +
+                            "onclick='buildICSEntry(\"" + elemento.fecha_inicio.ToString("yyyy-MM-dd") + "T" + CodificarJs(elemento.hora_inicio) + ":" + CodificarJs(elemento.minuto_inicio ?? "00") + "-07:00\", \"" + elemento.fecha_fin.ToString("yyyy-MM-dd") + "T" + CodificarJs(elemento.hora_fin) + ":" + CodificarJs(elemento.minuto_fin ?? "00") + "-07:00\", " +
                             "\"" + CodificarJs(elemento.titulo.Replace('“', ' ').Replace('”', ' ').Replace(':', ' ')) + "\", " +
                             "\"\", \"\")'>&nbsp;Agrega a tu calendario</i></span>";
                     }
@@ -258,7 +259,7 @@ namespace Portal_Institucional
                 {
                     temp[0] +=
                     "<i class='fa fa-calendar fa-lg' aria-hidden='true'" +
-                    "onclick='buildICSEntry(\"" + elemento.fecha_inicio.ToString("yyyy-MM-dd") + "T" + CodificarJs(elemento.hora_inicio) + ":00-07:00\", \"" + elemento.fecha_inicio.ToString("yyyy-MM-dd") + "T" + CodificarJs(elemento.hora_fin) + ":00-07:00\", " +
+                    "onclick='buildICSEntry(\"" + elemento.fecha_inicio.ToString("yyyy-MM-dd") + "T" + CodificarJs(elemento.hora_inicio) + ":" + CodificarJs(elemento.minuto_inicio ?? "00") + "-07:00\", \"" + elemento.fecha_inicio.ToString("yyyy-MM-dd") + "T" + CodificarJs(elemento.hora_inicio) + ":" + CodificarJs(elemento.minuto_inicio ?? "00") + "-07:00\", " +
                     "\"" + CodificarJs(elemento.titulo.Replace('“', ' ').Replace('”', ' ').Replace(':', ' ')) + "\", " +
                     "\"\", \"\")'>&nbsp;Agrega a tu calendario</i></span>";
                 }
@@ -266,7 +267,7 @@ namespace Portal_Institucional
                 {
                     temp[0] +=
                     "<i class='fa fa-calendar fa-lg' aria-hidden='true'" +
-                    "onclick='buildICSEntry(\"" + elemento.fecha_inicio.ToString("yyyy-MM-dd") + "T" + CodificarJs(elemento.hora_inicio) + ":00-07:00\", \"" + elemento.fecha_fin.ToString("yyyy-MM-dd") + "T" + CodificarJs(elemento.hora_fin) + ":00-07:00\", " +
+                    "onclick='buildICSEntry(\"" + elemento.fecha_inicio.ToString("yyyy-MM-dd") + "T" + CodificarJs(elemento.hora_inicio) + ":" + CodificarJs(elemento.minuto_inicio ?? "00") + "-07:00\", \"" + elemento.fecha_fin.ToString("yyyy-MM-dd") + "T" + CodificarJs(elemento.hora_fin) + ":" + CodificarJs(elemento.minuto_fin ?? "00") + "-07:00\", " +
                     "\"" + CodificarJs(elemento.titulo.Replace('“', ' ').Replace('”', ' ').Replace(':', ' ')) + "\", " +
                     "\"\", \"\")'>&nbsp;Agrega a tu calendario</i></span>";
                 }
@@ -292,13 +293,13 @@ namespace Portal_Institucional
             XmlDocument rss = new XmlDocument();
             if (subtipo.ToUpper() == "TODOS")
             {
-                rss.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorioPortal"] + "/solr/search/select?q=*%3A*&sort=handle+desc&fq=dc.type%3A%22" + EscaparSolr(tipo) + "%22&fq=dc.fechapublicacion.inicio%3A%5B" + Fecha_Anterior + "+TO+" + Fecha_Actual + "%5D&wt=xml&indent=true&rows=1000");
+                rss.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorioPortal"] + "/solr/search/select?q=*%3A*&sort=handle+desc&fq=dc.type%3A%22" + EscaparSolr(tipo) + "%22&fq=dc.fechapublicacion.inicio%3A%5B" + Fecha_Anterior + "+TO+" + Fecha_Actual + "%5D&fq=dc.fechapublicacion.fin%3A%5B" + Fecha_Anterior + "+TO+" + Fecha_Actual + "%5D&wt=xml&indent=true&rows=1000");
 
 
             }
             else
             {
-                rss.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorioPortal"] + "/solr/search/select?q=*%3A*&sort=handle+desc&fq=dc.type%3A%22" + EscaparSolr(tipo) + "%22&fq=dc.subtipo%3A%22" + EscaparSolr(subtipo) + "%22&fq=dc.fechapublicacion.inicio%3A%5B" + Fecha_Anterior + "+TO+" + Fecha_Actual + "%5D&wt=xml&indent=true&rows=1000");
+                rss.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorioPortal"] + "/solr/search/select?q=*%3A*&sort=handle+desc&fq=dc.type%3A%22" + EscaparSolr(tipo) + "%22&fq=dc.subtipo%3A%22" + EscaparSolr(subtipo) + "%22&fq=dc.fechapublicacion.inicio%3A%5B" + Fecha_Anterior + "+TO+" + Fecha_Actual + "%5D&fq=dc.fechapublicacion.fin%3A%5B" + Fecha_Anterior + "+TO+" + Fecha_Actual + "%5D&wt=xml&indent=true&rows=1000");
 
 
             }
@@ -315,6 +316,7 @@ namespace Portal_Institucional
                         if (child.Name == "doc")
                         {
                             Evento evento_temporal = new Evento();
+                            id_temp = ""; nombre_imagen = "";
                             foreach (XmlNode subchild in child.ChildNodes)
                             {
                                 switch (subchild.Attributes[0].Value)
@@ -439,7 +441,7 @@ namespace Portal_Institucional
                         {
                             temp[0] +=
                                 "<i class='fa fa-calendar fa-lg' aria-hidden='true'" +
-                                "onclick='buildICSEntry(\"" + elemento.fecha_inicio.ToString("yyyy-MM-dd") + "T" + CodificarJs(elemento.hora_inicio) + ":00-07:00\", \"" + elemento.fecha_inicio.ToString("yyyy-MM-dd") + "T" + CodificarJs(elemento.hora_fin) + ":00-7:00\", " +
+                                "onclick='buildICSEntry(\"" + elemento.fecha_inicio.ToString("yyyy-MM-dd") + "T" + CodificarJs(elemento.hora_inicio) + ":" + CodificarJs(elemento.minuto_inicio ?? "00") + "-07:00\", \"" + elemento.fecha_inicio.ToString("yyyy-MM-dd") + "T" + CodificarJs(elemento.hora_inicio) + ":" + CodificarJs(elemento.minuto_inicio ?? "00") + "-07:00\", " +
                                 "\"" + CodificarJs(elemento.titulo.Replace('“', ' ').Replace('”', ' ').Replace(':', ' ')) + "\", " +
                                 "\"\", \"\")'>&nbsp;Agrega a tu calendario</i></span>";
                         }
@@ -447,7 +449,7 @@ namespace Portal_Institucional
                         {
                             temp[0] +=
                                 "<i class='fa fa-calendar fa-lg' aria-hidden='true'" +
-                                "onclick='buildICSEntry(\"" + elemento.fecha_inicio.ToString("yyyy-MM-dd") + "T" + CodificarJs(elemento.hora_inicio) + ":00-07:00\", \"" + elemento.fecha_fin.ToString("yyyy-MM-dd") + "T" + CodificarJs(elemento.hora_fin) + ":00-07:00\", " +
+                                "onclick='buildICSEntry(\"" + elemento.fecha_inicio.ToString("yyyy-MM-dd") + "T" + CodificarJs(elemento.hora_inicio) + ":" + CodificarJs(elemento.minuto_inicio ?? "00") + "-07:00\", \"" + elemento.fecha_fin.ToString("yyyy-MM-dd") + "T" + CodificarJs(elemento.hora_fin) + ":" + CodificarJs(elemento.minuto_fin ?? "00") + "-07:00\", " +
                                 "\"" + CodificarJs(elemento.titulo.Replace('“', ' ').Replace('”', ' ').Replace(':', ' ')) + "\", " +
                                 "\"\", \"\")'>&nbsp;Agrega a tu calendario</i></span>";
                         }
@@ -505,7 +507,7 @@ namespace Portal_Institucional
                     {
                         temp[0] +=
                         "<i class='fa fa-calendar fa-lg' aria-hidden='true'" +
-                        "onclick='buildICSEntry(\"" + elemento.fecha_inicio.ToString("yyyy-MM-dd") + "T" + CodificarJs(elemento.hora_inicio) + ":00-07:00\", \"" + elemento.fecha_inicio.ToString("yyyy-MM-dd") + "T" + CodificarJs(elemento.hora_fin) + ":00-07:00\", " +
+                        "onclick='buildICSEntry(\"" + elemento.fecha_inicio.ToString("yyyy-MM-dd") + "T" + CodificarJs(elemento.hora_inicio) + ":" + CodificarJs(elemento.minuto_inicio ?? "00") + "-07:00\", \"" + elemento.fecha_inicio.ToString("yyyy-MM-dd") + "T" + CodificarJs(elemento.hora_inicio) + ":" + CodificarJs(elemento.minuto_inicio ?? "00") + "-07:00\", " +
                         "\"" + CodificarJs(elemento.titulo.Replace('“', ' ').Replace('”', ' ').Replace(':', ' ')) + "\", " +
                         "\"\", \"\")'>&nbsp;Agrega a tu calendario</i></span>";
                     }
@@ -513,7 +515,7 @@ namespace Portal_Institucional
                     {
                         temp[0] +=
                         "<i class='fa fa-calendar fa-lg' aria-hidden='true'" +
-                        "onclick='buildICSEntry(\"" + elemento.fecha_inicio.ToString("yyyy-MM-dd") + "T" + CodificarJs(elemento.hora_inicio) + ":00-07:00\", \"" + elemento.fecha_fin.ToString("yyyy-MM-dd") + "T" + CodificarJs(elemento.hora_fin) + ":00-07:00\", " +
+                        "onclick='buildICSEntry(\"" + elemento.fecha_inicio.ToString("yyyy-MM-dd") + "T" + CodificarJs(elemento.hora_inicio) + ":" + CodificarJs(elemento.minuto_inicio ?? "00") + "-07:00\", \"" + elemento.fecha_fin.ToString("yyyy-MM-dd") + "T" + CodificarJs(elemento.hora_fin) + ":" + CodificarJs(elemento.minuto_fin ?? "00") + "-07:00\", " +
                         "\"" + CodificarJs(elemento.titulo.Replace('“', ' ').Replace('”', ' ').Replace(':', ' ')) + "\", " +
                         "\"\", \"\")'>&nbsp;Agrega a tu calendario</i></span>";
                     }

@@ -26,7 +26,10 @@ namespace Portal_Institucional.Tests
             Assert.Equal(new[] { "Migración y ciudad|Juana Pérez, Carlos Ibarra|2024", "Redes vecinales|Juana Pérez, Luisa Hernández|2023" },
                 articulos.Take(2).Select(a => string.Join("|", a)));
             Assert.DoesNotContain(articulos, a => a[0] == "Artículo retirado");
-            Assert.Equal(new[] { "Diseño en el desierto", "Ciudades del norte", "Manual de campo" }, Servicio.Tabla("Investigacion_Productos", "tipo=Libro").Select(l => l[0]));
+            string[][] libros = Servicio.Tabla("Investigacion_Productos", "tipo=Libro");
+            Assert.Equal(new[] { "Diseño en el desierto", "Ciudades del norte", "Manual de campo" }, libros.Select(l => l[0]));
+            // An author whose number is not among the employees keeps the name the product records.
+            Assert.Equal("Sofía Navarro, Marta Soto", libros[0][1]);
             Assert.Equal(3, Servicio.Tabla("Investigacion_Productos", "tipo=cap%C3%ADtulo+de+libro").Length);
         }
 
@@ -51,13 +54,15 @@ namespace Portal_Institucional.Tests
             Assert.Contains("<li><a href='http://doi.org/10.1234/abcd.77' target='_blank'>Migración y ciudad</a></li>", html);
             Assert.Contains("<li><a href='https://editorial.example/libro79' target='_blank'>Redes vecinales</a></li>", html);
             Assert.DoesNotContain("Sin enlace en el repositorio", html);
+            // Only two chapters have a link: both are listed.
+            Assert.Equal(2, Regex.Matches(html.Substring(html.IndexOf("Capítulos de libro")), "<li>").Count);
         }
 
         [Fact]
         public void Cedula_del_investigador()
         {
             string html = Servicio.Texto("Cedula", "ID=jperez");
-            Assert.Contains("<span class='titulo5'>JUANA PÉREZ LÓPEZ</span>", html);
+            Assert.Contains("<span class='titulo5'>JUANA P&#201;REZ L&#211;PEZ</span>", html);
             Assert.Contains("<a href='https://orcid.org/0000-0001-0000-0001' target='_blank'>", html);
             Assert.Contains("<b>Nivel SNI:</b> I<br><b>Perfil Prodep: </b>SÍ<br>", html);
             string articulos = html.Substring(html.IndexOf("id='articulo'"), html.IndexOf("id='capitulo'") - html.IndexOf("id='articulo'"));
@@ -67,6 +72,7 @@ namespace Portal_Institucional.Tests
 
             // A single article is listed too.
             Assert.Contains("target='_blank'>AGUA Y TERRITORIO</a>", Servicio.Texto("Cedula", "ID=snavarro"));
+            Assert.Equal("", Servicio.Texto("Cedula", "ID=nadie"));
             Assert.Equal("<h1 class='text-center'>Este perfil no se encuentra disponible</h1>", Servicio.Texto("Cedula", "ID=lhernandez"));
         }
     }

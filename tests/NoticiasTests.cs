@@ -30,10 +30,10 @@ namespace Portal_Institucional.Tests
         }
 
         [Fact]
-        public void Imagen_da_la_guid_NOTA_PORTADA_o_el_mismo_id_si_no_hay()
+        public void Imagen_da_la_guid_NOTA_PORTADA_o_nada_si_no_hay()
         {
             Assert.Equal("https://news.university.example/wp-content/uploads/NOTA_PORTADA_5103.png", Servicio.Texto("imagen", "id=5103"));
-            Assert.Equal("3401", Servicio.Texto("imagen", "id=3401"));
+            Assert.Equal("", Servicio.Texto("imagen", "id=3401"));
         }
 
         [Fact]
@@ -44,6 +44,12 @@ namespace Portal_Institucional.Tests
             Assert.Equal(new[] { "3408", "3407", "3406", "3405", "3404", "3401" }, Ids(html));
             int segundo = html.IndexOf("<div class='carousel-item'>");
             Assert.True(html.IndexOf("?p=3406'") < segundo && segundo < html.IndexOf("?p=3405'"));
+
+            // In English too, each slide takes three.
+            string ingles = Servicio.Texto("Noticias", "idioma=en");
+            int segunda = ingles.IndexOf("<div class='carousel-item'>");
+            Assert.Equal(new[] { "3408", "3407", "3406" }, Ids(ingles.Substring(0, segunda)));
+            Assert.Equal(new[] { "3405", "3404", "3401" }, Ids(ingles.Substring(segunda)));
         }
 
         [Theory]

@@ -29,6 +29,9 @@ namespace Portal_Institucional.Tests
             // The modality's trailing ", " is cut.
             Assert.StartsWith("Maestría en Ciencias Sociales&Instituto de Ciencias Sociales y Administración&Escolarizada&", Servicio.Texto("Informacion_General", "id=100&tipo=0&clave=52200"));
             Assert.Equal("", Servicio.Texto("Informacion_General", "id=999&tipo=0&clave=52200"));
+            // A design that doesn't exist gives the pages without text.
+            Assert.DoesNotContain("Falta", Servicio.Texto("Perfil_ingreso", "id=999&tipo=1&clave=52200") + Servicio.Texto("perfil_egreso", "id=999&tipo=1&clave=52200")
+                + Servicio.Texto("Vinculacion", "id=999&tipo=1&clave=52200") + Servicio.Texto("Objetivo", "id=999&tipo=1&clave=52200"));
         }
 
         [Fact]
@@ -60,6 +63,10 @@ namespace Portal_Institucional.Tests
             string[] niveles = Regex.Matches(html, "class='titulo_serv'><b>([^<]*)</b>").Select(m => m.Groups[1].Value).ToArray();
             Assert.Equal(new[] { "Nivel Principiante", "Nivel Intermedio", "Nivel Avanzado", "OPTATIVAS" }, niveles);
             Assert.Contains("<a href='/oferta/Cartas_Descriptivas.html?507'>T&#243;picos Selectos</a>", html.Substring(html.IndexOf("OPTATIVAS")));
+            // A subject whose name stands inside an earlier one's is listed too.
+            string principiante = html.Substring(0, html.IndexOf("Nivel Intermedio"));
+            Assert.Contains("<td>Introducci&#243;n a la Programaci&#243;n I</td>", principiante);
+            Assert.Contains(">Programaci&#243;n I</a></td>", principiante);
         }
 
         [Fact]
@@ -85,22 +92,29 @@ namespace Portal_Institucional.Tests
             string cuenta = Servicio.Texto("Contacto_cuenta_servicio", "cuenta=posgradocs");
             Assert.Contains("<span class='texto9'>Posgrado en Ciencias Sociales</span>", cuenta);
             Assert.Contains("href='https://instagram.example/posgradocs'", cuenta);
+            // Nothing found answers empty.
+            Assert.Equal("", Servicio.Texto("Contacto", "id=99999"));
+            Assert.Equal("", Servicio.Texto("Contacto_nombre", "nombre=11111"));
+            Assert.Equal("<p>", Servicio.Texto("Contacto_cuenta_servicio", "cuenta=nadie"));
         }
 
         [Fact]
         public void Inscripciones_por_bloque_publicado()
         {
             string nuevo = Servicio.Texto("Consulta_inscripciones", "id=1&nivel=20001&tipo=N");
-            Assert.Equal(new[] { "1/11/2027 12:00:00 AM,1/12/2027 12:00:00 AM,", "1/1/1900 9:00:00 AM,1/1/1900 2:30:00 PM,", "G1,G2,", "A,M,", "L,R,", "" }, nuevo.Split('&'));
+            Assert.Equal(new[] { "1/11/2027 12:00:00 AM,1/12/2027 12:00:00 AM,", "1/1/1900 9:00:00 AM,1/1/1900 2:30:00 PM,", "G1,Bloque 2,", "A,M,", "L,R,", "" }, nuevo.Split('&'));
             Assert.Contains("&AV1,AV2,&75.00,40.00,&85.50,70.00,&", Servicio.Texto("Consulta_inscripciones", "id=1&nivel=20002&tipo=R"));
             Assert.Equal("&&&&&", Servicio.Texto("Consulta_inscripciones", "id=1&nivel=20003&tipo=N"));
+            Assert.Equal("", Servicio.Texto("Consulta_inscripciones", "id=1&nivel=99999&tipo=N"));
+            Assert.Equal("", Servicio.Texto("Consulta_inscripciones", "id=1&nivel=99999&tipo=R"));
             // A matrícula that is no number leaves the statement incomplete: the server's error reaches the
             // code as a SqlException, and the code answers empty.
             Assert.Equal("", Servicio.Texto("Consulta_inscripciones", "id=1&nivel=abc&tipo=N"));
 
             string bloque = Servicio.Texto("get_inscripciones_conecta", "id_periodo=456&matricula=20002");
-            Assert.Contains("Grupo: G2. Tu inscripción será el 12 de Enero a las 2:30 PM", bloque);
-            Assert.Contains("<label style='font-size: 18px;font-weight: 800;'>Ene.</label>", bloque);
+            Assert.Contains("Grupo: Bloque 2. Tu inscripción será el 12 de Enero a las 2:30 PM", bloque);
+            Assert.Contains("<label style='font-size: 30px;'>12</label><br><label style='font-size: 18px;font-weight: 800;'>Ene.</label>", bloque);
+            Assert.Equal("", Servicio.Texto("get_inscripciones_conecta", "id_periodo=456&matricula=99999"));
         }
 
         [Fact]

@@ -34,15 +34,16 @@ namespace Portal_Institucional.Tests
         }
 
         [Fact]
-        public void Comparte_vencidas_no_filtra_el_fin_de_publicacion_y_muestra_la_imagen_y_la_hora()
+        public void Comparte_vencidas_da_lo_que_ya_termino_su_publicacion_con_la_imagen_y_la_hora()
         {
             string html = Servicio.Filas("Comparte_vencidas", "tipo=Eventos&subtipo=Acad%C3%A9mico&idioma=en");
-            Assert.Equal(new[] { "103", "101" }, Ids(html));
+            Assert.Equal(new[] { "103" }, Ids(html));
             Assert.Contains("Coloquio 2020 (EN)", html);
             Assert.Contains("src='https://repositorio.portal.example/bitstream/handle/123456789/103/cartel.jpg'", html);
 
             string eventos = Servicio.Filas("Comparte_vencidas", "tipo=Eventos&subtipo=TODOS&" + Espanol);
             Assert.Contains("15 diciembre 2026<br>10:00 - 12:30<br>Auditorio", eventos);
+            Assert.Equal(new[] { "108", "103" }, Ids(eventos));
             Assert.Contains("12 diciembre 2026<br>10:00<br>Auditorio", eventos);
         }
 
@@ -52,6 +53,8 @@ namespace Portal_Institucional.Tests
             string deportes = Servicio.Filas("Comparte_historico", "tipo=Noticias&subtipo=Deportes&idioma=en");
             Assert.Equal(new[] { "232", "231" }, Ids(deportes));
             Assert.Contains("15 December 2026<br>10:00 - 12:30<br>", deportes);
+            // The calendar entry keeps the minutes.
+            Assert.Contains("buildICSEntry(\"2026-12-15T10:00-07:00\", \"2026-12-15T12:30-07:00\"", deportes);
             Assert.Equal(new[] { "233", "232", "231" }, Ids(Servicio.Filas("Comparte_historico", "tipo=Noticias&subtipo=TODOS&" + Espanol)));
         }
 
@@ -90,7 +93,7 @@ namespace Portal_Institucional.Tests
         public void Avisos_de_Conecta_solo_los_de_Conecta_entre_los_diez_que_da_Solr()
         {
             string html = Servicio.Texto("Avisos_Conecta");
-            // Solr answers its default ten rows; Aviso 05 and Aviso 10 are for the portal only.
+            // Solr answers its default ten rows; Aviso 05 names no portal and Aviso 10 is for the portal only.
             Assert.Equal(new[] { "01", "02", "03", "04", "06", "07", "08", "09" }, Regex.Matches(html, @"<div id='Aviso (\d+)'").Select(m => m.Groups[1].Value));
             Assert.Contains("<a href='https://campus.example/avisos/241'", html);
             Assert.Contains("<a href='https://repositorio.example/bitstream/handle/123456789/242/aviso242.pdf'", html);

@@ -21,9 +21,11 @@ namespace Portal_Institucional.Tests
         public void Agenda_da_los_eventos_en_publicacion_y_filtra_por_subtipo()
         {
             string[] todos = Registros(Servicio.Json("AgendaPRIVORIX", "tipos=todos")[0][0].GetString(), '#');
-            Assert.Equal(new[] { "Congreso de Investigación", "Concierto de otoño" }, todos.Select(r => r.Split('?')[5]));
+            Assert.Equal(new[] { "Congreso de Investigación", "Concierto de otoño", "¿Taller abierto&quest;" }, todos.Select(r => r.Split('?')[5]));
             string[] campos = todos[0].Split('?');
             Assert.Equal(new[] { "Auditorio central", "1", "https://campus.example/agenda/img1.jpg", "https://campus.example/agenda/1" }, campos.Skip(7));
+            // An event without image or subtype; '?' and '#' in its texts don't split it.
+            Assert.Equal(new[] { "Cupo &num;1: veinte personas", "Sala 2", "5", "", "https://campus.example/agenda/5" }, todos[2].Split('?').Skip(6));
 
             string congreso = Servicio.Json("AgendaPRIVORIX", "tipos=Congreso")[0][0].GetString();
             Assert.Equal(new[] { "1" }, Registros(congreso, '#').Select(r => r.Split('?')[8]));
@@ -34,7 +36,7 @@ namespace Portal_Institucional.Tests
         public void Agenda_de_Conecta_incluye_los_futuros_y_deja_fuera_los_vencidos()
         {
             string titulos = Servicio.Texto("AgendaPRIVORIXConectaTitulos");
-            Assert.Equal(new[] { "1", "2", "4" }, Regex.Matches(titulos, @"setdatosagenda\((\d+), ").Select(m => m.Groups[1].Value));
+            Assert.Equal(new[] { "1", "2", "4", "5" }, Regex.Matches(titulos, @"setdatosagenda\((\d+), ").Select(m => m.Groups[1].Value));
             Assert.Contains(">Feria futura</a>", titulos);
 
             string cultural = Servicio.Texto("AgendaPRIVORIXConecta", "tipos=Cultural");
@@ -71,19 +73,21 @@ namespace Portal_Institucional.Tests
         {
             string libres = Servicio.Filas("Bases_de_datos_privorix_libres");
             Assert.Contains("<span class='texto5'>Repositorio de tesis &amp; datos</span>", libres);
-            Assert.Contains("<span>Tesis &lt;de&gt; la regi&#243;n</span>", libres);
+            Assert.Contains("<span>Tesis &lt;de&gt; la regi&#243;n &#91;1990-2024&#93;</span>", libres);
 
-            // Active journals only, four to a row; the area is the last lookup value.
+            // Active journals only, four to a row, by any of their areas.
             JsonElement revistas = Servicio.Json("Bases_de_datos_privorix_revistas", "area=todos");
             Assert.Equal(2, revistas.GetArrayLength());
             Assert.Equal(4, Regex.Matches(revistas[0][0].GetString(), "class='texto5'").Count);
             Assert.DoesNotContain("Suspendida", revistas.ToString());
             string humanidades = Servicio.Filas("Bases_de_datos_privorix_revistas", "area=Humanidades");
             Assert.Equal(new[] { "Historia Hoy", "Letras del Norte" }, Regex.Matches(humanidades, "class='texto5'>([^<]*)<").Select(m => m.Groups[1].Value));
+            Assert.Equal(5, Regex.Matches(Servicio.Filas("Bases_de_datos_privorix_revistas", "area=General"), "class='texto5'").Count);
 
             string textos = Servicio.Filas("Bases_de_datos_privorix_libros", "area=Texto");
             Assert.Equal(new[] { "C&#225;lculo diferencial", "&#193;lgebra lineal" }, Regex.Matches(textos, "class='texto5'>([^<]*)<").Select(m => m.Groups[1].Value));
             Assert.Contains("<span>978-0-00-000001-1</span>", textos);
+            Assert.Contains("class='texto5'>&#193;lgebra lineal<", Servicio.Filas("Bases_de_datos_privorix_libros", "area=Consulta"));
             Assert.Equal(0, Servicio.Json("Bases_de_datos_privorix_libros", "area=Ninguno").GetArrayLength());
 
             Assert.Contains("revistas_periodicos.html?Humanidades'>Humanidades</a>", Servicio.Texto("get_area_de_conocimiento"));

@@ -30,8 +30,8 @@ namespace Portal_Institucional.Tests
         public void Proyectos_por_financiamiento()
         {
             Assert.Equal(new[] { "Agua y energía en zonas áridas", "Biotecnología de cultivos" }, Servicio.Tabla("Proyectos", "param=fe").Select(p => p[0]));
-            // Without funding and in process, or concluded this year.
-            Assert.Equal(new[] { "Historia oral de la región", "Modelos de aprendizaje" }, Servicio.Tabla("Proyectos", "param=sf").Select(p => p[0]).OrderBy(n => n));
+            // Without funding, in process or concluded this year: the internally funded one concluded this year is not.
+            Assert.Equal(new[] { "Historia oral de la región" }, Servicio.Tabla("Proyectos", "param=sf").Select(p => p[0]));
             string[][] todos = Servicio.Tabla("Proyectos", "param=todos");
             Assert.Equal(5, todos.Length);
             string[] historia = todos.Single(p => p[0] == "Historia oral de la región");
@@ -43,7 +43,7 @@ namespace Portal_Institucional.Tests
         [Fact]
         public void Numero_de_proyectos_financiados_y_sin_financiamiento()
         {
-            Assert.Equal("2,2", Servicio.Texto("Numero_proyectos"));
+            Assert.Equal("2,1", Servicio.Texto("Numero_proyectos"));
         }
 
         [Fact]
@@ -59,6 +59,8 @@ namespace Portal_Institucional.Tests
         public void Concierto_da_los_boletos_disponibles()
         {
             Assert.Contains("font-weight:800;'>80</td>", Servicio.Texto("concierto", "cantidad=200&cantidad2=0"));
+            // No counter above cantidad2: none taken.
+            Assert.Contains("font-weight:800;'>200</td>", Servicio.Texto("concierto", "cantidad=200&cantidad2=1000"));
         }
 
         [Fact]

@@ -84,7 +84,7 @@ namespace Portal_Institucional.Tests
             Assert.Equal("VICERRECTORÍA ACADÉMICA", padres[5]);
 
             string detalle = Servicio.Texto("Directorio_Dependencias_Detalle", "ID=5");
-            Assert.Equal(new[] { "Edificio D", "3100", "ANA RAMOS DÍAZ" }, Grupos(detalle, "<td>([^<]+)</td>"));
+            Assert.Equal(new[] { "Edificio D", "3100", "ANA RAMOS D&#205;AZ" }, Grupos(detalle, "<td>([^<]+)</td>"));
 
             string[][] personas = Servicio.Tabla("Directorio_Personas");
             Assert.Equal(5, personas.Length);

@@ -77,20 +77,20 @@ namespace Portal_Institucional
                         datos_estudiante[0] += date;
                         datos_estudiante[0] += "?";
 
-                        datos_estudiante[0] += item["Title"];
+                        datos_estudiante[0] += SinSeparadores(item["Title"]);
                         datos_estudiante[0] += "?";
 
-                        datos_estudiante[0] += item["Descripcion"];
+                        datos_estudiante[0] += SinSeparadores(item["Descripcion"]);
                         datos_estudiante[0] += "?";
 
-                        datos_estudiante[0] += item["Lugar"];
+                        datos_estudiante[0] += SinSeparadores(item["Lugar"]);
                         datos_estudiante[0] += "?";
 
                         datos_estudiante[0] += item.Id;
                         datos_estudiante[0] += "?";
 
-                        img = item["imagen"].ToString();
-                        img = img.Substring(1, img.Length - 2);
+                        img = Convert.ToString(item["imagen"]);
+                        img = img.Length < 2 ? "" : img.Substring(1, img.Length - 2);
                         datos_estudiante[0] += img;
                         datos_estudiante[0] += "?";
                         datos_estudiante[0] += item["Url"];
@@ -101,7 +101,8 @@ namespace Portal_Institucional
                     {
                         var subtipos = (Microsoft.SharePoint.Client.FieldLookupValue[])item["Subtipodeevento"];
 
-                        foreach (var lv in subtipos)
+                        subt = "";
+                        foreach (var lv in subtipos ?? new Microsoft.SharePoint.Client.FieldLookupValue[0])
                         {
                             subt += lv.LookupValue;
                             subt += ",";
@@ -121,20 +122,20 @@ namespace Portal_Institucional
                             datos_estudiante[0] += date;
                             datos_estudiante[0] += "?";
 
-                            datos_estudiante[0] += item["Title"];
+                            datos_estudiante[0] += SinSeparadores(item["Title"]);
                             datos_estudiante[0] += "?";
 
-                            datos_estudiante[0] += item["Descripcion"];
+                            datos_estudiante[0] += SinSeparadores(item["Descripcion"]);
                             datos_estudiante[0] += "?";
 
-                            datos_estudiante[0] += item["Lugar"];
+                            datos_estudiante[0] += SinSeparadores(item["Lugar"]);
                             datos_estudiante[0] += "?";
 
                             datos_estudiante[0] += item.Id;
                             datos_estudiante[0] += "?";
 
-                            img = item["imagen"].ToString();
-                            img = img.Substring(1, img.Length - 2);
+                            img = Convert.ToString(item["imagen"]);
+                            img = img.Length < 2 ? "" : img.Substring(1, img.Length - 2);
                             datos_estudiante[0] += img;
                             datos_estudiante[0] += "?";
                             datos_estudiante[0] += item["Url"];
@@ -325,13 +326,13 @@ namespace Portal_Institucional
                         datos_estudiante[0] += date;
                         datos_estudiante[0] += "?";
 
-                        datos_estudiante[0] += item["Title"];
+                        datos_estudiante[0] += SinSeparadores(item["Title"]);
                         datos_estudiante[0] += "?";
 
-                        datos_estudiante[0] += item["Descripcion"];
+                        datos_estudiante[0] += SinSeparadores(item["Descripcion"]);
                         datos_estudiante[0] += "?";
 
-                        datos_estudiante[0] += item["Lugar"];
+                        datos_estudiante[0] += SinSeparadores(item["Lugar"]);
                         datos_estudiante[0] += "?";
 
                         datos_estudiante[0] += item.Id;
@@ -347,7 +348,8 @@ namespace Portal_Institucional
                     {
                         var subtipos = (Microsoft.SharePoint.Client.FieldLookupValue[])item["Subtipodeconvocatoria"];
 
-                        foreach(var lv in subtipos)
+                        subt = "";
+                        foreach(var lv in subtipos ?? new Microsoft.SharePoint.Client.FieldLookupValue[0])
                         {
                             subt += lv.LookupValue;
                             subt += ",";
@@ -367,13 +369,13 @@ namespace Portal_Institucional
                             datos_estudiante[0] += date;
                             datos_estudiante[0] += "?";
 
-                            datos_estudiante[0] += item["Title"];
+                            datos_estudiante[0] += SinSeparadores(item["Title"]);
                             datos_estudiante[0] += "?";
 
-                            datos_estudiante[0] += item["Descripcion"];
+                            datos_estudiante[0] += SinSeparadores(item["Descripcion"]);
                             datos_estudiante[0] += "?";
 
-                            datos_estudiante[0] += item["Lugar"];
+                            datos_estudiante[0] += SinSeparadores(item["Lugar"]);
                             datos_estudiante[0] += "?";
 
                             datos_estudiante[0] += item.Id;
@@ -451,7 +453,7 @@ namespace Portal_Institucional
                     var subt = "";
                     var subtipos = (Microsoft.SharePoint.Client.FieldLookupValue[])item["Subtipodeevento"];
 
-                    foreach (var lv in subtipos)
+                    foreach (var lv in subtipos ?? new Microsoft.SharePoint.Client.FieldLookupValue[0])
                     {
                         subt += lv.LookupValue;
                         subt += ",";
@@ -644,7 +646,7 @@ namespace Portal_Institucional
                     var subt = "";
                     var subtipos = (Microsoft.SharePoint.Client.FieldLookupValue[])item["Subtipodeevento"];
 
-                    foreach (var lv in subtipos)
+                    foreach (var lv in subtipos ?? new Microsoft.SharePoint.Client.FieldLookupValue[0])
                     {
                         subt += lv.LookupValue;
                         subt += ",";
@@ -676,6 +678,12 @@ namespace Portal_Institucional
             }
 
             return datos_convocatorias;
+        }
+
+        // '?' separa los campos y '#' los registros de la agenda y las convocatorias: en un texto van como referencias HTML.
+        private static string SinSeparadores(object valor)
+        {
+            return Convert.ToString(valor).Replace("?", "&quest;").Replace("#", "&num;");
         }
     }
 }

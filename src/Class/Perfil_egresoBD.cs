@@ -70,6 +70,10 @@ namespace Portal_Institucional.Class
                 SqlCommand cmdTipos = new SqlCommand(consulta_sql, ConexionActiva);
                 cmdTipos.Parameters.AddWithValue("@id", ID);
                 new SqlDataAdapter(cmdTipos).Fill(Ds_Tipos);
+                if (Ds_Tipos.Tables[0].Rows.Count == 0)
+                {
+                    return losTipos;
+                }
                 elTipo = new Perfil_egreso();
                 if (Ds_Tipos.Tables[0].Rows[0]["egreso"].ToString() == "")
                 {
@@ -154,6 +158,10 @@ namespace Portal_Institucional.Class
             {
                 TerminarConexion();
                 losTipos = new List<Perfil_egreso>();
+            }
+            finally
+            {
+                TerminarConexion();
             }
             return losTipos;
         }

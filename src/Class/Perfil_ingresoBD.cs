@@ -69,6 +69,10 @@ namespace Portal_Institucional.Class
                 SqlCommand cmdTipos = new SqlCommand(consulta_sql, ConexionActiva);
                 cmdTipos.Parameters.AddWithValue("@id", ID);
                 new SqlDataAdapter(cmdTipos).Fill(Ds_Tipos);
+                if (Ds_Tipos.Tables[0].Rows.Count == 0)
+                {
+                    return losTipos;
+                }
                 elTipo = new Perfil_ingreso();
                 if (Ds_Tipos.Tables[0].Rows[0]["ingreso"].ToString() == "")
                     {
@@ -137,6 +141,10 @@ namespace Portal_Institucional.Class
             {
                 TerminarConexion();
                 losTipos = new List<Perfil_ingreso>();
+            }
+            finally
+            {
+                TerminarConexion();
             }
             return losTipos;
         }

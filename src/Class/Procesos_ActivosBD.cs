@@ -58,6 +58,10 @@ namespace Portal_Institucional.Class
                 TerminarConexion();
                 losTipos = new List<Procesos_Activos>();
             }
+            finally
+            {
+                TerminarConexion();
+            }
             return losTipos;
         }
     }

@@ -215,7 +215,7 @@ namespace Portal_Institucional.Class
                     pub = new Productos_Posgrado();
                     
 
-                    if (banan.Contains(fila["nombre_proyecto"].ToString()))
+                    if (("," + banan).Contains("," + fila["nombre_proyecto"].ToString() + ","))
                     {
 
                     }else
@@ -225,7 +225,7 @@ namespace Portal_Institucional.Class
                         pub.Estudiante= fila["nombre_completo"].ToString();
                         pub.Director = fila["DIRECTOR"].ToString();
                         pub.Programa = fila["DESC_PROGRAMA"].ToString();
-                        pub.Uri = "<a href='" + fila["URI"].ToString() + "'>Ver</a>";                    
+                        pub.Uri = "<a href='" + System.Net.WebUtility.HtmlEncode(fila["URI"].ToString()) + "'>Ver</a>";                    
                         listap.Add(pub);
                         banan += fila["nombre_proyecto"].ToString();
                         banan += ",";

@@ -75,6 +75,10 @@ namespace Portal_Institucional.Class
             catch (SqlException)
             {
             }
+            finally
+            {
+                TerminarConexion();
+            }
 
 
 

@@ -66,6 +66,10 @@ namespace Portal_Institucional.Class
                 TerminarConexion();
                 listaproyecto = new List<prueba_materias>();
             }
+            finally
+            {
+                TerminarConexion();
+            }
 
 
             return listaproyecto;

@@ -139,6 +139,7 @@ namespace Portal_Institucional
                         if (nodo.Name == "doc")
                         {
                             Evento obj = new Evento();
+                            id = ""; nombre = "";
                             foreach (XmlNode hijos in nodo.ChildNodes)
                             {
                                 switch (hijos.Attributes[0].Value)
@@ -218,7 +219,7 @@ namespace Portal_Institucional
             string años = "";
             DateTime fecha = DateTime.Now;
             XmlDocument xDoc = new XmlDocument(); //Instanciamos el objeto XMLDocument
-            xDoc.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorio"] + "/solr/search/select?q=*%3A*&fq=handle%3A%22123456789%2F" + handle + "%22&wt=XML&indent=true");
+            xDoc.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorio"] + "/solr/search/select?q=*%3A*&fq=handle%3A%22123456789%2F" + EscaparSolr(handle) + "%22&wt=XML&indent=true");
             handle = handle + "/123456789/" + handle;
             XmlElement root = xDoc.DocumentElement;
             //Recorremos los nodos del elemento principal del documento
@@ -353,6 +354,7 @@ namespace Portal_Institucional
                         if (nodo.Name == "doc")
                         {
                             Evento obj = new Evento();
+                            id = ""; nombre = "";
                             foreach (XmlNode hijos in nodo.ChildNodes)
                             {
                                 switch (hijos.Attributes[0].Value)
@@ -419,7 +421,7 @@ namespace Portal_Institucional
             System.Globalization.CultureInfo inglesa = new System.Globalization.CultureInfo("en-US");
             foreach (var item in ordenado)
             {
-                if (item.filtro.Contains("Conecta móvil docentes") || item.filtro.Contains("Conecta alumnos") || item.filtro.Contains("Conecta administrativos") || item.filtro.Contains("Conecta docentes"))
+                if (item.filtro != null && (item.filtro.Contains("Conecta móvil docentes") || item.filtro.Contains("Conecta alumnos") || item.filtro.Contains("Conecta administrativos") || item.filtro.Contains("Conecta docentes")))
                 {
 
                 }
@@ -510,6 +512,7 @@ namespace Portal_Institucional
                         if (nodo.Name == "doc")
                         {
                             Evento obj = new Evento();
+                            id = ""; nombre = "";
                             foreach (XmlNode hijos in nodo.ChildNodes)
                             {
                                 switch (hijos.Attributes[0].Value)

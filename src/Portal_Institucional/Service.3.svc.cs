@@ -120,7 +120,7 @@ namespace Portal_Institucional
                     Microsoft.SharePoint.Client.FieldLookupValue[] tcols = (Microsoft.SharePoint.Client.FieldLookupValue[])oListItem["AreadeConocimiento"];
                     foreach (Microsoft.SharePoint.Client.FieldLookupValue tspf in tcols)
                     {
-                        areas = tspf.LookupValue;
+                        if (tspf.LookupValue.Contains(area)) areas = tspf.LookupValue;
                     }
                     if (oListItem["field_7"].ToString() == "Activo" && areas.Contains(area))
                     {
@@ -308,7 +308,7 @@ namespace Portal_Institucional
                     Microsoft.SharePoint.Client.FieldLookupValue[] tcols = (Microsoft.SharePoint.Client.FieldLookupValue[])oListItem["Tipolibro"];
                     foreach (Microsoft.SharePoint.Client.FieldLookupValue tspf in tcols)
                     {
-                        areas = tspf.LookupValue;
+                        if (tspf.LookupValue.Contains(area)) areas = tspf.LookupValue;
                     }
                     if (areas.Contains(area))
                     {
@@ -520,7 +520,7 @@ namespace Portal_Institucional
 
         private static string CodificarHtml(object valor)
         {
-            return WebUtility.HtmlEncode(Convert.ToString(valor));
+            return WebUtility.HtmlEncode(Convert.ToString(valor)).Replace("[", "&#91;").Replace("]", "&#93;");
         }
 
     }

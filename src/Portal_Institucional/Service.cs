@@ -12,7 +12,8 @@ namespace Portal_Institucional
         public string imagen (string id)
         {
             string Resultado = "";
-            
+            string guid = "";
+            MySqlConnection conexion_llamador = conn;
             try
             {
                 conn = new MySqlConnection(connectionString);
@@ -30,7 +31,7 @@ namespace Portal_Institucional
                     da.Fill(ds);
                     foreach (DataRow row in ds.Tables[0].Rows)
                     {
-                        id = row["guid"].ToString();
+                        guid = row["guid"].ToString();
                     }
                     CloseConnection();
                 }
@@ -40,8 +41,8 @@ namespace Portal_Institucional
                 Resultado = ex.Message;
                 CloseConnection();
             }
-
-            return id;
+            conn = conexion_llamador;
+            return guid;
         }
         public string Portada(string idioma)
         {
@@ -216,7 +217,7 @@ namespace Portal_Institucional
                                     </div>";
                             }
                         }
-                        else
+                        else if (cont < 3)
                         {
                             Resultado += @"
                                     <div class='card'>
@@ -278,7 +279,7 @@ namespace Portal_Institucional
                                     </div>";
                             }
                         }
-                        else
+                        else if (cont >= 3)
                         {
                             Resultado += @"
                                     <div class='card'>

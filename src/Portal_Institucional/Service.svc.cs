@@ -202,7 +202,7 @@ namespace Portal_Institucional
                             string situacion = MMM[l];
                             string[] arsene = situacion.Split('$');
                             string palabra = arsene[2].ToString();
-                            if (palabra.Contains(r.ToString()) && estimado1[mm]== cose1[k-1])
+                            if (palabra == r.ToString() && estimado1[mm]== cose1[k-1])
                             {
                                 string Slotta2 = arsene[0];
                                 string[] FFF = Slotta2.Split('/');
@@ -269,7 +269,7 @@ namespace Portal_Institucional
                 if (datos.Nivel.Contains("Principiante") && datos.Tipo_Materia.Contains("OBLIGATORIA"))
                 {
 
-                    if (principiante.Contains(datos.Nombre))
+                    if (("&" + principiante).Contains("&" + datos.Nombre + "$"))
                     {
                         continue;
                     }

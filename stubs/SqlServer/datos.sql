@@ -70,7 +70,7 @@ INSERT INTO cesc.MATERIAS_CE VALUES
  (1, 'CS', 101, 21, 'Teoría Social Clásica', 8, 1), (2, 'CS', 102, 21, 'Metodología de la Investigación', 8, 1),
  (3, 'CS', 201, 21, 'Seminario de Tesis', 8, 1), (4, 'CS', 202, 21, 'Estudios Regionales', 6, 1),
  (5, 'IC', 1101, 9, 'Programación I', 8, 2), (6, 'IC', 1102, 9, 'Estructuras de Datos', 8, 2),
- (7, 'IC', 2101, 9, 'Ingeniería de Requisitos', 6, 2);
+ (7, 'IC', 2101, 9, 'Ingeniería de Requisitos', 6, 2), (8, 'IC', 1001, 9, 'Introducción a la Programación I', 6, 2);
 INSERT INTO cesc.ENC_CARTAS_DESCRIPTIVAS_CE (ID_CARTA_DESCRIPTIVA, ID_DEPARTAMENTO, ID_PROGRAMA, ID_MATERIA, ID_ESTATUS, CONDICIONES_NUM_DESEABLE,
   CREDITOS, HORAS_TEORIA, HORAS_PRACTICA, CONDICIONES_LABORATORIO, CLAVE_MATERIA, NOMBRE_MATERIA, CARACTER, INSTITUTO, NIVEL, MODALIDAD, NIVEL_ESTUDIO, TIPO,
   ANTECEDENTES_CONOCIMIENTOS, ANTECEDENTES_HABILIDADES, ANTECEDENTES_ACTITUDES_VALORES, PROPOSITOS_GENERALES, COMPROMISOS_CONOCIMIENTOS,
@@ -92,7 +92,8 @@ INSERT INTO cesc.DET_DISENO_CURRICULAR_MATERIAS_CE VALUES
  (100, 1, 501, 3, 'Obligatoria', NULL, 1), (100, 2, 502, 2, 'Obligatoria', NULL, 1), (100, 4, NULL, 1, 'Optativa', NULL, 2),
  (100, 3, 503, 2, 'Obligatoria', NULL, 2),
  (200, 5, 505, NULL, 'OBLIGATORIA', 'Principiante', 1), (200, 6, 506, NULL, 'OBLIGATORIA', 'Intermedio', 3),
- (200, 7, NULL, NULL, 'OBLIGATORIA', 'Avanzado', 5), (200, NULL, 507, NULL, NULL, 'Avanzado', 6);
+ (200, 7, NULL, NULL, 'OBLIGATORIA', 'Avanzado', 5), (200, NULL, 507, NULL, NULL, 'Avanzado', 6),
+ (200, 8, NULL, NULL, 'OBLIGATORIA', 'Principiante', 1);
 
 -- Contacts (poa, SIANA, sii, cesc)
 INSERT INTO sii.DIRECCIONES_UBICS_SII VALUES (1, 'Av. Universidad 100', 'Centro'), (2, 'Calle 5 de Febrero 818', 'Centro Sur');
@@ -127,7 +128,7 @@ INSERT INTO cesc.DET_ALUMNOS_CE VALUES (20001, 1, 'L', 456, NULL, 'Vigente'), (2
 INSERT INTO cesc.CFG_INSCRIPCION_AVANCE_CE VALUES (1, true, 456, 1, 'N'), (2, true, 456, 1, 'R'), (3, false, 456, 2, 'N');
 INSERT INTO cesc.DET_INSCRIPCION_AVANCE_CE VALUES
  (1, '2027-01-11', '1900-01-01 09:00', 'G1', 'A', 'L', NULL, NULL),
- (1, '2027-01-12', '1900-01-01 14:30', 'G2', 'M', 'R', NULL, NULL),
+ (1, '2027-01-12', '1900-01-01 14:30', 'Bloque 2', 'M', 'R', NULL, NULL),
  (2, '2027-01-13', '1900-01-01 10:00', 'AV1', NULL, NULL, 75, 85.5),
  (2, '2027-01-14', '1900-01-01 10:00', 'AV2', NULL, NULL, 40, 70);
 
@@ -228,10 +229,10 @@ INSERT INTO rpi.PRODUCTOS_RPI VALUES
  (12, 2, NULL, 'Diseño en el desierto', '2023-03-01', 'https://editorial.example/diseno', false),
  (13, 2, NULL, 'Manual de campo', '2019-01-01', NULL, false),
  (14, 3, NULL, 'Vivienda y migración', '2022-04-01', 'https://otro.example/cap14', false),
- (15, 3, NULL, 'Color y territorio', '2021-05-01', 'https://otro.example/cap15', false);
+ (15, 3, NULL, 'Color y territorio', '2021-05-01', 'http://cathi.universidad.example/20.500.12345/80', false);
 INSERT INTO rpi.DET_PRODUCTOS_RPI VALUES (1, 1001, NULL), (1, NULL, 'Carlos Ibarra'), (2, 1001, NULL), (2, 1003, NULL), (3, 1001, NULL),
  (4, 1001, NULL), (5, 1001, NULL), (6, 1002, NULL), (7, 1001, NULL), (8, 1001, NULL), (9, 1006, NULL), (10, 1006, NULL),
- (11, 1003, NULL), (12, 1006, NULL), (13, 1001, NULL), (14, 1001, NULL), (15, 1006, NULL);
+ (11, 1003, NULL), (12, 1006, NULL), (12, 9999, 'Marta Soto'), (13, 1001, NULL), (14, 1001, NULL), (15, 1006, NULL);
 INSERT INTO pinv.PROY_AREAS_CONOCIMIENTO_PINV VALUES (1), (2), (3), (4);
 INSERT INTO pinv.DIST_HORAS_INVESTIGACION_PINV VALUES (1, 1001), (4, 1001), (3, 1003);
 INSERT INTO cesc.MATERIAS_NIVEL_ESTUDIO_CE VALUES (1, 2), (2, 2), (5, 1);

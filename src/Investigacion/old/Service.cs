@@ -55,19 +55,23 @@ namespace Portal_Institucional
             string fo_ = "";
             CedulaBD cedula = new CedulaBD();
             informacion = cedula.Obtener_Cedula(ID);
+            if (informacion.Count == 0)
+            {
+                return cadena;
+            }
 
             TextInfo Mayus = new CultureInfo("en-US", false).TextInfo;
 
             foreach (var c in informacion)
             {
-                informacion_personal[0] = c.NOMBRE;
-                informacion_personal[1] = c.APELLIDO_PATERNO;
-                informacion_personal[2] = c.APELLIDO_MATERNO;
-                informacion_personal[3] = c.INSTITUTO;
-                informacion_personal[4] = c.DEPARTAMENTO;
+                informacion_personal[0] = CodificarHtml(c.NOMBRE);
+                informacion_personal[1] = CodificarHtml(c.APELLIDO_PATERNO);
+                informacion_personal[2] = CodificarHtml(c.APELLIDO_MATERNO);
+                informacion_personal[3] = CodificarHtml(c.INSTITUTO);
+                informacion_personal[4] = CodificarHtml(c.DEPARTAMENTO);
                 informacion_personal[5] = c.CA;
-                informacion_personal[6] = c.ORCID;
-                informacion_personal[7] = c.SNI;
+                informacion_personal[6] = CodificarHtml(c.ORCID);
+                informacion_personal[7] = CodificarHtml(c.SNI);
                 informacion_personal[8] = c.PERFIL_PRODEP;
                 informacion_personal[9] = c.ULTIMO_GRADO;
                 informacion_personal[10] = c.EXTENSION;
@@ -835,13 +839,13 @@ namespace Portal_Institucional
                 }
                 if (imagen[1].Contains("no encontrado"))
                 {
-                    resultado += "<a href='https://www.portal.example/tiendaoficial/detalle.html?" + idep + ", "+ ID + "'><img src='https://www.guarconsa.com/assets/images/image-not-found.png' class='img_tienda'></a><br><a href='https://www.portal.example/tiendaoficial/detalle.html?" + idep + ", " + ID + "'>" + nom_producto[0] + "</a>";
+                    resultado += "<a href='https://www.portal.example/tiendaoficial/detalle.html?" + idep + ", "+ CodificarHtml(ID) + "'><img src='https://www.guarconsa.com/assets/images/image-not-found.png' class='img_tienda'></a><br><a href='https://www.portal.example/tiendaoficial/detalle.html?" + idep + ", " + CodificarHtml(ID) + "'>" + nom_producto[0] + "</a>";
                 }
                 else
                 {
                     string i1 = imagen[1];
                     string[] imagen1 = i1.Split('\\');
-                    resultado += "<a href='https://www.portal.example/tiendaoficial/detalle.html?" + idep + ", " + ID + "'><img src='https://imagenes.example/tienda/" + imagen1[3] + "/" + imagen1[4] + "/" + imagen1[5] + "' class='img_tienda'></a><br><a href='https://www.portal.example/tiendaoficial/detalle.html?" + idep + ", " + ID + "'>" + nom_producto[0] + "</a>";
+                    resultado += "<a href='https://www.portal.example/tiendaoficial/detalle.html?" + idep + ", " + CodificarHtml(ID) + "'><img src='https://imagenes.example/tienda/" + imagen1[3] + "/" + imagen1[4] + "/" + imagen1[5] + "' class='img_tienda'></a><br><a href='https://www.portal.example/tiendaoficial/detalle.html?" + idep + ", " + CodificarHtml(ID) + "'>" + nom_producto[0] + "</a>";
                 }
                 resultado += "</div>";
             }

@@ -361,6 +361,10 @@ namespace Portal_Institucional.Class
                 string PRODUCCION_ARTISTICA = "";
 
                 ds = ob.ObtenerDatosDS(sql);
+                if (ds.Tables[0].Rows.Count == 0)
+                {
+                    return cs;
+                }
                 
  
                 foreach (DataRow item in ds.Tables[0].Rows)
@@ -742,6 +746,10 @@ namespace Portal_Institucional.Class
             {
                 TerminarConexion();
                 cs = new List<Cedula>();
+            }
+            finally
+            {
+                TerminarConexion();
             }
 
             return cs;

@@ -265,6 +265,10 @@ namespace Portal_Institucional.Class
 
                 informacion = new List<Informacion_General>();
             }
+            finally
+            {
+                TerminarConexion();
+            }
 
             return informacion;
         }

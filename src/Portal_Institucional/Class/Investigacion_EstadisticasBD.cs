@@ -135,6 +135,10 @@ namespace Portal_Institucional.Class
 
                 respuesta = new List<Investigacion_Estadisticas>();
             }
+            finally
+            {
+                TerminarConexion();
+            }
 
             return respuesta;
 

@@ -158,6 +158,11 @@ namespace Portal_Institucional.Class
                                 string comp_nombre = busca_nombre(dataset.Tables[0].Rows[n]["NUM_EMPLEADO"].ToString());
 
                                 dataset2 = _ObtenerDatosSQL2.ObtenerDatosDS(comp_nombre);
+                                if (dataset2.Tables[0].Rows.Count == 0)
+                                {
+                                    Obejt_traer.Autor += myTI.ToTitleCase(myTI.ToLower(dataset.Tables[0].Rows[n]["NOMBRE_EXTERNO"].ToString())) + ", ";
+                                    continue;
+                                }
                                 string nombre = myTI.ToLower(dataset2.Tables[0].Rows[0]["NOMBRE"].ToString());
                                 //Convert YourOldString to lowercase, and then
                                 // convert the first character to uppercase:
@@ -191,6 +196,10 @@ namespace Portal_Institucional.Class
                 TerminarConexion();
 
                 respuesta = new List<Investigacion_Productos>();
+            }
+            finally
+            {
+                TerminarConexion();
             }
 
             return respuesta;

@@ -50,6 +50,11 @@ namespace Portal_Institucional
                 }
                 else
                     datos_concat_ur += "Ciudad Juárez";
+                datos_concat_ur += "&";
+            }
+            if (Datos_contacto.Count == 0)
+            {
+                return salida;
             }
             string[] tel_ext = datos_concat_ur.Split('&');
             CodificarHtml(tel_ext);
@@ -138,6 +143,11 @@ namespace Portal_Institucional
                     datos_concat_ur += "En Ciudad Juárez";
                     ciudad_new = "";
                 }
+                datos_concat_ur += "&";
+            }
+            if (Datos_contacto.Count == 0)
+            {
+                return salida;
             }
             string[] tel_ext = datos_concat_ur.Split('&');
             CodificarHtml(tel_ext);
@@ -418,11 +428,15 @@ namespace Portal_Institucional
                 salida += mes;
                 salida += " a las " + WebUtility.HtmlEncode(hora_[0]) + ":"+ WebUtility.HtmlEncode(hora_[1])+" "+WebUtility.HtmlEncode(fecha2[2]);
             }
-            string[] fecha1 = salida.Split(' ');
-            string dia = fecha1[8];
+            if (Datos.Count == 0)
+            {
+                return salida;
+            }
+            string[] fecha1 = salida.Substring(salida.IndexOf(" será el ")).Split(' ');
+            string dia = fecha1[5];
             string dia_n = dia.Substring(0, 3);
 
-            return "<div class='col-md-12' style='display: flex;margin-bottom: 3%;'><div id='cuadro_azul_fecha' style='text-align: center;padding:2;width: 16%;box-shadow: rgb(0 0 0 / 13%) 0px 1.6px 3.6px 0px, rgb(0 0 0 / 11%) 0px 0.3px 0.9px 0px;margin-right: 4%;background-color: #0078d4;color: white;'><label style='font-size: 30px;'>" + fecha1[6] + "</label><br><label style='font-size: 18px;font-weight: 800;'>"+ dia_n + ".</label></div><b><a href='https://portal-alumnos.example/sites/Inscripciones'><div style='width: 75%;'><label style='font-size: 18px;font-weight: 400;'></label>" + salida + "</div></a></b></div>";
+            return "<div class='col-md-12' style='display: flex;margin-bottom: 3%;'><div id='cuadro_azul_fecha' style='text-align: center;padding:2;width: 16%;box-shadow: rgb(0 0 0 / 13%) 0px 1.6px 3.6px 0px, rgb(0 0 0 / 11%) 0px 0.3px 0.9px 0px;margin-right: 4%;background-color: #0078d4;color: white;'><label style='font-size: 30px;'>" + fecha1[3] + "</label><br><label style='font-size: 18px;font-weight: 800;'>"+ dia_n + ".</label></div><b><a href='https://portal-alumnos.example/sites/Inscripciones'><div style='width: 75%;'><label style='font-size: 18px;font-weight: 400;'></label>" + salida + "</div></a></b></div>";
         }
         public string concierto(string cantidad, string cantidad2)
         {
@@ -437,7 +451,7 @@ namespace Portal_Institucional
             {
                 salida += c.numero;               
             }
-            apartados = Convert.ToInt32(cantidad) - Convert.ToInt32(salida);
+            apartados = Convert.ToInt32(cantidad) - Convert.ToInt32(salida == "" ? "0" : salida);
 
             cadena +=  "<table cellpadding='5' class='titulo5'>";
             cadena += "<tr style='border:2px #114c91 solid;'>";

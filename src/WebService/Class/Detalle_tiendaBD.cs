@@ -51,7 +51,7 @@ namespace Portal_Institucional.Class
             {
                 color = (productosR.Value("Clave_Color"));
 
-                if (colorselec[cont2] != color)
+                if (Array.IndexOf(colorselec, color) < 0)
                 {
                     colorselec[cont2] = (productosR.Value("Clave_Color"));
                     productos += colorselec[cont2] + ",";//color
@@ -63,9 +63,9 @@ namespace Portal_Institucional.Class
                     genero = (productosR.Value("genero"));
                     productos += genero;
                     productos += "&";
+                    cont2++;
                 }
 
-                cont2++;
                 productosR.MoveNext();
             }
 

@@ -71,7 +71,7 @@ namespace Portal_Institucional.Class
         {
             List<Directorio_Persona> personas = new List<Directorio_Persona>();
             Directorio_Persona persona;
-            var sql = "SELECT nombre, pc.nombre as desc_ur, dep, e_mail, Ubicacion_PBX FROM directorio_personas dp inner join portal_clasificaciones pc on dp.ur = pc.id ORDER BY ur, nombre ASC";
+            var sql = "SELECT dp.nombre, pc.nombre as desc_ur, dep, e_mail, Ubicacion_PBX FROM directorio_personas dp inner join portal_clasificaciones pc on dp.ur = pc.id ORDER BY ur, nombre ASC";
 
             DataClass accesodata = new DataClass();
             DataTable lst_directorio = accesodata.EjecutarConsulta(sql);

@@ -41,7 +41,7 @@ namespace Portal_Institucional.Class
         {
             Directorio_Dependencia ObjDirectorio;
             List<Directorio_Dependencia> LstDirectorio = new List<Directorio_Dependencia>();
-            string SQL = @"CREATE TABLE ##TMP_DIRECTORIO (
+            string SQL = @"CREATE TABLE #TMP_DIRECTORIO (
                                     [ID_UR] INT NOT NULL,
                                     [DESC_UR_PADRE] varchar(200) NULL,
                                     [DESC_UR] varchar(200) NOT NULL,
@@ -49,7 +49,7 @@ namespace Portal_Institucional.Class
                                 );
 
 
-                                INSERT INTO ##TMP_DIRECTORIO (ID_UR, DESC_UR, NIVEL_UR)
+                                INSERT INTO #TMP_DIRECTORIO (ID_UR, DESC_UR, NIVEL_UR)
                                     SELECT DISTINCT EXT.ID_UR, POA.DESC_UR, POA.NIVEL_UR
                                     FROM SIANA.EXTENSIONES_SIANA EXT
                                     LEFT JOIN SIANA.UBICACIONES_EXTENSIONES_SIANA UB ON UB.ID_EXTENSION = EXT.ID_EXTENSION
@@ -70,7 +70,7 @@ namespace Portal_Institucional.Class
                                 DECLARE CURSOR_DIRECTORIO CURSOR
                                 FOR
                                     SELECT ID_UR, ID_UR
-                                    FROM ##TMP_DIRECTORIO
+                                    FROM #TMP_DIRECTORIO
                                     ORDER BY DESC_UR
  
                                 OPEN CURSOR_DIRECTORIO
@@ -95,7 +95,7 @@ namespace Portal_Institucional.Class
 
                                         END
 
-                                        UPDATE ##TMP_DIRECTORIO SET DESC_UR_PADRE = 
+                                        UPDATE #TMP_DIRECTORIO SET DESC_UR_PADRE = 
                                         (SELECT POA.DESC_UR FROM poa.UNIDADES_RESPONSABLES_POA POA WHERE POA.ID_UR = @ID_UR)
                                         WHERE ID_UR = @ID_UR_ORIGINAL
         
@@ -109,11 +109,11 @@ namespace Portal_Institucional.Class
 
 
                                 SELECT ID_UR, DESC_UR_PADRE, DESC_UR
-                                FROM ##TMP_DIRECTORIO
+                                FROM #TMP_DIRECTORIO
                                 ORDER BY DESC_UR_PADRE
 
 	
-                                DROP TABLE ##TMP_DIRECTORIO
+                                DROP TABLE #TMP_DIRECTORIO
                                 ";
 
             DataSet DS = new DataSet();
@@ -179,9 +179,9 @@ namespace Portal_Institucional.Class
                     Dependencia +=
                         @"
                                 <tr>
-                                    <td>" + DR["DESCRIPCION"].ToString() + @"</td>
-                                    <td>" + DR["EXTENSION"].ToString() + @"</td>
-                                    <td>" + DR["NOMBRE"].ToString() + @"</td>
+                                    <td>" + System.Net.WebUtility.HtmlEncode(DR["DESCRIPCION"].ToString()) + @"</td>
+                                    <td>" + System.Net.WebUtility.HtmlEncode(DR["EXTENSION"].ToString()) + @"</td>
+                                    <td>" + System.Net.WebUtility.HtmlEncode(DR["NOMBRE"].ToString()) + @"</td>
                                 </tr>";
                 }
                 Dependencia += "</table>";

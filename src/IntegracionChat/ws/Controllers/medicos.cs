@@ -92,7 +92,7 @@ namespace Portal_Institucional.Class
                     medico.Ubicacion = row["DIRECCION"].ToString();
                     medico.Direccion = row["NOMBRE_CLINICA"].ToString();
                     medico.Consultorio = row["CONSULTORIO"].ToString();
-                    medico.Telefono = row["TELEFONO_1"].ToString();
+                    medico.Telefono = row["TELEFONOS"].ToString();
                     medicos.Add(medico);
                 }
                 TerminarConexion();

@@ -47,7 +47,7 @@ namespace Portal_Institucional.Class
                               WHERE  ESTATUS_RPI = 'En Proceso' and TIPO_FINANCIAMIENTO = 'Financiamiento Externo' ORDER by NOMBRE_PROYECTO_PINV";
 
             string consulta2 = @"select DISTINCT NOMBRE_PROYECTO_PINV, FECHA_INICIO,FECHA_FIN,AREA_CONOCIMIENTO,TIPO_FINANCIAMIENTO, NOMBRE,APELLIDO_PATERNO,APELLIDO_MATERNO,ESTATUS_RPI FROM  pinv.PROYECTOS_PINV INNER JOIN rhum.V_RHUM_NOMBRE_EMPLEADO ON pinv.PROYECTOS_PINV.NUM_EMP_RESPONSABLE_PINV = rhum.V_RHUM_NOMBRE_EMPLEADO.NUM_EMPLEADO
-                             WHERE (ESTATUS_RPI = 'Concluido' and FECHA_FIN > DATEFROMPARTS(YEAR(GETDATE()), 1, 1) ) OR ESTATUS_RPI = 'En Proceso' and TIPO_FINANCIAMIENTO = 'Sin Financiamiento'";
+                             WHERE ((ESTATUS_RPI = 'Concluido' and FECHA_FIN > DATEFROMPARTS(YEAR(GETDATE()), 1, 1) ) OR ESTATUS_RPI = 'En Proceso') and TIPO_FINANCIAMIENTO = 'Sin Financiamiento'";
 
 DataSet ds = new DataSet();
             DataSet ds2 = new DataSet();

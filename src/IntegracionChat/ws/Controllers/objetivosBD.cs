@@ -112,6 +112,10 @@ namespace Portal_Institucional.Class
             {
                 IniciarConexion();
                 ds = ObtenerDatosConParametro(consulta, null, "@ID", ID);
+                if (ds.Tables[0].Rows.Count == 0)
+                {
+                    return objetivos;
+                }
                 objetivo = new Objetivo();
                 if (ds.Tables[0].Rows[0]["objs"].ToString() == "" || ds.Tables[0].Rows[0]["objs"].ToString() == null)
                 {
@@ -168,6 +172,10 @@ namespace Portal_Institucional.Class
             {
                 TerminarConexion();
                 objetivos = new List<Objetivo>();
+            }
+            finally
+            {
+                TerminarConexion();
             }
 
             return objetivos;

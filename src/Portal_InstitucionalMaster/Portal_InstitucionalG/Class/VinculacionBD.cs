@@ -81,6 +81,10 @@ namespace Portal_Institucional.Class
 
                 this.IniciarConexion();
                 informacion = ObtenerDatosConParametro(query, "@id", ID, this.ConexionActiva, null);
+                if (informacion.Tables[0].Rows.Count == 0)
+                {
+                    return vinculacionesG;
+                }
                 vinculacion = new Vinculacion();
 
                 if(informacion.Tables[0].Rows[0]["vinc"].ToString() == "")
@@ -105,6 +109,10 @@ namespace Portal_Institucional.Class
             {
                 this.TerminarConexion();
                 vinculacionesG = new List<Vinculacion>();
+            }
+            finally
+            {
+                this.TerminarConexion();
             }
             return vinculacionesG;
         }

@@ -50,6 +50,10 @@ namespace Portal_Institucional.Class
                 this.IniciarConexion();
                 ObtenerDatosSQL obtenerDatos = new ObtenerDatosSQL(ConexionActiva);
                 datoss = obtenerDatos.ObtenerDatosDS(consultauno);
+                if (datoss.Tables[0].Rows.Count == 0)
+                {
+                    return lista;
+                }
 
                 datos = new Contacto();
                 datos.Desc_ur = datoss.Tables[0].Rows[0]["DESC_UR"].ToString();
@@ -79,6 +83,10 @@ namespace Portal_Institucional.Class
                 //En caso de que falle la consulta
                 this.TerminarConexion();
                 lista = new List<Contacto>();
+            }
+            finally
+            {
+                this.TerminarConexion();
             }
             return lista;
         }

@@ -55,12 +55,20 @@ namespace Portal_Institucional.Class
                 ObtenerDatosSQL obtenerDatos2 = new ObtenerDatosSQL(ConexionActiva);
 
                 dt = obtenerDatos.ObtenerDatosDS(consulta);
+                if (dt.Tables[0].Rows.Count == 0)
+                {
+                    return lista;
+                }
 
                 datos = new Contacto_cuenta_servicio();
                 datos.Correo = dt.Tables[0].Rows[0]["EMAIL"].ToString();
                 datos.Id_ur = dt.Tables[0].Rows[0]["ID_UR"].ToString();
                 string consulta2 =  this.datos(datos.Id_ur);
                 all = obtenerDatos2.ObtenerDatosDS(consulta2);
+                if (all.Tables[0].Rows.Count == 0)
+                {
+                    return lista;
+                }
                 if (dt.Tables[0].Rows[0]["NOMBRE_ALTERNATIVO"].ToString() == null || dt.Tables[0].Rows[0]["NOMBRE_ALTERNATIVO"].ToString()=="")
                 {
                     datos.Nombre = all.Tables[0].Rows[0]["DESC_UR"].ToString();
@@ -93,6 +101,10 @@ namespace Portal_Institucional.Class
                 //En caso de que falle la consulta
                 this.TerminarConexion();
                 lista = new List<Contacto_cuenta_servicio>();
+            }
+            finally
+            {
+                this.TerminarConexion();
             }
             return lista;
         }

@@ -68,13 +68,25 @@ namespace Portal_Institucional.Class
                 ObtenerDatosSQL obtenerDatos2 = new ObtenerDatosSQL(ConexionActiva);
                 ObtenerDatosSQL obtenerDatos3 = new ObtenerDatosSQL(ConexionActiva);
                 datoss = obtenerDatos.ObtenerDatosDS(consultauno);
+                if (datoss.Tables[0].Rows.Count == 0)
+                {
+                    return lista;
+                }
                 datos = new Contacto_nombre();
                 datos.id_programa = datoss.Tables[0].Rows[0]["ID_PROGRAMA"].ToString();
                 string consulta2 = this.getur(datos.id_programa);
                 datoss3 = obtenerDatos3.ObtenerDatosDS(consulta2);
+                if (datoss3.Tables[0].Rows.Count == 0)
+                {
+                    return lista;
+                }
                 datos.id_ur = datoss3.Tables[0].Rows[0]["ID_UR"].ToString();
                 string consulta3 = this.datos(datos.id_ur);
                 datoss2 = obtenerDatos2.ObtenerDatosDS(consulta3);
+                if (datoss2.Tables[0].Rows.Count == 0)
+                {
+                    return lista;
+                }
 
 
 
@@ -106,6 +118,10 @@ namespace Portal_Institucional.Class
                 //En caso de que falle la consulta
                 this.TerminarConexion();
                 lista = new List<Contacto_nombre>();
+            }
+            finally
+            {
+                this.TerminarConexion();
             }
             return lista;
 

@@ -52,11 +52,19 @@ namespace Portal_Institucional.Class
                     ObtenerDatosSQL obtenerDatos3 = new ObtenerDatosSQL(ConexionActiva, TransaccionActiva);
 
                     sub = obtenerDatos.ObtenerDatosDS(sub_consulta);
+                    if (sub.Tables[0].Rows.Count == 0)
+                    {
+                        return lista;
+                    }
                     datos = new Consulta_inscripciones();
                     datos.Nivel_Academico = sub.Tables[0].Rows[0]["NIVEL_ACADEMICO"].ToString();
 
                     string consultatabla = this.getidtabla(datos.Nivel_Academico, "N");
                     tabla_inscripcion = obtenerDatos2.ObtenerDatosDS(consultatabla);
+                    if (tabla_inscripcion.Tables[0].Rows.Count == 0)
+                    {
+                        return lista;
+                    }
                     datos.id = tabla_inscripcion.Tables[0].Rows[0]["ID_INSCRIPCION_AVANCE"].ToString();
                     datos.publicada = tabla_inscripcion.Tables[0].Rows[0]["PUBLICADA"].ToString();
                     if (tabla_inscripcion.Tables[0].Rows[0]["PUBLICADA"].ToString() == "True")
@@ -101,6 +109,10 @@ namespace Portal_Institucional.Class
                     this.TerminarConexion();
                     lista = new List<Consulta_inscripciones>();
                 }
+                finally
+                {
+                    this.TerminarConexion();
+                }
             }else
             {
                 Consulta_inscripciones datos;
@@ -119,11 +131,19 @@ namespace Portal_Institucional.Class
                     ObtenerDatosSQL obtenerDatos3 = new ObtenerDatosSQL(ConexionActiva, TransaccionActiva);
 
                     sub2 = obtenerDatos.ObtenerDatosDS(sub_consulta2);
+                    if (sub2.Tables[0].Rows.Count == 0)
+                    {
+                        return lista;
+                    }
                     datos = new Consulta_inscripciones();
                     datos.Nivel_Academico = sub2.Tables[0].Rows[0]["NIVEL_ACADEMICO"].ToString();
 
                     string consultatabla2 = this.getidtabla(datos.Nivel_Academico, "R");
                     tabla_inscripcion2 = obtenerDatos2.ObtenerDatosDS(consultatabla2);
+                    if (tabla_inscripcion2.Tables[0].Rows.Count == 0)
+                    {
+                        return lista;
+                    }
                     datos.id = tabla_inscripcion2.Tables[0].Rows[0]["ID_INSCRIPCION_AVANCE"].ToString();
                     datos.publicada = tabla_inscripcion2.Tables[0].Rows[0]["PUBLICADA"].ToString();
                     if (tabla_inscripcion2.Tables[0].Rows[0]["PUBLICADA"].ToString() == "True")
@@ -167,6 +187,10 @@ namespace Portal_Institucional.Class
                     //En caso de que falle la consulta
                     this.TerminarConexion();
                     lista = new List<Consulta_inscripciones>();
+                }
+                finally
+                {
+                    this.TerminarConexion();
                 }
             }
 

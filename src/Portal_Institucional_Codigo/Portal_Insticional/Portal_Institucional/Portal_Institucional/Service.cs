@@ -31,11 +31,11 @@ namespace Portal_Institucional
 
             if (subtipo.ToUpper() == "TODOS")
             {
-                xmlDoc2.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorio"] + "/solr/search/select?q=*%3A*&sort=lastModified+desc&fq=dc.type%3A%22" + tipo + "%22&wt=xml&indent=true&rows=1000");
+                xmlDoc2.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorio"] + "/solr/search/select?q=*%3A*&sort=lastModified+desc&fq=dc.type%3A%22" + EscaparSolr(tipo) + "%22&wt=xml&indent=true&rows=1000");
             }
             else
             {
-                xmlDoc2.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorio"] + "/solr/search/select?q=*%3A*&sort=lastModified+desc&fq=dc.type%3A%22" + tipo + "%22&fq=dc.subtipo%3A%22" + subtipo + "%22&wt=xml&indent=true&rows=1000");
+                xmlDoc2.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorio"] + "/solr/search/select?q=*%3A*&sort=lastModified+desc&fq=dc.type%3A%22" + EscaparSolr(tipo) + "%22&fq=dc.subtipo%3A%22" + EscaparSolr(subtipo) + "%22&wt=xml&indent=true&rows=1000");
             }
            
             System.Xml.XmlElement rootElement = xmlDoc2.DocumentElement;
@@ -166,12 +166,12 @@ namespace Portal_Institucional
                         if (item.hora_fin == "")
                         {
                             aux[0] += "<i class='fa fa-calendar fa-lg' aria-hidden='true'" +
-                                   "onclick='buildICSEntry(\"" + item.fecha_inicio.ToString("yyyy-MM-dd") + "T" + item.hora_inicio + ":00-07:00\", \"" + item.fecha_inicio.ToString("yyyy-MM-dd") + "T" + item.hora_fin + ":00-7:00\", \"" + item.titulo.Replace('“', ' ').Replace('”', ' ').Replace(':',' ') + "\", \"" + "\", \"" + "\")'>&nbsp;Agrega a tu calendario</i></span>";
+                                   "onclick='buildICSEntry(\"" + item.fecha_inicio.ToString("yyyy-MM-dd") + "T" + item.hora_inicio + ":" + (item.minuto_inicio ?? "00") + "-07:00\", \"" + item.fecha_inicio.ToString("yyyy-MM-dd") + "T" + item.hora_inicio + ":" + (item.minuto_inicio ?? "00") + "-07:00\", \"" + item.titulo.Replace('“', ' ').Replace('”', ' ').Replace(':',' ') + "\", \"" + "\", \"" + "\")'>&nbsp;Agrega a tu calendario</i></span>";
                         }
                         else
                         {
                             aux[0] += "<i class='fa fa-calendar fa-lg' aria-hidden='true'" +
-                                       "onclick='buildICSEntry(\"" + item.fecha_inicio.ToString("yyyy-MM-dd") + "T" + item.hora_inicio + ":00-07:00\", \"" + item.fecha_fin.ToString("yyyy-MM-dd") + "T" + item.hora_fin + ":00-07:00\", \"" + item.titulo.Replace('“', ' ').Replace('”', ' ').Replace(':', ' ') + "\", \"" + "\", \"" + "\")'>&nbsp;Agrega a tu calendario</i></span>";
+                                       "onclick='buildICSEntry(\"" + item.fecha_inicio.ToString("yyyy-MM-dd") + "T" + item.hora_inicio + ":" + (item.minuto_inicio ?? "00") + "-07:00\", \"" + item.fecha_fin.ToString("yyyy-MM-dd") + "T" + item.hora_fin + ":" + (item.minuto_fin ?? "00") + "-07:00\", \"" + item.titulo.Replace('“', ' ').Replace('”', ' ').Replace(':', ' ') + "\", \"" + "\", \"" + "\")'>&nbsp;Agrega a tu calendario</i></span>";
                         }
                     }
                     else
@@ -208,12 +208,12 @@ namespace Portal_Institucional
                     if (item.hora_fin == "")
                     {
                         aux[0] += "<i class='fa fa-calendar fa-lg' aria-hidden='true'" +
-                               "onclick='buildICSEntry(\"" + item.fecha_inicio.ToString("yyyy-MM-dd") + "T" + item.hora_inicio + ":00-07:00\", \"" + item.fecha_inicio.ToString("yyyy-MM-dd") + "T" + item.hora_fin + ":00-07:00\", \"" + item.titulo.Replace('“', ' ').Replace('”', ' ').Replace(':', ' ') + "\", \"" + "\", \"" + "\")'>&nbsp;Agrega a tu calendario</i></span>";
+                               "onclick='buildICSEntry(\"" + item.fecha_inicio.ToString("yyyy-MM-dd") + "T" + item.hora_inicio + ":" + (item.minuto_inicio ?? "00") + "-07:00\", \"" + item.fecha_inicio.ToString("yyyy-MM-dd") + "T" + item.hora_inicio + ":" + (item.minuto_inicio ?? "00") + "-07:00\", \"" + item.titulo.Replace('“', ' ').Replace('”', ' ').Replace(':', ' ') + "\", \"" + "\", \"" + "\")'>&nbsp;Agrega a tu calendario</i></span>";
                     }
                     else
                     {
                         aux[0] += "<i class='fa fa-calendar fa-lg' aria-hidden='true'" +
-                                   "onclick='buildICSEntry(\"" + item.fecha_inicio.ToString("yyyy-MM-dd") + "T" + item.hora_inicio + ":00-07:00\", \"" + item.fecha_fin.ToString("yyyy-MM-dd") + "T" + item.hora_fin + ":00-07:00\", \"" + item.titulo.Replace('“', ' ').Replace('”', ' ').Replace(':', ' ') + "\", \"" + "\", \"" + "\")'>&nbsp;Agrega a tu calendario</i></span>";
+                                   "onclick='buildICSEntry(\"" + item.fecha_inicio.ToString("yyyy-MM-dd") + "T" + item.hora_inicio + ":" + (item.minuto_inicio ?? "00") + "-07:00\", \"" + item.fecha_fin.ToString("yyyy-MM-dd") + "T" + item.hora_fin + ":" + (item.minuto_fin ?? "00") + "-07:00\", \"" + item.titulo.Replace('“', ' ').Replace('”', ' ').Replace(':', ' ') + "\", \"" + "\", \"" + "\")'>&nbsp;Agrega a tu calendario</i></span>";
                     }
 
 
@@ -240,7 +240,7 @@ namespace Portal_Institucional
             DateTime hoy = DateTime.Now;
 
             XmlDocument xmlDoc2 = new XmlDocument();
-            xmlDoc2.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorio"] + "/solr/search/select?q=*%3A*&fq=handle%3A%22123456789%2F" + handle + "%22&wt=XML&indent=true");
+            xmlDoc2.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorio"] + "/solr/search/select?q=*%3A*&fq=handle%3A%22123456789%2F" + EscaparSolr(handle) + "%22&wt=XML&indent=true");
 
             handle = handle + "/123456789/" + handle;
             System.Xml.XmlElement rootElement = xmlDoc2.DocumentElement;
@@ -465,12 +465,12 @@ namespace Portal_Institucional
                     if (evento.hora_fin == "")
                     {
                         html += "<i class='fa fa-calendar fa-lg' aria-hidden='true'" +
-                                       "onclick='buildICSEntry(\"" + evento.fecha_inicio.ToString("yyyy-MM-dd") + "T" + evento.hora_inicio + ":00-07:00\", \"" + evento.fecha_inicio.ToString("yyyy-MM-dd") + "T" + evento.hora_fin + ":00-07:00\", \"" + evento.titulo.Replace('“', ' ').Replace('”', ' ').Replace(':', ' ') + "\", \"" + "\", \"" + "\")' style='color: #114c91;width: 100%;'>&nbsp;Agrega a tu calendario</i></span>";
+                                       "onclick='buildICSEntry(\"" + evento.fecha_inicio.ToString("yyyy-MM-dd") + "T" + evento.hora_inicio + ":" + (evento.minuto_inicio ?? "00") + "-07:00\", \"" + evento.fecha_inicio.ToString("yyyy-MM-dd") + "T" + evento.hora_inicio + ":" + (evento.minuto_inicio ?? "00") + "-07:00\", \"" + evento.titulo.Replace('“', ' ').Replace('”', ' ').Replace(':', ' ') + "\", \"" + "\", \"" + "\")' style='color: #114c91;width: 100%;'>&nbsp;Agrega a tu calendario</i></span>";
                     }
                     else
                     {
                         html += "<i class='fa fa-calendar fa-lg' aria-hidden='true'" +
-                                   "onclick='buildICSEntry(\"" + evento.fecha_inicio.ToString("yyyy-MM-dd") + "T" + evento.hora_inicio + ":00-07:00\", \"" + evento.fecha_fin.ToString("yyyy-MM-dd") + "T" + evento.hora_fin + ":00-07:00\", \"" + evento.titulo.Replace('“', ' ').Replace('”', ' ').Replace(':', ' ') + "\", \"" + "\", \"" + "\")' style='color: #114c91;width: 100%;'>&nbsp;Agrega a tu calendario</i></span>";
+                                   "onclick='buildICSEntry(\"" + evento.fecha_inicio.ToString("yyyy-MM-dd") + "T" + evento.hora_inicio + ":" + (evento.minuto_inicio ?? "00") + "-07:00\", \"" + evento.fecha_fin.ToString("yyyy-MM-dd") + "T" + evento.hora_fin + ":" + (evento.minuto_fin ?? "00") + "-07:00\", \"" + evento.titulo.Replace('“', ' ').Replace('”', ' ').Replace(':', ' ') + "\", \"" + "\", \"" + "\")' style='color: #114c91;width: 100%;'>&nbsp;Agrega a tu calendario</i></span>";
                     }
 
                 }
@@ -516,7 +516,7 @@ namespace Portal_Institucional
                     html += "</div><br>";
                     html += "<div class='row' style='height: 300px;'>";
                     html += "<div class='col-12 col-sm-12 col-md-12 col-lg-6 embed-responsive embed-responsive- 16by9' style='padding-left: 0px; max-width: 100%; width: 100%;'>";
-                    html +=  "<iframe style='position: relative' width = '560' height='315' src='" + evento.liga_video + "' frameborder='0' allow='accelerometer; autoplay; encrypted-media; gyroscope; picture-in-picture' allowfullscreen=''></iframe>";
+                    html +=  "<iframe style='position: relative' width = '560' height='315' src='" + CodificarHtml(evento.liga_video) + "' frameborder='0' allow='accelerometer; autoplay; encrypted-media; gyroscope; picture-in-picture' allowfullscreen=''></iframe>";
                     html += "</div>";
                     html += "</div>";
                 }
@@ -657,7 +657,7 @@ namespace Portal_Institucional
             string html = "";
 
             XmlDocument xmlDoc2 = new XmlDocument();
-            xmlDoc2.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorio"] + "/solr/search/select?q=*%3A*&sort=handle+desc&fq=dc.type%3A%22" + tipo + "%22&fq=dc.fechapublicacion.inicio%3A%5B" + Fecha_Anterior + "+TO+" + Fecha_Actual + "%5D&fq=dc.fechapublicacion.fin%3A%5B" + Fecha_Actual + "+TO+" + Fecha_Despues + "%5D&wt=xml&indent=true&rows=1000");
+            xmlDoc2.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorio"] + "/solr/search/select?q=*%3A*&sort=handle+desc&fq=dc.type%3A%22" + EscaparSolr(tipo) + "%22&fq=dc.fechapublicacion.inicio%3A%5B" + Fecha_Anterior + "+TO+" + Fecha_Actual + "%5D&fq=dc.fechapublicacion.fin%3A%5B" + Fecha_Actual + "+TO+" + Fecha_Despues + "%5D&wt=xml&indent=true&rows=1000");
             System.Xml.XmlElement rootElement = xmlDoc2.DocumentElement;
 
             foreach (XmlNode item in rootElement.ChildNodes)

@@ -34,6 +34,10 @@ namespace Portal_Institucional.Class
             }
             catch (SqlException s)
             { }
+            finally
+            {
+                this.TerminarConexion();
+            }
             k=get_img(id);
                 return k;            
         }
@@ -67,6 +71,10 @@ namespace Portal_Institucional.Class
             }
             catch (SqlException s)
             { }
+            finally
+            {
+                this.TerminarConexion();
+            }
             return k;
         }
     }

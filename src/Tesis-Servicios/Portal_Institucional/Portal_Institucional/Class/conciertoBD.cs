@@ -27,6 +27,10 @@ namespace Portal_Institucional.Class
                 this.IniciarConexion();
                 ObtenerDatosSQL obtenerDatos = new ObtenerDatosSQL(ConexionActiva);
                 dt = obtenerDatos.ObtenerDatosDS(consulta);
+                if (dt.Tables[0].Rows.Count == 0)
+                {
+                    return lista;
+                }
 
                 datos = new concierto();
                 datos.numero = dt.Tables[0].Rows[0]["TOTAL"].ToString();
@@ -39,6 +43,10 @@ namespace Portal_Institucional.Class
                 //En caso de que falle la consulta
                 this.TerminarConexion();
                 lista = new List<concierto>();
+            }
+            finally
+            {
+                this.TerminarConexion();
             }
             return lista;
 
