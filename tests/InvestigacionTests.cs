@@ -66,7 +66,7 @@ namespace Portal_Institucional.Tests
             Assert.Contains("<a href='https://orcid.org/0000-0001-0000-0001' target='_blank'>", html);
             Assert.Contains("<b>Nivel SNI:</b> I<br><b>Perfil Prodep: </b>SÍ<br>", html);
             string articulos = html.Substring(html.IndexOf("id='articulo'"), html.IndexOf("id='capitulo'") - html.IndexOf("id='articulo'"));
-            Assert.Equal(new[] { "MIGRACIÓN Y CIUDAD", "REDES VECINALES" }, Regex.Matches(articulos, "target='_blank'>([^<]*)</a>").Select(m => m.Groups[1].Value));
+            Assert.Equal(new[] { "MIGRACI&#211;N Y CIUDAD", "REDES VECINALES" }, Regex.Matches(articulos, "target='_blank'>([^<]*)</a>").Select(m => m.Groups[1].Value));
             Assert.Contains("<a href='https://doi.example/10.1234/abcd.78' style='margin-left: 1%;' target='_blank'>CIUDADES DEL NORTE</a><span> ( 2021 )</span>", html);
             Assert.Contains("<span class='texto9'>PREMIO ESTATAL DE CIENCIAS", html);
 

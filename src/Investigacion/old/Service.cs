@@ -333,7 +333,7 @@ namespace Portal_Institucional
                 {
                     TextInfo Mayuspa = new CultureInfo("en-US", false).TextInfo;
                     string pa1 = pre[i];
-                    pre[i] = Mayuspa.ToUpper(pa1.ToLower());
+                    pre[i] = CodificarHtml(Mayuspa.ToUpper(pa1.ToLower()));
 
                     cadena += "<li><span class='texto9'>" + pre[i] + "</span></li>";
                 }
@@ -361,7 +361,7 @@ namespace Portal_Institucional
                         cadena += "<ul style = 'list-style:disc'>";
                         TextInfo Mayusli = new CultureInfo("en-US", false).TextInfo;
                         string li = (Linea_Investigacion[i]);
-                        Linea_Investigacion[i] = Mayusli.ToUpper(li.ToLower());
+                        Linea_Investigacion[i] = CodificarHtml(Mayusli.ToUpper(li.ToLower()));
                         cadena += "<li><span class='texto9'>" + Linea_Investigacion[i] + "</li>";
                         cadena += "</ul>";
                         cadena += "</div>";
@@ -399,7 +399,7 @@ namespace Portal_Institucional
                         string[] pi = pi_.Split('/');
                         TextInfo Mayusli = new CultureInfo("en-US", false).TextInfo;
                         string li = Lib[i];
-                        Lib[i] = Mayusli.ToUpper(li.ToLower());
+                        Lib[i] = CodificarHtml(Mayusli.ToUpper(li.ToLower()));
                         cadena += "<li><img src='/images/Investigacion/cedula/" + k + "@2x.png' style='max-width:2%' alt=''><a href='" + ul[i] + "' style='margin-left: 1%;' target='_blank'>" + Lib[i] + "</a><span> ( " + pi[2] + " )</span></li>";
                         cadena += "<br>";
                     }
@@ -412,7 +412,7 @@ namespace Portal_Institucional
                         string[] pi = pi_.Split('/');
                         TextInfo Mayusli = new CultureInfo("en-US", false).TextInfo;
                         string li = Lib[i];
-                        Lib[i] = Mayusli.ToUpper(li.ToLower());
+                        Lib[i] = CodificarHtml(Mayusli.ToUpper(li.ToLower()));
                         cadena += "<li><img src='/images/Investigacion/cedula/" + k + "@2x.png' style='max-width:2%' alt=''><a href='' style='margin-left: 1%;'>" + Lib[i] + "</a><span> ( " + pi[2] + " )</span></li>";
                         cadena += "<br>";
                     }
@@ -437,7 +437,7 @@ namespace Portal_Institucional
                 {
                     TextInfo Mayusar = new CultureInfo("en-US", false).TextInfo;
                     string ar = art[i];
-                    art[i] = Mayusar.ToUpper(ar.ToLower());
+                    art[i] = CodificarHtml(Mayusar.ToUpper(ar.ToLower()));
                     string url = ua[i];
                     ua[i] = busca_url(url);
 
@@ -482,7 +482,7 @@ namespace Portal_Institucional
                 {
                     TextInfo Mayusca = new CultureInfo("en-US", false).TextInfo;
                     string car = cap[i];
-                    cap[i] = Mayusca.ToUpper(car.ToLower());
+                    cap[i] = CodificarHtml(Mayusca.ToUpper(car.ToLower()));
                     string url = uc[i];
                     uc[i] = busca_url(url);
 
@@ -533,7 +533,7 @@ namespace Portal_Institucional
                     string[] pi = pi_.Split('/');
                     TextInfo Mayussof = new CultureInfo("en-US", false).TextInfo;
                     string li = soft[i];
-                    soft[i] = Mayussof.ToUpper(li.ToLower());
+                    soft[i] = CodificarHtml(Mayussof.ToUpper(li.ToLower()));
                     cadena += "<li><img src='/images/Investigacion/cedula/" + j + "@2x.png' style='max-width:2%' alt=''><span> " + soft[i] + "( " + pi[2] + " )</span></li>";
                     cadena += "<br>";
                     j++;
@@ -557,7 +557,7 @@ namespace Portal_Institucional
                     string[] pi = pi_.Split('/');
                     TextInfo Mayuspat = new CultureInfo("en-US", false).TextInfo;
                     string pacap = pat[i];
-                    pat[i] = Mayuspat.ToUpper(pacap.ToLower());
+                    pat[i] = CodificarHtml(Mayuspat.ToUpper(pacap.ToLower()));
                     cadena += "<li><img src='/images/Investigacion/cedula/" + j + "@2x.png' style='max-width:2%' alt=''><span style='color: #007bff;'> " + pat[i] + " </span><span>( " + pi[2] + " )</span></li>";
                     cadena += "<br>";
                     j++;
@@ -580,7 +580,7 @@ namespace Portal_Institucional
                 {
                     TextInfo Mayuspat = new CultureInfo("en-US", false).TextInfo;
                     string pacap = al[i];
-                    al[i] = Mayuspat.ToUpper(pacap.ToLower());
+                    al[i] = CodificarHtml(Mayuspat.ToUpper(pacap.ToLower()));
                     string url = uapa[i];
                     uapa[i] = busca_url(url);
 
@@ -637,7 +637,7 @@ namespace Portal_Institucional
                         string[] fpf = fpf_.Split('/');
                         TextInfo Mayuspf = new CultureInfo("en-US", false).TextInfo;
                         string pfp = Proyectos_Financiados[i];
-                        Proyectos_Financiados[i] = Mayuspf.ToUpper(pfp.ToLower());
+                        Proyectos_Financiados[i] = CodificarHtml(Mayuspf.ToUpper(pfp.ToLower()));
                         cadena += "<li style='list-style:disc'><span class='texto9'>" + Proyectos_Financiados[i] + "<span> ( " + fp_i1[2] + " - " + fpf[2] + " ) </span></span></li>";
                     }
                     cadena += "</ul>";
@@ -660,7 +660,7 @@ namespace Portal_Institucional
                         string[] fpf = fpf_.Split('/');
                         TextInfo Mayuspf = new CultureInfo("en-US", false).TextInfo;
                         string pfp = Proyectos_No_Financiados[i];
-                        Proyectos_No_Financiados[i] = Mayuspf.ToUpper(pfp.ToLower());
+                        Proyectos_No_Financiados[i] = CodificarHtml(Mayuspf.ToUpper(pfp.ToLower()));
                         cadena += "<li style='list-style:disc'><span class='texto9'>" + Proyectos_No_Financiados[i] + "<span> ( " + fp_i1[2] + " - " + fpf[2] + " ) </span></span></li>";
                     }
                     cadena += "</ul>";
@@ -704,7 +704,7 @@ namespace Portal_Institucional
                     }
                     TextInfo Mayuspci = new CultureInfo("en-US", false).TextInfo;
                     string pca = lginv[i];
-                    lginv[i] = Mayuspci.ToUpper(pca.ToLower());
+                    lginv[i] = CodificarHtml(Mayuspci.ToUpper(pca.ToLower()));
 
                     cadena += "<span class='texto9' style='margin-left: 4%;'>" + lginv[i] + "</span><br>";
                 }
