@@ -52,12 +52,12 @@ namespace Portal_Institucional
             }
             Salida = Salida.Substring(0, Salida.Length - 1);
 
-            string[] mgeID = Salida.Split('&');
+            string[] registros = Salida.Split('&');
             string eje = "";
             string semestre = "";
-            for (int i=0; i <= mgeID.Length - 1; i++)
+            for (int i=0; i <= registros.Length - 1; i++)
             {
-               string a = mgeID[i];
+               string a = registros[i];
                string[] d = a.Split('$');
 
                 if (eje.Contains(d[4]))
@@ -107,9 +107,9 @@ namespace Portal_Institucional
             }
             eje = eje.Substring(0, eje.Length - 1);
 
-            for (int i = 0; i <= mgeID.Length - 1; i++)
+            for (int i = 0; i <= registros.Length - 1; i++)
             {
-               string a = mgeID[i];
+               string a = registros[i];
                string[] d = a.Split('$');
 
                 if (semestre.Contains(d[3]))
@@ -125,95 +125,95 @@ namespace Portal_Institucional
             semestre = semestre.Substring(0, semestre.Length - 1);
 
 
-            string[] types = semestre.Split('$');
-            int pasos = types.Length;
-            string[] path1 = eje.Split('$');
-            int path2 = path1.Length;
-            string[] path3 = new string[path2];
-            for (int q = 0; q <= path1.Length - 1; q++)
+            string[] semestres = semestre.Split('$');
+            int num_semestres = semestres.Length;
+            string[] ejes = eje.Split('$');
+            int num_ejes = ejes.Length;
+            string[] materias_por_eje = new string[num_ejes];
+            for (int q = 0; q <= ejes.Length - 1; q++)
             {
-                path3[q] = "";
+                materias_por_eje[q] = "";
             }
-            for (int i = 0; i <= mgeID.Length - 1; i++)
+            for (int i = 0; i <= registros.Length - 1; i++)
             {
-                string a = mgeID[i];
+                string a = registros[i];
                 string[] d = a.Split('$');
 
-                for (int u = 0; u <= path1.Length - 1; u++)
+                for (int u = 0; u <= ejes.Length - 1; u++)
                 {
-                    if (d[4] == path1[u])
+                    if (d[4] == ejes[u])
                     {
-                        path3[u] += d[0];
-                        path3[u] += "$";
-                        path3[u] += d[2];
-                        path3[u] += "$";
-                        path3[u] += d[3];
-                        path3[u] += "$";
-                        path3[u] += d[5];
-                        path3[u] += "&";
+                        materias_por_eje[u] += d[0];
+                        materias_por_eje[u] += "$";
+                        materias_por_eje[u] += d[2];
+                        materias_por_eje[u] += "$";
+                        materias_por_eje[u] += d[3];
+                        materias_por_eje[u] += "$";
+                        materias_por_eje[u] += d[5];
+                        materias_por_eje[u] += "&";
                     }
                 }
             }
 
-            string cose = "";
+            string cadena_ejes = "";
 
-            for (int p = 0; p <= path1.Length - 1; p++)
+            for (int p = 0; p <= ejes.Length - 1; p++)
             {
-                cose += "?";
-                cose += path1[p];
-                cose += "?";
-                cose += path3[p];
+                cadena_ejes += "?";
+                cadena_ejes += ejes[p];
+                cadena_ejes += "?";
+                cadena_ejes += materias_por_eje[p];
             }
 
-            string[] cose1 = cose.Split('?');
+            string[] ejes_y_materias = cadena_ejes.Split('?');
 
-            string[] estimado = eje.Split('$');
+            string[] titulos_ejes = eje.Split('$');
             string imprime = "";
             imprime += "<div id='ejes' class='row' style='text-align: center;'>";
             imprime += "<div class='col-md-2 fondo_azul padding' style='color: white;'>";
             imprime += "<p style='padding: 8% !important;font-size: 20px;'>Semestre</p>";
             imprime += "</div>";
-            for (int kkk = 0; kkk <= estimado.Length- 1; kkk++)
+            for (int n = 0; n <= titulos_ejes.Length- 1; n++)
             {
                 imprime += "<div class='col-md-2 fondo_azul padding' style='color: white;'>";
-                imprime += "<p style='padding: 8% !important;font-size: 17px;'>"+ WebUtility.HtmlEncode(estimado[kkk]) + "</p>";
+                imprime += "<p style='padding: 8% !important;font-size: 17px;'>"+ WebUtility.HtmlEncode(titulos_ejes[n]) + "</p>";
                 imprime += "</div>";
             }
             imprime += "</div>";
-            for (int r = 1; r <= pasos; r++)
+            for (int r = 1; r <= num_semestres; r++)
             {
                 
                 imprime += "<div class='row'>";
                 imprime += "<div class='col-md-2 fondo_azul padding' style='color: white; text-align:center;display:flex; flex-direction:column; justify-content:center;margin-top: 12px;margin-bottom: 12px;'>";
                 imprime += "<p>Semestre " + r + "</p>";
                 imprime += "</div>";
-                string[] estimado1 = eje.Split('$');
-                for (int mm = 0; mm <= estimado1.Length -1; mm++)
+                string[] columnas_ejes = eje.Split('$');
+                for (int mm = 0; mm <= columnas_ejes.Length -1; mm++)
                 {
                     imprime += "<div class='col-md-2 padding'>";
 
 
-                    for (int k = 2; k <= cose1.Length - 1; k++)
+                    for (int k = 2; k <= ejes_y_materias.Length - 1; k++)
                     {
-                        string Situacion = cose1[k];
-                        string[] MMM = Situacion.Split('&');
-                        for (int l = 0; l <= MMM.Length - 2; l++)
+                        string materias_eje = ejes_y_materias[k];
+                        string[] lista_materias_eje = materias_eje.Split('&');
+                        for (int l = 0; l <= lista_materias_eje.Length - 2; l++)
                         {
-                            string situacion = MMM[l];
-                            string[] arsene = situacion.Split('$');
-                            string palabra = arsene[2].ToString();
-                            if (palabra == r.ToString() && estimado1[mm]== cose1[k-1])
+                            string materia = lista_materias_eje[l];
+                            string[] campos = materia.Split('$');
+                            string semestre_materia = campos[2].ToString();
+                            if (semestre_materia == r.ToString() && columnas_ejes[mm]== ejes_y_materias[k-1])
                             {
-                                string Slotta2 = arsene[0];
-                                string[] FFF = Slotta2.Split('/');
+                                string nombre_carta = campos[0];
+                                string[] nombre_y_carta = nombre_carta.Split('/');
 
-                                if(arsene[3] == "3" || tipo== "todas")
+                                if(campos[3] == "3" || tipo== "todas")
                                 {
-                                    imprime +=  "<div class='fondo_gris' style='color:black; padding: 8% !important; margin: 1%; border: #707070 solid 0.1em;font-size: 14px;padding: 1%;margin-bottom: 4%;'><a href='Cartas_Descriptivas.html?"+ WebUtility.HtmlEncode(FFF[1])+ "'>" + WebUtility.HtmlEncode(FFF[0]) + "</a><p style='margin-bottom: 0;'> ("+ WebUtility.HtmlEncode(arsene[1])+" Créditos ) </p></div>";
+                                    imprime +=  "<div class='fondo_gris' style='color:black; padding: 8% !important; margin: 1%; border: #707070 solid 0.1em;font-size: 14px;padding: 1%;margin-bottom: 4%;'><a href='Cartas_Descriptivas.html?"+ WebUtility.HtmlEncode(nombre_y_carta[1])+ "'>" + WebUtility.HtmlEncode(nombre_y_carta[0]) + "</a><p style='margin-bottom: 0;'> ("+ WebUtility.HtmlEncode(campos[1])+" Créditos ) </p></div>";
                                 }
                                 else
                                 {
-                                    imprime += "<div class='fondo_gris' style='color:black; padding: 8% !important; margin: 1%; border: #707070 solid 0.1em;font-size: 14px;padding: 1%;margin-bottom: 4%;'><p>" + WebUtility.HtmlEncode(FFF[0])+ "</p><p style='margin-bottom: 0;'> (" + WebUtility.HtmlEncode(arsene[1])+" Créditos ) </p></div>";
+                                    imprime += "<div class='fondo_gris' style='color:black; padding: 8% !important; margin: 1%; border: #707070 solid 0.1em;font-size: 14px;padding: 1%;margin-bottom: 4%;'><p>" + WebUtility.HtmlEncode(nombre_y_carta[0])+ "</p><p style='margin-bottom: 0;'> (" + WebUtility.HtmlEncode(campos[1])+" Créditos ) </p></div>";
                                 }
                                  
                             }
@@ -256,12 +256,12 @@ namespace Portal_Institucional
                 if (mas == 0)
                 {
                     plan += "<br><br>";
-                    string pano = datos.Creditos_Obligatorios;
-                    string[] panal = pano.Split('#');
+                    string creditos = datos.Creditos_Obligatorios;
+                    string[] creditos_plan = creditos.Split('#');
                     plan += "<ul>";
-                    plan += "<li><b>Créditos Obligatorios: </b>" + WebUtility.HtmlEncode(panal[1]) + " </li>";
-                    plan += "<li><b>Créditos Optativos: </b>" + WebUtility.HtmlEncode(panal[2]) + " </li>";
-                    plan += "<li><b>Créditos Totales: </b>" + WebUtility.HtmlEncode(panal[0]) + " </li>";
+                    plan += "<li><b>Créditos Obligatorios: </b>" + WebUtility.HtmlEncode(creditos_plan[1]) + " </li>";
+                    plan += "<li><b>Créditos Optativos: </b>" + WebUtility.HtmlEncode(creditos_plan[2]) + " </li>";
+                    plan += "<li><b>Créditos Totales: </b>" + WebUtility.HtmlEncode(creditos_plan[0]) + " </li>";
                     plan += "</ul>";
                     mas++;
                 }
@@ -376,14 +376,14 @@ namespace Portal_Institucional
                 }
             }
 
-            string[] pilotes = principiante.Split('&').Select(s => WebUtility.HtmlEncode(s)).ToArray();
-            string[] pilotes1 = intermedio.Split('&').Select(s => WebUtility.HtmlEncode(s)).ToArray();
-            string[] pilotes2 = avanzado.Split('&').Select(s => WebUtility.HtmlEncode(s)).ToArray();
-            string[] pilotes3 = optativas.Split('&').Select(s => WebUtility.HtmlEncode(s)).ToArray();
+            string[] materias_principiante = principiante.Split('&').Select(s => WebUtility.HtmlEncode(s)).ToArray();
+            string[] materias_intermedio = intermedio.Split('&').Select(s => WebUtility.HtmlEncode(s)).ToArray();
+            string[] materias_avanzado = avanzado.Split('&').Select(s => WebUtility.HtmlEncode(s)).ToArray();
+            string[] materias_optativas = optativas.Split('&').Select(s => WebUtility.HtmlEncode(s)).ToArray();
 
             if (tipo == "1")
             {
-                if (pilotes.Length == 1)
+                if (materias_principiante.Length == 1)
                 {
                     plan += "<p>Falta Capturar Materias Nivel Principiante</p>";
                 }
@@ -399,10 +399,10 @@ namespace Portal_Institucional
                     plan += "<th> Créditos </th>";
                     plan += "</tr>";
                     
-                    for (int i = 0; i <= pilotes.Length - 2; i++)
+                    for (int i = 0; i <= materias_principiante.Length - 2; i++)
                     {
                         
-                        string materia = pilotes[i];
+                        string materia = materias_principiante[i];
                         string[] aspas = materia.Split('$');
                         
                         plan += "<tr>";
@@ -430,9 +430,9 @@ namespace Portal_Institucional
                 plan += "<th> Materia </th>";
                 plan += "<th> Créditos </th>";
                 plan += "</tr>";
-                for (int i = 0; i <= pilotes.Length - 2; i++)
+                for (int i = 0; i <= materias_principiante.Length - 2; i++)
                 {
-                    string materia = pilotes[i];
+                    string materia = materias_principiante[i];
                     string[] aspas = materia.Split('$');
                     
                     plan += "<tr>";
@@ -452,7 +452,7 @@ namespace Portal_Institucional
 
             if (tipo == "1")
             {
-                if (pilotes1.Length == 1)
+                if (materias_intermedio.Length == 1)
                 {
                     plan += "<p>Falta Capturar Materias Nivel Intermedio</p>";
                 }
@@ -468,9 +468,9 @@ namespace Portal_Institucional
                     plan += "<th> Materia </th>";
                     plan += "<th> Créditos </th>";
                     plan += "</tr>";
-                    for (int i = 0; i <= pilotes1.Length - 2; i++)
+                    for (int i = 0; i <= materias_intermedio.Length - 2; i++)
                     {
-                        string materia = pilotes1[i];
+                        string materia = materias_intermedio[i];
                         string[] aspas = materia.Split('$');
                         
                         plan += "<tr>";
@@ -500,9 +500,9 @@ namespace Portal_Institucional
                 plan += "<th> Materia </th>";
                 plan += "<th> Créditos </th>";
                 plan += "</tr>";
-                for (int i = 0; i <= pilotes1.Length - 2; i++)
+                for (int i = 0; i <= materias_intermedio.Length - 2; i++)
                 {
-                    string materia = pilotes1[i];
+                    string materia = materias_intermedio[i];
                     string[] aspas = materia.Split('$');
                     
                     plan += "<tr>";
@@ -522,7 +522,7 @@ namespace Portal_Institucional
 
             if (tipo == "1")
             {
-                if (pilotes2.Length == 1)
+                if (materias_avanzado.Length == 1)
                 {
                     plan += "<p>Falta Capturar Materias Nivel Avanzado</p>";
                 }
@@ -538,9 +538,9 @@ namespace Portal_Institucional
                     plan += "<th> Materia </th>";
                     plan += "<th> Créditos </th>";
                     plan += "</tr>";
-                    for (int i = 0; i <= pilotes2.Length - 2; i++)
+                    for (int i = 0; i <= materias_avanzado.Length - 2; i++)
                     {
-                        string materia = pilotes2[i];
+                        string materia = materias_avanzado[i];
                         string[] aspas = materia.Split('$');
                         
                         plan += "<tr>";
@@ -570,9 +570,9 @@ namespace Portal_Institucional
                 plan += "<th> Materia </th>";
                 plan += "<th> Créditos </th>";
                 plan += "</tr>";
-                for (int i = 0; i <= pilotes2.Length - 2; i++)
+                for (int i = 0; i <= materias_avanzado.Length - 2; i++)
                 {
-                    string materia = pilotes2[i];
+                    string materia = materias_avanzado[i];
                     string[] aspas = materia.Split('$');
                     
                     plan += "<tr>";
@@ -592,7 +592,7 @@ namespace Portal_Institucional
 
             if (tipo == "1")
             {
-                if (pilotes3.Length == 1)
+                if (materias_optativas.Length == 1)
                 {
                     plan += "<p>Falta Capturar Materias Optativas</p>";
                 }
@@ -608,9 +608,9 @@ namespace Portal_Institucional
                     plan += "<th> Materia </th>";
                     plan += "<th> Créditos </th>";
                     plan += "</tr>";
-                    for (int i = 0; i <= pilotes3.Length - 2; i++)
+                    for (int i = 0; i <= materias_optativas.Length - 2; i++)
                     {
-                        string materia = pilotes3[i];
+                        string materia = materias_optativas[i];
                         string[] aspas = materia.Split('$');
                         
                         plan += "<tr>";
@@ -642,9 +642,9 @@ namespace Portal_Institucional
                 plan += "<th> Materia </th>";
                 plan += "<th> Créditos </th>";
                 plan += "</tr>";
-                for (int i = 0; i <= pilotes3.Length - 2; i++)
+                for (int i = 0; i <= materias_optativas.Length - 2; i++)
                 {
-                    string materia = pilotes3[i];
+                    string materia = materias_optativas[i];
                     string[] aspas = materia.Split('$');
                     
                     plan += "<tr>";
@@ -734,29 +734,29 @@ namespace Portal_Institucional
                 Salida += "</div>";
                 Salida += "</div>";
                 Salida += "<div class='fondo_azul rob' style='color: white;'><p style='font-size: 25px;margin-left: 1%;margin-bottom: 0;'> II. Ubicación</p></div>";
-                string cadenita = datos.Materias_Ubicacion;
-                string[] separa1 = cadenita.Split('?');
+                string ubicacion = datos.Materias_Ubicacion;
+                string[] separa1 = ubicacion.Split('?');
                 Salida += "<div class='row' style='border-bottom: solid #bfbfbf 1px;'>";
                 Salida += "<div class='col-md-12' style='padding: 0;'>";
-                int xd = 0;
+                int seccion = 0;
                 for(int k=0;k<= separa1.Length - 2; k++)
                 {
                     string detalles = separa1[k];
                     string[] separa = detalles.Split('#');
-                    if (xd == 0 && separa[0] == "Antecedente")
+                    if (seccion == 0 && separa[0] == "Antecedente")
                     {
                         Salida += "<p style='margin-top:1rem; color:#114c91;font-size:18px;margin-left: 2%;font-weight: 500;'>Antecedente</p>";
-                        xd = 1;
+                        seccion = 1;
                     }
-                    if (xd == 1 && separa[0] == "Subsecuente")
+                    if (seccion == 1 && separa[0] == "Subsecuente")
                     {
                         Salida += "<p style='margin-top:1rem; color:#114c91;font-size:18px;margin-left: 2%;font-weight: 500;'>Subsecuente</p>";
-                        xd = 2;
+                        seccion = 2;
                     }
-                    if(xd == 0 && separa[0] == "Subsecuente")
+                    if(seccion == 0 && separa[0] == "Subsecuente")
                     {
                         Salida += "<p style='margin-top:1rem; color:#114c91;font-size:18px;margin-left: 2%;font-weight: 500;'>Subsecuente</p>";
-                        xd = 2;
+                        seccion = 2;
                     }
                     if (separa[4] == "3")
                     {
