@@ -247,7 +247,7 @@ namespace Portal_Institucional
                 salida += "<br>";
                 salida += "<a href='mailto: "+ WebUtility.HtmlEncode(c.Correo) +"'>"+ WebUtility.HtmlEncode(c.Correo) +"</a>";
                 salida += "<br>";
-                if (c.horario_atencion.ToString() == null || c.horario_atencion.ToString() == "")
+                if (c.horario_atencion == null || c.horario_atencion == "")
                 {
                     salida = salida ?? "";
                 }
@@ -269,7 +269,7 @@ namespace Portal_Institucional
                     salida += "<a href='" + WebUtility.HtmlEncode(c.facebook) + "' target='_blank'>";
                     salida += "<i class='' aria-hidden='true' data-fa-i2svg=''>\r\n                                        <svg class='svg-inline--fa fa-facebook-square fa-w-14 fa-2x' aria-hidden='true' focusable='false' data-prefix='fab' data-icon='facebook-square' role='img' xmlns='http://www.w3.org/2000/svg' viewBox='0 0 448 512' data-fa-i2svg=''>\r\n                                            <path fill='currentColor' d='M400 32H48A48 48 0 0 0 0 80v352a48 48 0 0 0 48 48h137.25V327.69h-63V256h63v-54.64c0-62.15 37-96.48 93.67-96.48 27.14 0 55.52 4.84 55.52 4.84v61h-31.27c-30.81 0-40.42 19.12-40.42 38.73V256h68.78l-11 71.69h-57.78V480H400a48 48 0 0 0 48-48V80a48 48 0 0 0-48-48z'></path>\r\n                                        </svg>\r\n                                    </i>\r\n                                </a>&nbsp;&nbsp;&nbsp; ";
                 }
-                if (c.instagram.ToString() == null || c.instagram.ToString() == "")
+                if (c.instagram == null || c.instagram == "")
                 {
                     salida = salida ?? "";
                 }
@@ -279,7 +279,7 @@ namespace Portal_Institucional
                     salida += " \r\n                                    <i class='' data-fa-i2svg=''>\r\n                                        <svg class='svg-inline--fa fa-instagram-square fa-w-14 fa-2x' aria-hidden='true' focusable='false' data-prefix='fab' data-icon='instagram-square' role='img' xmlns='http://www.w3.org/2000/svg' viewBox='0 0 448 512' data-fa-i2svg=''>\r\n                                            <path fill='currentColor' d='M224,202.66A53.34,53.34,0,1,0,277.36,256,53.38,53.38,0,0,0,224,202.66Zm124.71-41a54,54,0,0,0-30.41-30.41c-21-8.29-71-6.43-94.3-6.43s-73.25-1.93-94.31,6.43a54,54,0,0,0-30.41,30.41c-8.28,21-6.43,71.05-6.43,94.33S91,329.26,99.32,350.33a54,54,0,0,0,30.41,30.41c21,8.29,71,6.43,94.31,6.43s73.24,1.93,94.3-6.43a54,54,0,0,0,30.41-30.41c8.35-21,6.43-71.05,6.43-94.33S357.1,182.74,348.75,161.67ZM224,338a82,82,0,1,1,82-82A81.9,81.9,0,0,1,224,338Zm85.38-148.3a19.14,19.14,0,1,1,19.13-19.14A19.1,19.1,0,0,1,309.42,189.74ZM400,32H48A48,48,0,0,0,0,80V432a48,48,0,0,0,48,48H400a48,48,0,0,0,48-48V80A48,48,0,0,0,400,32ZM382.88,322c-1.29,25.63-7.14,48.34-25.85,67s-41.4,24.63-67,25.85c-26.41,1.49-105.59,1.49-132,0-25.63-1.29-48.26-7.15-67-25.85s-24.63-41.42-25.85-67c-1.49-26.42-1.49-105.61,0-132,1.29-25.63,7.07-48.34,25.85-67s41.47-24.56,67-25.78c26.41-1.49,105.59-1.49,132,0,25.63,1.29,48.33,7.15,67,25.85s24.63,41.42,25.85,67.05C384.37,216.44,384.37,295.56,382.88,322Z'></path>\r\n                                        </svg>\r\n                                    </i>\r\n                                </a>&nbsp;&nbsp;&nbsp; \r\n                                ";
                 }
                     
-                if (c.youtube.ToString() == null || c.youtube.ToString() == "")
+                if (c.youtube == null || c.youtube == "")
                 {
                     salida = salida ?? "";
                 }
@@ -288,7 +288,7 @@ namespace Portal_Institucional
                     salida += "<a href='" + WebUtility.HtmlEncode(c.youtube) + "' target='_blank'>";
                     salida += " \r\n                                    <i class='' data-fa-i2svg=''>\r\n                                        <svg class='svg-inline--fa fa-youtube-square fa-w-14 fa-2x' aria-hidden='true' focusable='false' data-prefix='fab' data-icon='youtube-square' role='img' xmlns='http://www.w3.org/2000/svg' viewBox='0 0 448 512' data-fa-i2svg=''>\r\n                                            <path fill='currentColor' d='M186.8 202.1l95.2 54.1-95.2 54.1V202.1zM448 80v352c0 26.5-21.5 48-48 48H48c-26.5 0-48-21.5-48-48V80c0-26.5 21.5-48 48-48h352c26.5 0 48 21.5 48 48zm-42 176.3s0-59.6-7.6-88.2c-4.2-15.8-16.5-28.2-32.2-32.4C337.9 128 224 128 224 128s-113.9 0-142.2 7.7c-15.7 4.2-28 16.6-32.2 32.4-7.6 28.5-7.6 88.2-7.6 88.2s0 59.6 7.6 88.2c4.2 15.8 16.5 27.7 32.2 31.9C110.1 384 224 384 224 384s113.9 0 142.2-7.7c15.7-4.2 28-16.1 32.2-31.9 7.6-28.5 7.6-88.1 7.6-88.1z'></path>\r\n                                        </svg>\r\n                                    </i>\r\n                                </a>&nbsp;&nbsp;&nbsp; \r\n                                ";
                 }
-                if (c.linkedin.ToString() == null || c.linkedin.ToString() == "")
+                if (c.linkedin == null || c.linkedin == "")
                 {
                     salida = salida ?? "";
                 }
@@ -297,7 +297,7 @@ namespace Portal_Institucional
                     salida += "<a href='" + WebUtility.HtmlEncode(c.linkedin) + "' target='_blank'>";
                     salida += " \r\n                                    <i class='' data-fa-i2svg=''>\r\n                                        <svg class='svg-inline--fa fa-linkedin fa-w-14 fa-2x' aria-hidden='true' focusable='false' data-prefix='fab' data-icon='youtube-square' role='img' xmlns='http://www.w3.org/2000/svg' viewBox='0 0 448 512' data-fa-i2svg=''>\r\n                                            <path fill='currentColor' d='M186.8 202.1l95.2 54.1-95.2 54.1V202.1zM448 80v352c0 26.5-21.5 48-48 48H48c-26.5 0-48-21.5-48-48V80c0-26.5 21.5-48 48-48h352c26.5 0 48 21.5 48 48zm-42 176.3s0-59.6-7.6-88.2c-4.2-15.8-16.5-28.2-32.2-32.4C337.9 128 224 128 224 128s-113.9 0-142.2 7.7c-15.7 4.2-28 16.6-32.2 32.4-7.6 28.5-7.6 88.2-7.6 88.2s0 59.6 7.6 88.2c4.2 15.8 16.5 27.7 32.2 31.9C110.1 384 224 384 224 384s113.9 0 142.2-7.7c15.7-4.2 28-16.1 32.2-31.9 7.6-28.5 7.6-88.1 7.6-88.1z'></path>\r\n                                        </svg>\r\n                                    </i>\r\n                                </a>&nbsp;&nbsp;&nbsp; \r\n                                ";
                 }
-                if (c.tiktok.ToString() == null || c.tiktok.ToString() == "")
+                if (c.tiktok == null || c.tiktok == "")
                 {
                     salida = salida ?? "";
                 }
@@ -306,7 +306,7 @@ namespace Portal_Institucional
                     salida += "<a href='" + WebUtility.HtmlEncode(c.tiktok) + "' target='_blank'>";
                     salida += " \r\n                                    <i class='' data-fa-i2svg=''>\r\n                                        <svg class='svg-inline--fa fa-tiktok fa-w-14 fa-2x' aria-hidden='true' focusable='false' data-prefix='fab' data-icon='tiktok' role='img' xmlns='http://www.w3.org/2000/svg' viewBox='0 0 448 512' data-fa-i2svg=''>\r\n                                            <path fill='currentColor' d='M448,209.91a210.06,210.06,0,0,1-122.77-39.25V349.38A162.55,162.55,0,1,1,185,188.31V278.2a74.62,74.62,0,1,0,52.23,71.18V0l88,0a121.18,121.18,0,0,0,1.86,22.17h0A122.18,122.18,0,0,0,381,102.39a121.43,121.43,0,0,0,67,20.14Z'></path>\r\n                                        </svg>\r\n                                    </i>\r\n                                </a>&nbsp;&nbsp;&nbsp; \r\n                                ";
                 }
-                if (c.whatsapp.ToString() == null || c.whatsapp.ToString() == "")
+                if (c.whatsapp == null || c.whatsapp == "")
                 {
                     salida = salida ?? "";
                 }
@@ -315,7 +315,7 @@ namespace Portal_Institucional
                     salida += "<a href='" + WebUtility.HtmlEncode(c.whatsapp) + "' target='_blank'>";
                     salida += " \r\n                                    <i class='' data-fa-i2svg=''>\r\n                                        <svg class='svg-inline--fa fa-whatsapp fa-w-14 fa-2x' aria-hidden='true' focusable='false' data-prefix='fab' data-icon='tiktok' role='img' xmlns='http://www.w3.org/2000/svg' viewBox='0 0 448 512' data-fa-i2svg=''>\r\n                                            <path fill='currentColor' d='M448,209.91a210.06,210.06,0,0,1-122.77-39.25V349.38A162.55,162.55,0,1,1,185,188.31V278.2a74.62,74.62,0,1,0,52.23,71.18V0l88,0a121.18,121.18,0,0,0,1.86,22.17h0A122.18,122.18,0,0,0,381,102.39a121.43,121.43,0,0,0,67,20.14Z'></path>\r\n                                        </svg>\r\n                                    </i>\r\n                                </a>&nbsp;&nbsp;&nbsp; \r\n                                ";
                 }
-                if (c.x.ToString() == null || c.x.ToString() == "")
+                if (c.x == null || c.x == "")
                 {
                     salida = salida ?? "";
                 }
@@ -324,7 +324,7 @@ namespace Portal_Institucional
                     salida += "<a href='" + WebUtility.HtmlEncode(c.x) + "' target='_blank'>";
                     salida += " \r\n                                    <i class='' data-fa-i2svg=''>\r\n                                        <svg class='svg-inline--fa fa-twitter-square fa-w-14 fa-2x' aria-hidden='true' focusable='false' data-prefix='fab' data-icon='twitter-square' role='img' xmlns='http://www.w3.org/2000/svg' viewBox='0 0 448 512' data-fa-i2svg=''>\r\n                                            <path fill='currentColor' d='M400 32H48C21.5 32 0 53.5 0 80v352c0 26.5 21.5 48 48 48h352c26.5 0 48-21.5 48-48V80c0-26.5-21.5-48-48-48zm-48.9 158.8c.2 2.8.2 5.7.2 8.5 0 86.7-66 186.6-186.6 186.6-37.2 0-71.7-10.8-100.7-29.4 5.3.6 10.4.8 15.8.8 30.7 0 58.9-10.4 81.4-28-28.8-.6-53-19.5-61.3-45.5 10.1 1.5 19.2 1.5 29.6-1.2-30-6.1-52.5-32.5-52.5-64.4v-.8c8.7 4.9 18.9 7.9 29.6 8.3a65.447 65.447 0 0 1-29.2-54.6c0-12.2 3.2-23.4 8.9-33.1 32.3 39.8 80.8 65.8 135.2 68.6-9.3-44.5 24-80.6 64-80.6 18.9 0 35.9 7.9 47.9 20.7 14.8-2.8 29-8.3 41.6-15.8-4.9 15.2-15.2 28-28.8 36.1 13.2-1.4 26-5.1 37.8-10.2-8.9 13.1-20.1 24.7-32.9 34z'></path>\r\n                                        </svg>\r\n                                    </i>\r\n                                </a>&nbsp;&nbsp;&nbsp;\r\n                                ";
                 }
-                if (c.wordpress.ToString() == null || c.wordpress.ToString() == "")
+                if (c.wordpress == null || c.wordpress == "")
                 {
                     salida = salida ?? "";
                 }
@@ -372,8 +372,7 @@ namespace Portal_Institucional
                 string fecha = c.fecha;
                 string[] fecha_ = fecha.Split('/');
                 string[] fecha2 = fecha.Split(' ');
-                string hora = "";
-                hora = fecha2[1];
+                string hora = fecha2[1];
                 string[] hora_ = hora.Split(':');
                 if (fecha_[0] =="01" || fecha_[0] == "1") 
                 {
