@@ -124,7 +124,7 @@ namespace Portal_Institucional
             XmlDocument xDoc = new XmlDocument();
             string liga_handle = "https://repositorio.example/bitstream/handle/";
             string tipo = "Campaña";
-            string años = "";
+            string salida = "";
             string nombre = "";
             List<Evento> contenido = new List<Evento>();
             xDoc.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorio"] + "/solr/search/select?q=*%3A*&sort=handle+desc&fq=dc.type%3A%22" + tipo + "%22&fq=dc.fechapublicacion.inicio%3A%5B" + Fecha_Anterior + "+TO+" + Fecha_Actual + "%5D&fq=dc.fechapublicacion.fin%3A%5B" + Fecha_Actual + "+TO+" + Fecha_Despues + "%5D&wt=xml&indent=true&rows=1000"); //Cargamos el reporte
@@ -196,17 +196,15 @@ namespace Portal_Institucional
             }
 
             List<Evento> ordenado = contenido.OrderBy(o => o.fecha_inicio).ToList();
-            System.Globalization.CultureInfo culture = new System.Globalization.CultureInfo("es-MX");
-            System.Globalization.CultureInfo inglesa = new System.Globalization.CultureInfo("en-US");
-            años += "<div class='row'>";
+            salida += "<div class='row'>";
             foreach (var item in ordenado)
             {
-                años += "<div class='col-sm-6 padding-bottom'>";
-                años += "<a href='https://www.universidad.example/VidaUniversitaria/susau/detalle.html?" + item.id + "'><img src='" + item.imagen + "' class='img_fluid'></a>";
-                años += "</div>";
+                salida += "<div class='col-sm-6 padding-bottom'>";
+                salida += "<a href='https://www.universidad.example/VidaUniversitaria/susau/detalle.html?" + item.id + "'><img src='" + item.imagen + "' class='img_fluid'></a>";
+                salida += "</div>";
             }
-            años += "</div>";
-            return años;
+            salida += "</div>";
+            return salida;
         }
 
         public string susau_campanias_detalle(string handle)
@@ -216,8 +214,7 @@ namespace Portal_Institucional
             List<string> nombre_eventos = new List<string>();
             List<string> descripcion = new List<string>();
             List<Archivos_Evento> lista_archivos = new List<Archivos_Evento>();
-            string años = "";
-            DateTime fecha = DateTime.Now;
+            string salida = "";
             XmlDocument xDoc = new XmlDocument(); //Instanciamos el objeto XMLDocument
             xDoc.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorio"] + "/solr/search/select?q=*%3A*&fq=handle%3A%22123456789%2F" + EscaparSolr(handle) + "%22&wt=XML&indent=true");
             handle = handle + "/123456789/" + handle;
@@ -282,56 +279,52 @@ namespace Portal_Institucional
 
             int cont1 = 0;
             int cont2 = 0;
-            int cont3 = 1;
-            años += "<div id='carouselExampleIndicators2' class='carousel slide' data-ride='carousel' style='background-color: grey'>";
-            años += "<ol class='carousel-indicators'>";
+            salida += "<div id='carouselExampleIndicators2' class='carousel slide' data-ride='carousel' style='background-color: grey'>";
+            salida += "<ol class='carousel-indicators'>";
             foreach (var item in nombre_eventos)
             {
                 if (cont1 == 0)
                 {
-                    años += "<li data-target='#carouselExampleIndicators2' data-slide-to='" + cont1 + "' class='active'></li>";
+                    salida += "<li data-target='#carouselExampleIndicators2' data-slide-to='" + cont1 + "' class='active'></li>";
                 }
                 else
                 {
-                    años += "<li data-target='#carouselExampleIndicators2' data-slide-to='" + cont1 + "'></li>";
+                    salida += "<li data-target='#carouselExampleIndicators2' data-slide-to='" + cont1 + "'></li>";
                 }
                 cont1++;
-                cont3++;
             }
-            años += "</ol>";
+            salida += "</ol>";
 
-            años += "<div class='carousel-inner' role='listbox'>";
+            salida += "<div class='carousel-inner' role='listbox'>";
             foreach (var item in nombre_eventos)
             {
                 data.imagen = liga_handle + handle + "/" + item;
                 if (cont2 == 0)
                 {
-                    años += "<div class='carousel-item active'>";
-                    años += "<img src='" + data.imagen + "' class='d-block mx-auto img_slider'>";
-                    años += "</div>";
+                    salida += "<div class='carousel-item active'>";
+                    salida += "<img src='" + data.imagen + "' class='d-block mx-auto img_slider'>";
+                    salida += "</div>";
                 }
                 else
                 {
-                    años += "<div class='carousel-item'>";
-                    años += "<img src='" + data.imagen + "' class='d-block mx-auto img_slider'>";
-                    años += "</div>";
+                    salida += "<div class='carousel-item'>";
+                    salida += "<img src='" + data.imagen + "' class='d-block mx-auto img_slider'>";
+                    salida += "</div>";
                 }
                 cont2++;
             }
-            años += "</div>";
+            salida += "</div>";
 
-            años += "<a class='carousel-control-prev' href='#carouselExampleIndicators2' role='button' data-slide='prev'>";
-            años += "<span class='carousel-control-prev-icon' aria-hidden='true'></span>";
-            años += "<span class='visually-hidden'>Previous</span>";
-            años += "</a>";
-            años += "<a class='carousel-control-next' href='#carouselExampleIndicators2' role='button' data-slide='next'>";
-            años += "<span class='carousel-control-next-icon' aria-hidden='true'></span>";
-            años += "<span class='visually-hidden'>Next</span>";
-            años += "</a>";
-            años += "</div>";
-            System.Globalization.CultureInfo culture = new System.Globalization.CultureInfo("es-MX");
-            System.Globalization.CultureInfo inglesa = new System.Globalization.CultureInfo("en-US");
-            return años;
+            salida += "<a class='carousel-control-prev' href='#carouselExampleIndicators2' role='button' data-slide='prev'>";
+            salida += "<span class='carousel-control-prev-icon' aria-hidden='true'></span>";
+            salida += "<span class='visually-hidden'>Previous</span>";
+            salida += "</a>";
+            salida += "<a class='carousel-control-next' href='#carouselExampleIndicators2' role='button' data-slide='next'>";
+            salida += "<span class='carousel-control-next-icon' aria-hidden='true'></span>";
+            salida += "<span class='visually-hidden'>Next</span>";
+            salida += "</a>";
+            salida += "</div>";
+            return salida;
         }
 
         public string Avisos_Conecta()
@@ -342,7 +335,7 @@ namespace Portal_Institucional
             string nombre = "";
             List<Evento> eventos = new List<Evento>();
             xDoc.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorio"] + "/solr/search/select?q=*%3A*&fq=dc.type%3A%22Avisos%22&wt=xml&indent=true"); //Cargamos el reporte
-            string ss = "";
+            string salida = "";
             XmlElement root = xDoc.DocumentElement;
             string id = "";
             foreach (XmlNode node in root.ChildNodes)
@@ -417,8 +410,6 @@ namespace Portal_Institucional
             }
 
             List<Evento> ordenado = eventos.OrderBy(o => o.fecha_inicio).ToList();
-            System.Globalization.CultureInfo culture = new System.Globalization.CultureInfo("es-MX");
-            System.Globalization.CultureInfo inglesa = new System.Globalization.CultureInfo("en-US");
             foreach (var item in ordenado)
             {
                 if (item.filtro != null && (item.filtro.Contains("Conecta móvil docentes") || item.filtro.Contains("Conecta alumnos") || item.filtro.Contains("Conecta administrativos") || item.filtro.Contains("Conecta docentes")))
@@ -433,26 +424,26 @@ namespace Portal_Institucional
                 if (item.liga_masinfo == null && nombre != null)
                 {
                     string imagen = item.imagen;
-                    ss += "<div id='" + item.titulo + "' style='display: none;'>";
-                    ss += "<b><a href='" + imagen + "' style='font-size:16px;'>" + item.titulo + "</a></b>";
-                    ss += "<br>";
-                    ss += "<label class='color_notificacio'>" + item.descripcion + "</label>";
-                    ss += "<br>";
-                    ss += "<hr class='espacio_linea'>";
-                    ss += "</div>";
+                    salida += "<div id='" + item.titulo + "' style='display: none;'>";
+                    salida += "<b><a href='" + imagen + "' style='font-size:16px;'>" + item.titulo + "</a></b>";
+                    salida += "<br>";
+                    salida += "<label class='color_notificacio'>" + item.descripcion + "</label>";
+                    salida += "<br>";
+                    salida += "<hr class='espacio_linea'>";
+                    salida += "</div>";
                 }
                 else
                 {
-                    ss += "<div id='" + item.titulo + "' style='display: none;'>";
-                    ss += "<b><a href='" + item.liga_masinfo + "' style='font-size:16px;'>" + item.titulo + "</a></b>";
-                    ss += "<br>";
-                    ss += "<label class='color_notificacio'>" + item.descripcion + "</label>";
-                    ss += "<br>";
-                    ss += "<hr class='espacio_linea'>";
-                    ss += "</div>";
+                    salida += "<div id='" + item.titulo + "' style='display: none;'>";
+                    salida += "<b><a href='" + item.liga_masinfo + "' style='font-size:16px;'>" + item.titulo + "</a></b>";
+                    salida += "<br>";
+                    salida += "<label class='color_notificacio'>" + item.descripcion + "</label>";
+                    salida += "<br>";
+                    salida += "<hr class='espacio_linea'>";
+                    salida += "</div>";
                 }
             }
-            return ss;
+            return salida;
         }
 
         public string Calendario_Conecta()
@@ -497,7 +488,7 @@ namespace Portal_Institucional
             XmlDocument xDoc = new XmlDocument(); //Instanciamos el objeto XMLDocument
             string liga_handle = "https://repositorio.example/bitstream/handle/";
             string tipo = "Eventos";
-            string años = "";
+            string salida = "";
             string nombre = "";
             List<Evento> contenido = new List<Evento>();
             xDoc.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorio"] + "/solr/search/select?q=*%3A*&sort=handle+desc&fq=dc.type%3A%22" + tipo + "%22&fq=dc.fechapublicacion.inicio%3A%5B" + Fecha_Anterior + "+TO+" + Fecha_Actual + "%5D&fq=dc.fechapublicacion.fin%3A%5B" + Fecha_Actual + "+TO+" + Fecha_Despues + "%5D&wt=xml&indent=true&rows=1000"); //Cargamos el reporte
@@ -572,8 +563,6 @@ namespace Portal_Institucional
             }
 
             List<Evento> ordenado = contenido.OrderBy(o => o.fecha_inicio).ToList();
-            System.Globalization.CultureInfo culture = new System.Globalization.CultureInfo("es-MX");
-            System.Globalization.CultureInfo english = new System.Globalization.CultureInfo("en-US");
 
             int entro = 0;
             int cont = 1;
@@ -583,48 +572,48 @@ namespace Portal_Institucional
                 if (entro == 0)
                 {
                     item.imagen = item.imagen.Replace(" ", "%20");
-                    años += "<div id=" + "'aa" + cont + "'" + " class='ver' style='width: 100%;'>";
-                    años += "<div id='popagendadiv' style='overflow: hidden; height: 210px;'>";                    
-                    años += "<label id='popagendalabel' style='cursor: pointer;height: 210px; width: 100%;'>";
-                    años += "<a href='https://www.universidad.example/agenda/detalle.html?id=" + item.id + "' target='_blank' data-interception='off'>";
-                    años += "<img src='" + item.imagen + "' width='100%' style='height: 150%;'>";
-                    años += "</a>";
-                    años += "</label>";
-                    años += "</div>";                    
-                    años += "<div style='width: 100%;'>";
-                    años += "<div class='row row_de_la_agenda' style='width: 100%;margin: 0;'>";
-                    años += "<div class='col-md-1 col-sm-1 col-1' style='padding:0%;'><i class='fa fa-angle-left' style='font-size:40px; color: #c6c6c6; cursor: pointer;margin-left: 15%;margin-top: 8%;' onclick='cambiareversa2_agenda()'></i></div>";
-                    años += "<div class='col-md-10 col-sm-10 col-10' style='padding:0%;'><label class='texto_carrusel truncated' style='margin:0 !important;margin-top:1% !important;'>" + item.titulo + "</label></div>";
-                    años += "<div class='col-md-1 col-sm-1 col-1' style='padding:0%;'><i class='fa fa-angle-right' style='font-size:40px; cursor: pointer; color: #c6c6c6;float: right;margin-top: 8%;margin-right: 15%;'onclick='cambia2_agenda()'></i></div>";
-                    años += "</div>";
-                    años += "</div>";
-                    años += "</div>";
+                    salida += "<div id=" + "'aa" + cont + "'" + " class='ver' style='width: 100%;'>";
+                    salida += "<div id='popagendadiv' style='overflow: hidden; height: 210px;'>";                    
+                    salida += "<label id='popagendalabel' style='cursor: pointer;height: 210px; width: 100%;'>";
+                    salida += "<a href='https://www.universidad.example/agenda/detalle.html?id=" + item.id + "' target='_blank' data-interception='off'>";
+                    salida += "<img src='" + item.imagen + "' width='100%' style='height: 150%;'>";
+                    salida += "</a>";
+                    salida += "</label>";
+                    salida += "</div>";                    
+                    salida += "<div style='width: 100%;'>";
+                    salida += "<div class='row row_de_la_agenda' style='width: 100%;margin: 0;'>";
+                    salida += "<div class='col-md-1 col-sm-1 col-1' style='padding:0%;'><i class='fa fa-angle-left' style='font-size:40px; color: #c6c6c6; cursor: pointer;margin-left: 15%;margin-top: 8%;' onclick='cambiareversa2_agenda()'></i></div>";
+                    salida += "<div class='col-md-10 col-sm-10 col-10' style='padding:0%;'><label class='texto_carrusel truncated' style='margin:0 !important;margin-top:1% !important;'>" + item.titulo + "</label></div>";
+                    salida += "<div class='col-md-1 col-sm-1 col-1' style='padding:0%;'><i class='fa fa-angle-right' style='font-size:40px; cursor: pointer; color: #c6c6c6;float: right;margin-top: 8%;margin-right: 15%;'onclick='cambia2_agenda()'></i></div>";
+                    salida += "</div>";
+                    salida += "</div>";
+                    salida += "</div>";
                 }
                 else
                 {
                     item.imagen = item.imagen.Replace(" ", "%20");
-                    años += "<div id=" + "'aa" + cont + "'" + " class='ocultar' style='width: 100%;'>";
-                    años += "<div id='popagendadiv' style='overflow: hidden; height: 210px;'>";
-                    años += "<label id='popagendalabel' style='cursor: pointer;height: 210px; width: 100%;'>";
-                    años += "<a href='https://www.universidad.example/agenda/detalle.html?id=" + item.id + "' target='_blank' data-interception='off'>";
-                    años += "<img src='" + item.imagen + "' width='100%' style='height: 150%;'>";
-                    años += "</a>";
-                    años += "</label>";
-                    años += "</div>";                    
-                    años += "<div style='width: 100%;'>";
-                    años += "<div class='row row_de_la_agenda' style='width: 100%;margin: 0;'>";
-                    años += "<div class='col-md-1 col-sm-1 col-1' style='padding:0%;'><i class='fa fa-angle-left' style='font-size:40px; color: #c6c6c6; cursor: pointer;margin-left: 15%;margin-top: 8%;' onclick='cambiareversa2_agenda()'></i></div>";
-                    años += "<div class='col-md-10 col-sm-10 col-10' style='padding:0%;'><label class='texto_carrusel truncated' style='margin:0 !important;margin-top:1% !important;'>" + item.titulo + "</label></div>";
-                    años += "<div class='col-md-1 col-sm-1 col-1' style='padding:0%;'><i class='fa fa-angle-right' style='font-size:40px; cursor: pointer; color: #c6c6c6;float: right;margin-top: 8%;margin-right: 15%;'onclick='cambia2_agenda()'></i></div>";
-                    años += "</div>";
-                    años += "</div>";
-                    años += "</div>";
+                    salida += "<div id=" + "'aa" + cont + "'" + " class='ocultar' style='width: 100%;'>";
+                    salida += "<div id='popagendadiv' style='overflow: hidden; height: 210px;'>";
+                    salida += "<label id='popagendalabel' style='cursor: pointer;height: 210px; width: 100%;'>";
+                    salida += "<a href='https://www.universidad.example/agenda/detalle.html?id=" + item.id + "' target='_blank' data-interception='off'>";
+                    salida += "<img src='" + item.imagen + "' width='100%' style='height: 150%;'>";
+                    salida += "</a>";
+                    salida += "</label>";
+                    salida += "</div>";                    
+                    salida += "<div style='width: 100%;'>";
+                    salida += "<div class='row row_de_la_agenda' style='width: 100%;margin: 0;'>";
+                    salida += "<div class='col-md-1 col-sm-1 col-1' style='padding:0%;'><i class='fa fa-angle-left' style='font-size:40px; color: #c6c6c6; cursor: pointer;margin-left: 15%;margin-top: 8%;' onclick='cambiareversa2_agenda()'></i></div>";
+                    salida += "<div class='col-md-10 col-sm-10 col-10' style='padding:0%;'><label class='texto_carrusel truncated' style='margin:0 !important;margin-top:1% !important;'>" + item.titulo + "</label></div>";
+                    salida += "<div class='col-md-1 col-sm-1 col-1' style='padding:0%;'><i class='fa fa-angle-right' style='font-size:40px; cursor: pointer; color: #c6c6c6;float: right;margin-top: 8%;margin-right: 15%;'onclick='cambia2_agenda()'></i></div>";
+                    salida += "</div>";
+                    salida += "</div>";
+                    salida += "</div>";
                 }
                 cont++;
                 entro++;
 
             }
-            return años;
+            return salida;
         }
 
         public string Agenda_Eventos_Titulos()
@@ -632,7 +621,7 @@ namespace Portal_Institucional
             XmlDocument xDoc = new XmlDocument(); //Instanciamos el objeto XMLDocument
             string liga_handle = "https://repositorio.example/bitstream/handle/";
             string tipo = "Eventos";
-            string años = "";
+            string salida = "";
             string nombre = "";
             List<Evento> contenido = new List<Evento>();
             xDoc.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorio"] + "/solr/search/select?q=*%3A*&sort=handle+desc&fq=dc.type%3A%22" + tipo + "%22&fq=dc.fechapublicacion.inicio%3A%5B" + Fecha_Anterior + "+TO+" + Fecha_Actual + "%5D&fq=dc.fechapublicacion.fin%3A%5B" + Fecha_Actual + "+TO+" + Fecha_Despues + "%5D&wt=xml&indent=true&rows=1000"); //Cargamos el reporte
@@ -703,20 +692,18 @@ namespace Portal_Institucional
             }
 
             List<Evento> ordenado = contenido.OrderBy(o => o.fecha_inicio).ToList();
-            System.Globalization.CultureInfo culture = new System.Globalization.CultureInfo("es-MX");
-            System.Globalization.CultureInfo english = new System.Globalization.CultureInfo("en-US");
 
             int cont = 1;
             foreach (var item in ordenado)
             {
-                años += "<a href='#titulo_encabezado_agenda' id='agenda_responsive_" + cont + "' class='color_liga' style='cursor: pointer;text-decoration: none;' onclick='setdatosagenda(" + item.id + ", " + cont + ")'>" +
+                salida += "<a href='#titulo_encabezado_agenda' id='agenda_responsive_" + cont + "' class='color_liga' style='cursor: pointer;text-decoration: none;' onclick='setdatosagenda(" + item.id + ", " + cont + ")'>" +
                 item.titulo + "</a>" +
                 "<a href='#titulo_encabezado_agenda' id='cerrar_agenda_" + cont + "' style='color: red;float: right;margin-top: -2%;cursor: pointer;display: none;border: solid #d9d9d9 1px;padding: 1%;border-radius: .25rem;' onclick='cerraragenda(" + cont + ")'>Cerrar</a>";
-                años += "<br>";
-                años += "<hr class='espacio_linea'>";
+                salida += "<br>";
+                salida += "<hr class='espacio_linea'>";
                 cont++;
             }
-            return años;
+            return salida;
         }
     }
 }
