@@ -426,7 +426,7 @@ namespace Portal_Institucional
 
         public string Avisos_Portal()
         {
-            var io = "";
+            var salida = "";
             string fechactual = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             String descripcion = "";
             String id = "";
@@ -456,27 +456,27 @@ namespace Portal_Institucional
                 }
                 if (valoresmultipes.Contains("Portal PRIVORIX"))
                 {
-                    DateTime temp = Convert.ToDateTime(@oListItemav["Fechainicio"]);
+                    DateTime temp = Convert.ToDateTime(oListItemav["Fechainicio"]);
                     DateTime dateAsLocalTime = temp.ToLocalTime();
-                    DateTime temp2 = Convert.ToDateTime(@oListItemav["Fechafin"]);
+                    DateTime temp2 = Convert.ToDateTime(oListItemav["Fechafin"]);
                     DateTime dateAsLocalTime2 = temp2.ToLocalTime();
                     descripcion += oListItemav["Title"];
                     id += oListItemav.Id;
                     urlimagenfinal = geturlavisosportal(id);
-                    io += dateAsLocalTime.ToString() + "?" + dateAsLocalTime2.ToString() + "?" + fechactual + "?" + descripcion + "?" + id + "?" + urlimagenfinal + "[";
+                    salida += dateAsLocalTime.ToString() + "?" + dateAsLocalTime2.ToString() + "?" + fechactual + "?" + descripcion + "?" + id + "?" + urlimagenfinal + "[";
                 }
 
                 descripcion = "";
                 id = "";
                 urlimagenfinal = "";
             }
-            return io;
+            return salida;
         }
 
 
         public String geturlavisosportal(String ids)
         {
-            string io = "";
+            string salida = "";
             Microsoft.SharePoint.Client.ClientContext contexto = new Microsoft.SharePoint.Client.ClientContext("https://campus.sharepoint.example/sites/conecta/");
             contexto.AuthenticationMode = Microsoft.SharePoint.Client.ClientAuthenticationMode.Default;
             SecureString passWord = new SecureString();
@@ -503,7 +503,7 @@ namespace Portal_Institucional
                         {
                             Microsoft.SharePoint.Client.FieldUrlValue tspff = (Microsoft.SharePoint.Client.FieldUrlValue)oListItemav["URL"];
                             String nombre = tspff.Url;
-                            io += nombre;
+                            salida += nombre;
 
 
                         }
@@ -515,7 +515,7 @@ namespace Portal_Institucional
                 {
                 }
             }
-            return io;
+            return salida;
         }
 
         private static string CodificarHtml(object valor)
