@@ -19,7 +19,7 @@ namespace Portal_Institucional
                 conn = new MySqlConnection(connectionString);
                 DataSet ds = new DataSet();
 
-                if (OpenConnection() == true)
+                if (OpenConnection())
                 {
                     //--get records from table 
                     string Query = " select guid FROM wp_posts WHERE post_parent = @post_parent and guid LIKE '%NOTA_PORTADA%' ";
@@ -54,7 +54,7 @@ namespace Portal_Institucional
                 conn = new MySqlConnection(connectionString);
                 ds = new DataSet();
 
-                if (OpenConnection() == true)
+                if (OpenConnection())
                 {
                     //--get records from table 
                     string Query = @"  
@@ -82,7 +82,7 @@ namespace Portal_Institucional
                                     LEFT JOIN wp_postmeta post_title_en ON post_title_en.post_id = p.ID AND post_title_en.meta_key = 'cabeza_en'
                                     LEFT JOIN wp_postmeta post_excerpt_en ON post_excerpt_en.post_id = p.ID AND post_excerpt_en.meta_key = 'sumario_en'
                                     LEFT JOIN wp_postmeta post_content_en ON post_content_en.post_id = p.ID AND post_content_en.meta_key = 'cuerpo_en'
-                                    WHERE t.term_id = 51 ORDER BY p.post_date DESC
+                                    WHERE t.term_id = @term_id ORDER BY p.post_date DESC
                                     LIMIT 1 
                                         ";
                     MySqlParameter[] parametros = new MySqlParameter[1];
@@ -93,15 +93,15 @@ namespace Portal_Institucional
                     MySqlDataAdapter da = new MySqlDataAdapter(cmd);
                     ds.Reset();
                     da.Fill(ds);
-                    string id="";
+                    string guid_imagen="";
                     foreach (DataRow row in ds.Tables[0].Rows)
                     {
                         if (idioma.ToUpper() == "ESPAÑOL")
                         {
-                            id = imagen(row["ID"].ToString());
+                            guid_imagen = imagen(row["ID"].ToString());
                             Resultado += @"<div class='bg-img'>
                                     <a href='https://news.university.example/?p=" + row["ID"].ToString() + @"'>
-                                    <img class='img_destaprincipal' src='" + id + @"'>
+                                    <img class='img_destaprincipal' src='" + guid_imagen + @"'>
                                     <div class='caption-left padding margin opacity'>
                                         <p>
                                             <span class='titulo2_1'>" + row["post_title"].ToString() + @"</span>
@@ -160,7 +160,7 @@ namespace Portal_Institucional
                 conn = new MySqlConnection(connectionString);
                 ds = new DataSet();
 
-                if (OpenConnection() == true)
+                if (OpenConnection())
                 {
                     string Query = @"   SELECT p.ID, t.term_id, p.post_title, post_excerpt.meta_value post_excerpt, p.post_content, post_title_en.meta_value post_title_en, post_excerpt_en.meta_value post_excerpt_en, post_content_en.meta_value post_content_en, p.guid guid_post, (SELECT p1.guid FROM wp_posts p1 WHERE p1.post_parent = p.ID AND p1.post_type = 'attachment' AND p1.post_mime_type = 'image/jpeg' LIMIT 1) guid_image, p.post_date
                                         FROM wp_posts p
@@ -342,7 +342,7 @@ namespace Portal_Institucional
                 conn = new MySqlConnection(connectionString);
                 ds = new DataSet();
 
-                if (OpenConnection() == true)
+                if (OpenConnection())
                 {
                     string Query = @"   SELECT p.ID, t.term_id, p.post_title, post_excerpt.meta_value post_excerpt, p.post_content, post_title_en.meta_value post_title_en, post_excerpt_en.meta_value post_excerpt_en, post_content_en.meta_value post_content_en, p.guid guid_post, (SELECT p1.guid FROM wp_posts p1 WHERE p1.post_parent = p.ID AND p1.post_type = 'attachment' AND p1.post_mime_type = 'image/jpeg' LIMIT 1) guid_image, p.post_date
                                         FROM wp_posts p
@@ -435,7 +435,7 @@ namespace Portal_Institucional
                 conn = new MySqlConnection(connectionString);
                 ds = new DataSet();
 
-                if (OpenConnection() == true)
+                if (OpenConnection())
                 {
                     string Query = @"   SELECT p.ID, t.term_id, p.post_title, post_excerpt.meta_value post_excerpt, p.post_content, post_title_en.meta_value post_title_en, post_excerpt_en.meta_value post_excerpt_en, post_content_en.meta_value post_content_en, p.guid guid_post, (SELECT p1.guid FROM wp_posts p1 WHERE p1.post_parent = p.ID AND p1.post_type = 'attachment' AND p1.post_mime_type = 'image/jpeg' LIMIT 1) guid_image, p.post_date
                                         FROM wp_posts p
@@ -501,7 +501,7 @@ namespace Portal_Institucional
                 conn = new MySqlConnection(connectionString);
                 ds = new DataSet();
 
-                if (OpenConnection() == true)
+                if (OpenConnection())
                 {
                     string Query = @"   SELECT p.ID, t.term_id, p.post_title, post_excerpt.meta_value post_excerpt, p.post_content, post_title_en.meta_value post_title_en, post_excerpt_en.meta_value post_excerpt_en, post_content_en.meta_value post_content_en, p.guid guid_post, (SELECT p1.guid FROM wp_posts p1 WHERE p1.post_parent = p.ID AND p1.post_type = 'attachment' AND p1.post_mime_type = 'image/jpeg' LIMIT 1) guid_image, p.post_date
                                         FROM wp_posts p
