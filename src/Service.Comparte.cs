@@ -75,7 +75,7 @@ namespace Portal_Institucional
                                         evento_temporal.fecha_fin = Convert.ToDateTime(subchild.InnerText);
                                         break;
                                     case "dc.fechapublicacion.fin":
-                                        evento_temporal.fecha_publicacion_fin_d = (subchild.InnerText);
+                                        evento_temporal.fecha_publicacion_fin_d = subchild.InnerText;
                                         break;
                                     case "dc.lugar":
                                         evento_temporal.lugar = subchild.InnerText;
