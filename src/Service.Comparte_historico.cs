@@ -27,18 +27,18 @@ namespace Portal_Institucional
             string handle = "";
             string image = "";
 
-            XmlDocument xmlDoc2 = new XmlDocument();
+            XmlDocument xmlDoc = new XmlDocument();
 
             if (subtipo.ToUpper() == "TODOS")
             {
-                xmlDoc2.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorio"] + "/solr/search/select?q=*%3A*&sort=lastModified+desc&fq=dc.type%3A%22" + EscaparSolr(tipo) + "%22&wt=xml&indent=true&rows=1000");
+                xmlDoc.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorio"] + "/solr/search/select?q=*%3A*&sort=lastModified+desc&fq=dc.type%3A%22" + EscaparSolr(tipo) + "%22&wt=xml&indent=true&rows=1000");
             }
             else
             {
-                xmlDoc2.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorio"] + "/solr/search/select?q=*%3A*&sort=lastModified+desc&fq=dc.type%3A%22" + EscaparSolr(tipo) + "%22&fq=dc.subtipo%3A%22" + EscaparSolr(subtipo) + "%22&wt=xml&indent=true&rows=1000");
+                xmlDoc.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorio"] + "/solr/search/select?q=*%3A*&sort=lastModified+desc&fq=dc.type%3A%22" + EscaparSolr(tipo) + "%22&fq=dc.subtipo%3A%22" + EscaparSolr(subtipo) + "%22&wt=xml&indent=true&rows=1000");
             }
            
-            System.Xml.XmlElement rootElement = xmlDoc2.DocumentElement;
+            System.Xml.XmlElement rootElement = xmlDoc.DocumentElement;
 
             foreach (XmlNode item in rootElement.ChildNodes)
             {
@@ -237,13 +237,12 @@ namespace Portal_Institucional
             List<Archivos_Evento> Lista_archivos = new List<Archivos_Evento>();
 
             string html = "";
-            DateTime hoy = DateTime.Now;
 
-            XmlDocument xmlDoc2 = new XmlDocument();
-            xmlDoc2.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorio"] + "/solr/search/select?q=*%3A*&fq=handle%3A%22123456789%2F" + EscaparSolr(handle) + "%22&wt=XML&indent=true");
+            XmlDocument xmlDoc = new XmlDocument();
+            xmlDoc.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorio"] + "/solr/search/select?q=*%3A*&fq=handle%3A%22123456789%2F" + EscaparSolr(handle) + "%22&wt=XML&indent=true");
 
             handle = handle + "/123456789/" + handle;
-            System.Xml.XmlElement rootElement = xmlDoc2.DocumentElement;
+            System.Xml.XmlElement rootElement = xmlDoc.DocumentElement;
             evento.liga_convocatria = "";
             evento.liga_irsitio = "";
             evento.liga_video = "";
@@ -602,16 +601,12 @@ namespace Portal_Institucional
         {
             Evento evento = new Evento();
 
-            List<string> downloads = new List<string>();
-            List<string> downloads_descripcion = new List<string>();
-            List<Archivos_Evento> Lista_archivos = new List<Archivos_Evento>();
 
             string html = "";
-            DateTime hoy = DateTime.Now;
 
-            XmlDocument xmlDoc2 = new XmlDocument();
-            xmlDoc2.Load(System.Configuration.ConfigurationManager.AppSettings["UrlSolrPruebas"] + "/solr/search/select?q=*%3A*&sort=handle%20desc&wt=xml&indent=true&rows=1000");
-            System.Xml.XmlElement rootElement = xmlDoc2.DocumentElement;
+            XmlDocument xmlDoc = new XmlDocument();
+            xmlDoc.Load(System.Configuration.ConfigurationManager.AppSettings["UrlSolrPruebas"] + "/solr/search/select?q=*%3A*&sort=handle%20desc&wt=xml&indent=true&rows=1000");
+            System.Xml.XmlElement rootElement = xmlDoc.DocumentElement;
 
             foreach (XmlNode item in rootElement.ChildNodes)
             {
@@ -656,9 +651,9 @@ namespace Portal_Institucional
             string handle = "";
             string html = "";
 
-            XmlDocument xmlDoc2 = new XmlDocument();
-            xmlDoc2.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorio"] + "/solr/search/select?q=*%3A*&sort=handle+desc&fq=dc.type%3A%22" + EscaparSolr(tipo) + "%22&fq=dc.fechapublicacion.inicio%3A%5B" + Fecha_Anterior + "+TO+" + Fecha_Actual + "%5D&fq=dc.fechapublicacion.fin%3A%5B" + Fecha_Actual + "+TO+" + Fecha_Despues + "%5D&wt=xml&indent=true&rows=1000");
-            System.Xml.XmlElement rootElement = xmlDoc2.DocumentElement;
+            XmlDocument xmlDoc = new XmlDocument();
+            xmlDoc.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorio"] + "/solr/search/select?q=*%3A*&sort=handle+desc&fq=dc.type%3A%22" + EscaparSolr(tipo) + "%22&fq=dc.fechapublicacion.inicio%3A%5B" + Fecha_Anterior + "+TO+" + Fecha_Actual + "%5D&fq=dc.fechapublicacion.fin%3A%5B" + Fecha_Actual + "+TO+" + Fecha_Despues + "%5D&wt=xml&indent=true&rows=1000");
+            System.Xml.XmlElement rootElement = xmlDoc.DocumentElement;
 
             foreach (XmlNode item in rootElement.ChildNodes)
             {
@@ -745,8 +740,6 @@ namespace Portal_Institucional
             }
 
 
-            CultureInfo ci = new CultureInfo("es-MX");
-            CultureInfo ci2 = new CultureInfo("en-US");
             foreach (Evento item in Eventos)
             {
                 if (idioma.ToUpper() == "ESPAÑOL")
