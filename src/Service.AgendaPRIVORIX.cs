@@ -21,7 +21,7 @@ namespace Portal_Institucional
         {
             List<string[]> result = new List<string[]>();
 
-            string[] datos_estudiante = new string[1];
+            string[] registros = new string[1];
             var date = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
 
             var datenow = DateTime.Now;
@@ -37,13 +37,13 @@ namespace Portal_Institucional
             context2.Credentials = new Microsoft.SharePoint.Client.SharePointOnlineCredentials("service.account@campus.example", secureString);
 
 
-            var osTestingList = context2.Web.Lists.GetByTitle("AgendaPRIVORIX");
+            var lista = context2.Web.Lists.GetByTitle("AgendaPRIVORIX");
             var camlQuery2 = new Microsoft.SharePoint.Client.CamlQuery();
-            var osTestingListItems = osTestingList.GetItems(camlQuery2);
-            context2.Load(osTestingListItems);
+            var elementos = lista.GetItems(camlQuery2);
+            context2.Load(elementos);
             context2.ExecuteQuery();
 
-            foreach (var item in osTestingListItems)
+            foreach (var item in elementos)
             {
                 var start_date = Convert.ToDateTime(item["Fechadeinicio"]);
                 var start_date_local = start_date.ToLocalTime();
@@ -65,37 +65,37 @@ namespace Portal_Institucional
                 {
                     if (tipos == "todos")
                     {
-                        datos_estudiante[0] += start_date_local;
-                        datos_estudiante[0] += "?";
-                        datos_estudiante[0] += end_date_local;
-                        datos_estudiante[0] += "?";
-                        datos_estudiante[0] += initpub_date_local;
-                        datos_estudiante[0] += "?";
-                        datos_estudiante[0] += finpub_date_local;
-                        datos_estudiante[0] += "?";
+                        registros[0] += start_date_local;
+                        registros[0] += "?";
+                        registros[0] += end_date_local;
+                        registros[0] += "?";
+                        registros[0] += initpub_date_local;
+                        registros[0] += "?";
+                        registros[0] += finpub_date_local;
+                        registros[0] += "?";
 
-                        datos_estudiante[0] += date;
-                        datos_estudiante[0] += "?";
+                        registros[0] += date;
+                        registros[0] += "?";
 
-                        datos_estudiante[0] += SinSeparadores(item["Title"]);
-                        datos_estudiante[0] += "?";
+                        registros[0] += SinSeparadores(item["Title"]);
+                        registros[0] += "?";
 
-                        datos_estudiante[0] += SinSeparadores(item["Descripcion"]);
-                        datos_estudiante[0] += "?";
+                        registros[0] += SinSeparadores(item["Descripcion"]);
+                        registros[0] += "?";
 
-                        datos_estudiante[0] += SinSeparadores(item["Lugar"]);
-                        datos_estudiante[0] += "?";
+                        registros[0] += SinSeparadores(item["Lugar"]);
+                        registros[0] += "?";
 
-                        datos_estudiante[0] += item.Id;
-                        datos_estudiante[0] += "?";
+                        registros[0] += item.Id;
+                        registros[0] += "?";
 
                         img = Convert.ToString(item["imagen"]);
                         img = img.Length < 2 ? "" : img.Substring(1, img.Length - 2);
-                        datos_estudiante[0] += img;
-                        datos_estudiante[0] += "?";
-                        datos_estudiante[0] += item["Url"];
+                        registros[0] += img;
+                        registros[0] += "?";
+                        registros[0] += item["Url"];
 
-                        datos_estudiante[0] += "#";
+                        registros[0] += "#";
                     }
                     else
                     {
@@ -110,43 +110,43 @@ namespace Portal_Institucional
 
                         if (subt.Contains(tipos))
                         {
-                            datos_estudiante[0] += start_date_local;
-                            datos_estudiante[0] += "?";
-                            datos_estudiante[0] += end_date_local;
-                            datos_estudiante[0] += "?";
-                            datos_estudiante[0] += initpub_date_local;
-                            datos_estudiante[0] += "?";
-                            datos_estudiante[0] += finpub_date_local;
-                            datos_estudiante[0] += "?";
+                            registros[0] += start_date_local;
+                            registros[0] += "?";
+                            registros[0] += end_date_local;
+                            registros[0] += "?";
+                            registros[0] += initpub_date_local;
+                            registros[0] += "?";
+                            registros[0] += finpub_date_local;
+                            registros[0] += "?";
 
-                            datos_estudiante[0] += date;
-                            datos_estudiante[0] += "?";
+                            registros[0] += date;
+                            registros[0] += "?";
 
-                            datos_estudiante[0] += SinSeparadores(item["Title"]);
-                            datos_estudiante[0] += "?";
+                            registros[0] += SinSeparadores(item["Title"]);
+                            registros[0] += "?";
 
-                            datos_estudiante[0] += SinSeparadores(item["Descripcion"]);
-                            datos_estudiante[0] += "?";
+                            registros[0] += SinSeparadores(item["Descripcion"]);
+                            registros[0] += "?";
 
-                            datos_estudiante[0] += SinSeparadores(item["Lugar"]);
-                            datos_estudiante[0] += "?";
+                            registros[0] += SinSeparadores(item["Lugar"]);
+                            registros[0] += "?";
 
-                            datos_estudiante[0] += item.Id;
-                            datos_estudiante[0] += "?";
+                            registros[0] += item.Id;
+                            registros[0] += "?";
 
                             img = Convert.ToString(item["imagen"]);
                             img = img.Length < 2 ? "" : img.Substring(1, img.Length - 2);
-                            datos_estudiante[0] += img;
-                            datos_estudiante[0] += "?";
-                            datos_estudiante[0] += item["Url"];
+                            registros[0] += img;
+                            registros[0] += "?";
+                            registros[0] += item["Url"];
 
-                            datos_estudiante[0] += "#";
+                            registros[0] += "#";
                             subt = "";
                         }
                     }
                 }
             }
-            result.Add(datos_estudiante);
+            result.Add(registros);
 
             return result;
         }
@@ -166,9 +166,9 @@ namespace Portal_Institucional
             }
             context2.Credentials = new Microsoft.SharePoint.Client.SharePointOnlineCredentials("service.account@campus.example", secureString);
 
-            var osTestingList = context2.Web.Lists.GetByTitle("AgendaPRIVORIX");
+            var lista = context2.Web.Lists.GetByTitle("AgendaPRIVORIX");
 
-            var targetItem = osTestingList.GetItemById(id);
+            var targetItem = lista.GetItemById(id);
 
             context2.Load(targetItem, i => i.AttachmentFiles);
 
@@ -243,9 +243,9 @@ namespace Portal_Institucional
             }
             context2.Credentials = new Microsoft.SharePoint.Client.SharePointOnlineCredentials("service.account@campus.example", secureString);
 
-            var osTestingList = context2.Web.Lists.GetByTitle("AgendaPRIVORIX");
+            var lista = context2.Web.Lists.GetByTitle("AgendaPRIVORIX");
 
-            var targetItem = osTestingList.GetItemById(id);
+            var targetItem = lista.GetItemById(id);
 
             context2.Load(targetItem, i => i.AttachmentFiles);
 
@@ -254,7 +254,7 @@ namespace Portal_Institucional
             context2.Load(attachments);
             context2.ExecuteQuery();
 
-            var datos_estudiante = "";
+            var ligas = "";
 
             foreach (Microsoft.SharePoint.Client.Attachment c in attachments)
             {
@@ -265,17 +265,17 @@ namespace Portal_Institucional
                 else
                 {
                     string nom = c.FileName;
-                    datos_estudiante += "<a href='AgendaAdjuntos.html?"+WebUtility.HtmlEncode(id)+"?"+WebUtility.HtmlEncode(nom)+"' target='_blank'>" + WebUtility.HtmlEncode(nom) + "</a>";
-                    datos_estudiante += "<br>";
+                    ligas += "<a href='AgendaAdjuntos.html?"+WebUtility.HtmlEncode(id)+"?"+WebUtility.HtmlEncode(nom)+"' target='_blank'>" + WebUtility.HtmlEncode(nom) + "</a>";
+                    ligas += "<br>";
                 }
             }
 
-            return datos_estudiante;
+            return ligas;
         }
 
         public string ConvocatoriasPRIVORIX(string tipos)
         {
-            string[] datos_estudiante = new string[1];
+            string[] registros = new string[1];
             var date = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
 
             var datenow = DateTime.Now;
@@ -291,13 +291,13 @@ namespace Portal_Institucional
             context2.Credentials = new Microsoft.SharePoint.Client.SharePointOnlineCredentials("service.account@campus.example", secureString);
 
 
-            var osTestingList = context2.Web.Lists.GetByTitle("ConvocatoriasPRIVORIX");
+            var lista = context2.Web.Lists.GetByTitle("ConvocatoriasPRIVORIX");
             var camlQuery2 = new Microsoft.SharePoint.Client.CamlQuery();
-            var osTestingListItems = osTestingList.GetItems(camlQuery2);
-            context2.Load(osTestingListItems);
+            var elementos = lista.GetItems(camlQuery2);
+            context2.Load(elementos);
             context2.ExecuteQuery();
 
-            foreach (var item in osTestingListItems)
+            foreach (var item in elementos)
             {
                 var start_date = Convert.ToDateTime(item["Fechadeinicio"]);
                 var start_date_local = start_date.ToLocalTime();
@@ -314,33 +314,33 @@ namespace Portal_Institucional
                 {
                     if (tipos == "todos")
                     {
-                        datos_estudiante[0] += start_date_local;
-                        datos_estudiante[0] += "?";
+                        registros[0] += start_date_local;
+                        registros[0] += "?";
 
-                        datos_estudiante[0] += initpub_date_local;
-                        datos_estudiante[0] += "?";
+                        registros[0] += initpub_date_local;
+                        registros[0] += "?";
 
-                        datos_estudiante[0] += finpub_date_local;
-                        datos_estudiante[0] += "?";
+                        registros[0] += finpub_date_local;
+                        registros[0] += "?";
 
-                        datos_estudiante[0] += date;
-                        datos_estudiante[0] += "?";
+                        registros[0] += date;
+                        registros[0] += "?";
 
-                        datos_estudiante[0] += SinSeparadores(item["Title"]);
-                        datos_estudiante[0] += "?";
+                        registros[0] += SinSeparadores(item["Title"]);
+                        registros[0] += "?";
 
-                        datos_estudiante[0] += SinSeparadores(item["Descripcion"]);
-                        datos_estudiante[0] += "?";
+                        registros[0] += SinSeparadores(item["Descripcion"]);
+                        registros[0] += "?";
 
-                        datos_estudiante[0] += SinSeparadores(item["Lugar"]);
-                        datos_estudiante[0] += "?";
+                        registros[0] += SinSeparadores(item["Lugar"]);
+                        registros[0] += "?";
 
-                        datos_estudiante[0] += item.Id;
-                        datos_estudiante[0] += "?";
+                        registros[0] += item.Id;
+                        registros[0] += "?";
 
-                        datos_estudiante[0] += item["Imagen"];
+                        registros[0] += item["Imagen"];
 
-                        datos_estudiante[0] += "#";
+                        registros[0] += "#";
 
 
                     }
@@ -357,33 +357,33 @@ namespace Portal_Institucional
 
                         if (subt.Contains(tipos))
                         {
-                            datos_estudiante[0] += start_date_local;
-                            datos_estudiante[0] += "?";
+                            registros[0] += start_date_local;
+                            registros[0] += "?";
 
-                            datos_estudiante[0] += initpub_date_local;
-                            datos_estudiante[0] += "?";
+                            registros[0] += initpub_date_local;
+                            registros[0] += "?";
 
-                            datos_estudiante[0] += finpub_date_local;
-                            datos_estudiante[0] += "?";
+                            registros[0] += finpub_date_local;
+                            registros[0] += "?";
 
-                            datos_estudiante[0] += date;
-                            datos_estudiante[0] += "?";
+                            registros[0] += date;
+                            registros[0] += "?";
 
-                            datos_estudiante[0] += SinSeparadores(item["Title"]);
-                            datos_estudiante[0] += "?";
+                            registros[0] += SinSeparadores(item["Title"]);
+                            registros[0] += "?";
 
-                            datos_estudiante[0] += SinSeparadores(item["Descripcion"]);
-                            datos_estudiante[0] += "?";
+                            registros[0] += SinSeparadores(item["Descripcion"]);
+                            registros[0] += "?";
 
-                            datos_estudiante[0] += SinSeparadores(item["Lugar"]);
-                            datos_estudiante[0] += "?";
+                            registros[0] += SinSeparadores(item["Lugar"]);
+                            registros[0] += "?";
 
-                            datos_estudiante[0] += item.Id;
-                            datos_estudiante[0] += "?";
+                            registros[0] += item.Id;
+                            registros[0] += "?";
 
-                            datos_estudiante[0] += item["Imagen"];
+                            registros[0] += item["Imagen"];
 
-                            datos_estudiante[0] += "#";
+                            registros[0] += "#";
 
                             subt = "";
 
@@ -401,15 +401,12 @@ namespace Portal_Institucional
 
             }
 
-            return datos_estudiante[0] ?? "";
+            return registros[0] ?? "";
         }
 
         public string AgendaPRIVORIXConecta(string tipos)
         {
-           List<string[]> result = new List<string[]>();
 
-            string[] datos_estudiante = new string[1];
-            var date = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
 
             var datenow = DateTime.Now;
 
@@ -423,31 +420,26 @@ namespace Portal_Institucional
             context2.Credentials = new Microsoft.SharePoint.Client.SharePointOnlineCredentials("service.account@campus.example", secureString);
 
 
-            var osTestingList = context2.Web.Lists.GetByTitle("AgendaPRIVORIX");
+            var lista = context2.Web.Lists.GetByTitle("AgendaPRIVORIX");
             var camlQuery2 = new Microsoft.SharePoint.Client.CamlQuery();
-            var osTestingListItems = osTestingList.GetItems(camlQuery2);
-            context2.Load(osTestingListItems);
+            var elementos = lista.GetItems(camlQuery2);
+            context2.Load(elementos);
             context2.ExecuteQuery();
 
             var datos_convocatorias = "";
             int contadcarrusel, a = 0;
             contadcarrusel = 1;
 
-            foreach (var item in osTestingListItems)
+            foreach (var item in elementos)
             {
-                var start_date = Convert.ToDateTime(item["Fechadeinicio"]);
-                var start_date_local = start_date.ToLocalTime();
 
 
-                var end_date = Convert.ToDateTime(item["fechainiciodepublicacion"]);
-                var end_date_local = end_date.ToLocalTime();
 
 
                 var finpub_date = Convert.ToDateTime(item["fechafindepublicacion"]);
-                var finpub_date_local = finpub_date.ToLocalTime();
 
 
-                if (finpub_date.ToLocalTime().ToLocalTime() > datenow )
+                if (finpub_date.ToLocalTime() > datenow )
                 {
                     
                     var subt = "";
@@ -599,10 +591,7 @@ namespace Portal_Institucional
 
         public string AgendaPRIVORIXConectaTitulos()
         {
-            List<string[]> result = new List<string[]>();
 
-            string[] datos_estudiante = new string[1];
-            var date = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
 
             var datenow = DateTime.Now;
 
@@ -616,31 +605,26 @@ namespace Portal_Institucional
             context2.Credentials = new Microsoft.SharePoint.Client.SharePointOnlineCredentials("service.account@campus.example", secureString);
 
 
-            var osTestingList = context2.Web.Lists.GetByTitle("AgendaPRIVORIX");
+            var lista = context2.Web.Lists.GetByTitle("AgendaPRIVORIX");
             var camlQuery2 = new Microsoft.SharePoint.Client.CamlQuery();
-            var osTestingListItems = osTestingList.GetItems(camlQuery2);
-            context2.Load(osTestingListItems);
+            var elementos = lista.GetItems(camlQuery2);
+            context2.Load(elementos);
             context2.ExecuteQuery();
 
             var datos_convocatorias = "";
             int contadrespo2;
             contadrespo2 = 1;
 
-            foreach (var item in osTestingListItems)
+            foreach (var item in elementos)
             {
-                var start_date = Convert.ToDateTime(item["Fechadeinicio"]);
-                var start_date_local = start_date.ToLocalTime();
 
 
-                var end_date = Convert.ToDateTime(item["fechainiciodepublicacion"]);
-                var end_date_local = end_date.ToLocalTime();
 
 
                 var finpub_date = Convert.ToDateTime(item["fechafindepublicacion"]);
-                var finpub_date_local = finpub_date.ToLocalTime();
 
 
-                if (finpub_date.ToLocalTime().ToLocalTime() > datenow)
+                if (finpub_date.ToLocalTime() > datenow)
                 {
 
                     var subt = "";
