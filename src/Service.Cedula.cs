@@ -14,7 +14,6 @@ namespace Portal_Institucional
         public string Cedula(string ID)
         {
             List<Cedula> informacion = new List<Cedula>();
-            List<string[]> Informacion_Personal = new List<string[]>();
             string[] informacion_personal = new string[47];
             string cadena = "";
             string linea = "";
@@ -60,7 +59,6 @@ namespace Portal_Institucional
                 return cadena;
             }
 
-            TextInfo Mayus = new CultureInfo("en-US", false).TextInfo;
 
             foreach (var c in informacion)
             {
@@ -193,9 +191,7 @@ namespace Portal_Institucional
             string[] pf = patente_fecha.Split('&');
             docencia = docencia.Substring(0, (docencia.Length - 1));
             string[] doc = docencia.Split('&');
-            int md = doc.Length;
             nivel_posgrado = nivel_posgrado.Substring(0, (nivel_posgrado.Length - 1));
-            string[] dp = nivel_posgrado.Split('&');
             premios = premios.Substring(0, (premios.Length - 1));
             string[] pre = premios.Split('&');
             int mpr = pre.Length;
@@ -203,15 +199,11 @@ namespace Portal_Institucional
             nombre_cuerpo = nombre_cuerpo.Substring(0, (nombre_cuerpo.Length - 1));
             descripcion = descripcion.Substring(0, (descripcion.Length - 1));
             string[] cacademico = cuerpo_academico.Split('&');
-            string[] ncuerpo = nombre_cuerpo.Split('&');
-            string[] dcuerpo = descripcion.Split('&');
-            int mcu = cacademico.Length;
             nucleo_academico = nucleo_academico.Substring(0, (nucleo_academico.Length - 1));
             linea_generacion = linea_generacion.Substring(0, (linea_generacion.Length - 1));
             desc_lineag = desc_lineag.Substring(0, (desc_lineag.Length - 1));
             string[] academico = nucleo_academico.Split('&');
             string[] lginv = linea_generacion.Split('&');
-            string[] desclg = desc_lineag.Split('&');
             int ml2 = academico.Length;
             url_capitulo = url_capitulo.Substring(0, (url_capitulo.Length - 1));
             string[] uc = url_capitulo.Split('&');
@@ -229,8 +221,7 @@ namespace Portal_Institucional
             pa_url = pa_url.Substring(0, (pa_url.Length - 1));
             string[] uapa = pa_url.Split('&');
 
-            string p = "";
-            p = informacion_personal[8];
+            string p = informacion_personal[8];
             if (p[0] == 'S')
             {
                 informacion_personal[8] = "SÍ";
@@ -360,7 +351,7 @@ namespace Portal_Institucional
                         cadena += "<div class='col-md-6' style='padding-left: 16px !important;'>";
                         cadena += "<ul style = 'list-style:disc'>";
                         TextInfo Mayusli = new CultureInfo("en-US", false).TextInfo;
-                        string li = (Linea_Investigacion[i]);
+                        string li = Linea_Investigacion[i];
                         Linea_Investigacion[i] = CodificarHtml(Mayusli.ToUpper(li.ToLower()));
                         cadena += "<li><span class='texto9'>" + Linea_Investigacion[i] + "</li>";
                         cadena += "</ul>";
@@ -753,7 +744,6 @@ namespace Portal_Institucional
                         {
                             if (childLevel2.Name == "doc")
                             {
-                                Evento eln = new Evento();
                                 foreach (XmlNode n in childLevel2.ChildNodes)
                                 {
 
@@ -820,9 +810,8 @@ namespace Portal_Institucional
         public string Tienda(string ID)
         {
             string resultado = "";
-            string productos = "";
             TiendaBD tienda = new TiendaBD();
-            productos = tienda.Obtener_Productos(ID);
+            string productos = tienda.Obtener_Productos(ID);
 
             string[] productos1 = productos.Split('&');
             string[] ide_producto = productos.Split('*');
