@@ -190,7 +190,6 @@ namespace Portal_Institucional
             patente_fecha = patente_fecha.Substring(0, (patente_fecha.Length - 1));
             string[] pf = patente_fecha.Split('&');
             docencia = docencia.Substring(0, (docencia.Length - 1));
-            string[] doc = docencia.Split('&');
             nivel_posgrado = nivel_posgrado.Substring(0, (nivel_posgrado.Length - 1));
             premios = premios.Substring(0, (premios.Length - 1));
             string[] pre = premios.Split('&');
@@ -198,7 +197,6 @@ namespace Portal_Institucional
             cuerpo_academico = cuerpo_academico.Substring(0, (cuerpo_academico.Length - 1));
             nombre_cuerpo = nombre_cuerpo.Substring(0, (nombre_cuerpo.Length - 1));
             descripcion = descripcion.Substring(0, (descripcion.Length - 1));
-            string[] cacademico = cuerpo_academico.Split('&');
             nucleo_academico = nucleo_academico.Substring(0, (nucleo_academico.Length - 1));
             linea_generacion = linea_generacion.Substring(0, (linea_generacion.Length - 1));
             desc_lineag = desc_lineag.Substring(0, (desc_lineag.Length - 1));

@@ -213,7 +213,6 @@ namespace Portal_Institucional
             string liga_handle = "https://repositorio.example/bitstream/handle/";
             List<string> nombre_eventos = new List<string>();
             List<string> descripcion = new List<string>();
-            List<Archivos_Evento> lista_archivos = new List<Archivos_Evento>();
             string salida = "";
             XmlDocument xDoc = new XmlDocument(); //Instanciamos el objeto XMLDocument
             xDoc.Load(System.Configuration.ConfigurationManager.AppSettings["UrlRepositorio"] + "/solr/search/select?q=*%3A*&fq=handle%3A%22123456789%2F" + EscaparSolr(handle) + "%22&wt=XML&indent=true");

@@ -237,7 +237,6 @@ namespace Portal_Institucional
 
         public string materias_pregrado(string id,string tipo) 
         {
-            string Salida = "";
 
             string principiante = "";
             string intermedio = "";
