@@ -53,7 +53,6 @@ namespace Portal_Institucional.Class
             Perfil_egreso elTipo;
             List<Perfil_egreso> losTipos = new List<Perfil_egreso>();
             string consulta_sql = "";
-            string Eje_registrados = "";
             if (tipo == "0")
             {
                 consulta_sql = "SELECT enc.DESC_PERFIL_EGRESO egreso, DESC_PERFIL_EGRESO_CONOCIMIENTOS con, DESC_PERFIL_EGRESO_HABILIDADES hab, DESC_PERFIL_EGRESO_ACTITUDES act, DESC_PERFIL_EGRESO_VALORES val FROM cesc.ENCABEZADO_DISENO_CURRICULAR_CE enc WHERE enc.ID_DISENO_CURRICULAR = @id ";

@@ -53,7 +53,6 @@ namespace Portal_Institucional.Class
             Perfil_ingreso elTipo;
             List<Perfil_ingreso> losTipos = new List<Perfil_ingreso>();
             string consulta_sql = "";
-            string Eje_registrados = "";
             if (tipo == "0")
             {
                 consulta_sql = "SELECT enc.DESC_PERFIL_INGRESO ingreso, DESC_PERFIL_CONOCIMIENTOS conocimiento, DESC_PERFIL_HABILIDADES hab, DESC_PERFIL_ACTITUDES act FROM cesc.ENCABEZADO_DISENO_CURRICULAR_CE enc WHERE  enc.ID_DISENO_CURRICULAR = @id ";
