@@ -96,7 +96,6 @@ namespace Portal_Institucional.Class
             Objetivo objetivo;
             List<Objetivo> objetivos = new List<Objetivo> { };
             string consulta = "";
-            string consulta2 = "";
             if (tipo == "0")
             {
                 consulta = "SELECT DESC_PROGRAMA_OBJETIVOS objs, DESC_PROGRAMA_MISION mision, DESC_PROGRAMA_VISION vision, DESC_PROGRAMA_ESPECIFICOS esp FROM cesc.ENCABEZADO_DISENO_CURRICULAR_CE enc WHERE enc.ID_DISENO_CURRICULAR = @ID ";

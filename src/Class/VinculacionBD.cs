@@ -59,7 +59,6 @@ namespace Portal_Institucional.Class
             Vinculacion vinculacion;
             List<Vinculacion> vinculacionesG = new List<Vinculacion>();
             string query = "";
-            string PUBLICADO = "";
             
             if(tipo == "0")
             {
