@@ -201,7 +201,7 @@ namespace Portal_Institucional
                         {
                             string materia = lista_materias_eje[l];
                             string[] campos = materia.Split('$');
-                            string semestre_materia = campos[2].ToString();
+                            string semestre_materia = campos[2];
                             if (semestre_materia == r.ToString() && columnas_ejes[mm]== ejes_y_materias[k-1])
                             {
                                 string nombre_carta = campos[0];
