@@ -22,7 +22,7 @@ namespace Portal_Institucional.Class
                 string jsontxt;
                 using (System.IO.StreamReader sr = new System.IO.StreamReader(AppDomain.CurrentDomain.BaseDirectory + "procesosactivos.json"))
                 {
-                    jsontxt = sr.ReadToEnd().ToString();
+                    jsontxt = sr.ReadToEnd();
                 }
                 elTipo = new Procesos_Activos();
                     

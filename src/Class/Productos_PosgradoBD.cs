@@ -209,13 +209,13 @@ namespace Portal_Institucional.Class
                 IniciarConexion();
                 ObtenerDatosSQL consulta = new ObtenerDatosSQL(ConexionActiva, TransaccionActiva);
                 CONSULTA = consulta.ObtenerDatosDS(sql);
-                string banan = "";
+                string proyectos_listados = "";
                 foreach (DataRow fila in CONSULTA.Tables[0].Rows)
                 {
                     pub = new Productos_Posgrado();
                     
 
-                    if (("," + banan).Contains("," + fila["nombre_proyecto"].ToString() + ","))
+                    if (("," + proyectos_listados).Contains("," + fila["nombre_proyecto"].ToString() + ","))
                     {
 
                     }else
@@ -227,8 +227,8 @@ namespace Portal_Institucional.Class
                         pub.Programa = fila["DESC_PROGRAMA"].ToString();
                         pub.Uri = "<a href='" + System.Net.WebUtility.HtmlEncode(fila["URI"].ToString()) + "'>Ver</a>";                    
                         listap.Add(pub);
-                        banan += fila["nombre_proyecto"].ToString();
-                        banan += ",";
+                        proyectos_listados += fila["nombre_proyecto"].ToString();
+                        proyectos_listados += ",";
                     }
                 }
                 TerminarConexion();
