@@ -147,7 +147,7 @@ namespace Portal_Institucional.Class
             {
                 TerminarConexion();
             }
-            return departamento.ToString();
+            return departamento;
         }
 
         public string get_estatus(string id)

@@ -61,7 +61,7 @@ namespace Portal_Institucional.Class
                 TerminarConexion();
 
             }
-            return "/" + link.ToString();
+            return "/" + link;
         }
         public List<materias_posgrado> Obtener_materias_posgrado(string ID, string tipo)
         {

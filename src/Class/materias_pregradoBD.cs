@@ -80,7 +80,7 @@ namespace Portal_Institucional.Class
                 TerminarConexion();
 
             }
-            return  link.ToString();
+            return  link;
         }
 
         public string getcreditos(string ID)
