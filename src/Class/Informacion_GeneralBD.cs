@@ -169,7 +169,7 @@ namespace Portal_Institucional.Class
 
         public List<Informacion_General> Obtener_Informacion_General(string ID, string tipo, string clave)
         {
-            Informacion_General Obejt_traer;
+            Informacion_General Objeto_traer;
             List<Informacion_General> informacion = new List<Informacion_General>();
             string string_SQL = "";
             string pub = "";
@@ -201,41 +201,41 @@ namespace Portal_Institucional.Class
                     return informacion;
                 }
 
-                Obejt_traer = new Informacion_General();
+                Objeto_traer = new Informacion_General();
                 //DISEÑO CURRICULAR
                 if (dataset.Tables[0].Rows[0]["NOMBRE_PROYECTO"].ToString() == "")
                 {
-                    Obejt_traer.Nombre = "no tiene";
+                    Objeto_traer.Nombre = "no tiene";
                 }
                 else
                 {
-                    Obejt_traer.Nombre = dataset.Tables[0].Rows[0]["NOMBRE_PROYECTO"].ToString();
+                    Objeto_traer.Nombre = dataset.Tables[0].Rows[0]["NOMBRE_PROYECTO"].ToString();
                 }
-                Obejt_traer.Campus = institutos(ID);
-                Obejt_traer.Orientacion = orientacion(ID);
+                Objeto_traer.Campus = institutos(ID);
+                Objeto_traer.Orientacion = orientacion(ID);
                 if (dataset.Tables[0].Rows[0]["DESC_ORIENTACION_MODALIDAD"].ToString() == "")
                 {
-                    Obejt_traer.Modalidad = "no tiene";
+                    Objeto_traer.Modalidad = "no tiene";
                 }
                 else
                 {
-                    Obejt_traer.Modalidad = dataset.Tables[0].Rows[0]["DESC_ORIENTACION_MODALIDAD"].ToString();
+                    Objeto_traer.Modalidad = dataset.Tables[0].Rows[0]["DESC_ORIENTACION_MODALIDAD"].ToString();
                 }
                 if (dataset.Tables[0].Rows[0]["DURACION_PROGRAMA"].ToString() == "")
                 {
-                    Obejt_traer.Duracion = "no tiene";
+                    Objeto_traer.Duracion = "no tiene";
                 }
                 else
                 {
-                    Obejt_traer.Duracion = dataset.Tables[0].Rows[0]["DURACION_PROGRAMA"].ToString();
+                    Objeto_traer.Duracion = dataset.Tables[0].Rows[0]["DURACION_PROGRAMA"].ToString();
                 }
                 if (dataset.Tables[0].Rows[0]["VALOR_CREDITOS"].ToString() == "")
                 {
-                    Obejt_traer.Creditos = "no tiene";
+                    Objeto_traer.Creditos = "no tiene";
                 }
                 else
                 {
-                    Obejt_traer.Creditos = dataset.Tables[0].Rows[0]["VALOR_CREDITOS"].ToString();
+                    Objeto_traer.Creditos = dataset.Tables[0].Rows[0]["VALOR_CREDITOS"].ToString();
                 }
                 //ACREDITACION
 
@@ -245,18 +245,18 @@ namespace Portal_Institucional.Class
                     {
                         if (dataset.Tables[0].Rows[0]["ORGANISMO_ACREDITADOR"].ToString() == "")
                         {
-                            Obejt_traer.Acreditacion = "no tiene";
+                            Objeto_traer.Acreditacion = "no tiene";
                         }
                         else
                         {
-                            Obejt_traer.Acreditacion = dataset.Tables[0].Rows[0]["ORGANISMO_ACREDITADOR"].ToString();
+                            Objeto_traer.Acreditacion = dataset.Tables[0].Rows[0]["ORGANISMO_ACREDITADOR"].ToString();
                         }
                     }
                 }
 
-                Obejt_traer.Publicado = pub;
+                Objeto_traer.Publicado = pub;
 
-                informacion.Add(Obejt_traer);
+                informacion.Add(Objeto_traer);
                 
             }
             catch (SqlException ex)

@@ -39,7 +39,7 @@ namespace Portal_Institucional.Class
 
         public List<Investigacion_Estadisticas> Obtener_Investigacion_Estadisticas(string tipo)
         {
-            Investigacion_Estadisticas Obejt_traer;
+            Investigacion_Estadisticas Objeto_traer;
 
             List<Investigacion_Estadisticas> respuesta = new List<Investigacion_Estadisticas>();
 
@@ -107,25 +107,25 @@ namespace Portal_Institucional.Class
                     }
                     foreach (DataRow fila in dataset.Tables[0].Rows)
                     {
-                        Obejt_traer = new Investigacion_Estadisticas();
+                        Objeto_traer = new Investigacion_Estadisticas();
 
                         if (tipo == "sni")
                         {
-                            Obejt_traer.Nombre = fila["nombre"].ToString();
-                            Obejt_traer.Grado = fila["DESC_TITULO"].ToString();
-                            Obejt_traer.Cuerpo_Academico = fila["CUERPO_ACADEMICO"].ToString();
-                            Obejt_traer.Nivel_Sni = fila["NIVEL_SNI"].ToString();
+                            Objeto_traer.Nombre = fila["nombre"].ToString();
+                            Objeto_traer.Grado = fila["DESC_TITULO"].ToString();
+                            Objeto_traer.Cuerpo_Academico = fila["CUERPO_ACADEMICO"].ToString();
+                            Objeto_traer.Nivel_Sni = fila["NIVEL_SNI"].ToString();
                         }
                         if (tipo == "proyectos_financiados" || tipo == "proyectos_no_financiados")
                          {
-                            Obejt_traer.Nombre_Proyecto = fila["NOMBRE_PROYECTO_PINV"].ToString();
-                            Obejt_traer.Fecha = fila["EJERCICIO"].ToString();
-                            Obejt_traer.Nombre_Docente = fila["Nombre"].ToString();
-                            Obejt_traer.Area_Conocimiento = fila["AREA_CONOCIMIENTO"].ToString();
+                            Objeto_traer.Nombre_Proyecto = fila["NOMBRE_PROYECTO_PINV"].ToString();
+                            Objeto_traer.Fecha = fila["EJERCICIO"].ToString();
+                            Objeto_traer.Nombre_Docente = fila["Nombre"].ToString();
+                            Objeto_traer.Area_Conocimiento = fila["AREA_CONOCIMIENTO"].ToString();
                         }
                         
 
-                        respuesta.Add(Obejt_traer);
+                        respuesta.Add(Objeto_traer);
                     }
                     TerminarConexion();
             }

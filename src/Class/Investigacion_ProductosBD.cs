@@ -60,7 +60,7 @@ namespace Portal_Institucional.Class
         }
         public List<Investigacion_Productos> Obtener_Investigacion_Productos(string tipo)
         {
-            Investigacion_Productos Obejt_traer;
+            Investigacion_Productos Objeto_traer;
 
             List<Investigacion_Productos> respuesta = new List<Investigacion_Productos>();
 
@@ -138,8 +138,8 @@ namespace Portal_Institucional.Class
                         continue;
                     }
                     nom = dataset.Tables[0].Rows[i]["TITULO"].ToString();
-                    Obejt_traer = new Investigacion_Productos();
-                    Obejt_traer.Nombre = dataset.Tables[0].Rows[i]["TITULO"].ToString();
+                    Objeto_traer = new Investigacion_Productos();
+                    Objeto_traer.Nombre = dataset.Tables[0].Rows[i]["TITULO"].ToString();
 
                     for(int n = 0; n < cant2; n++)
                     {
@@ -150,8 +150,8 @@ namespace Portal_Institucional.Class
                             if (dataset.Tables[0].Rows[n]["NUM_EMPLEADO"].ToString() == "")
                             {
                                 string nombre = myTI.ToLower(dataset.Tables[0].Rows[n]["NOMBRE_EXTERNO"].ToString());
-                                Obejt_traer.Autor += myTI.ToTitleCase(nombre);
-                                Obejt_traer.Autor += ", ";
+                                Objeto_traer.Autor += myTI.ToTitleCase(nombre);
+                                Objeto_traer.Autor += ", ";
                             }
                             else
                             {
@@ -160,33 +160,33 @@ namespace Portal_Institucional.Class
                                 dataset2 = _ObtenerDatosSQL2.ObtenerDatosDS(comp_nombre);
                                 if (dataset2.Tables[0].Rows.Count == 0)
                                 {
-                                    Obejt_traer.Autor += myTI.ToTitleCase(myTI.ToLower(dataset.Tables[0].Rows[n]["NOMBRE_EXTERNO"].ToString())) + ", ";
+                                    Objeto_traer.Autor += myTI.ToTitleCase(myTI.ToLower(dataset.Tables[0].Rows[n]["NOMBRE_EXTERNO"].ToString())) + ", ";
                                     continue;
                                 }
                                 string nombre = myTI.ToLower(dataset2.Tables[0].Rows[0]["NOMBRE"].ToString());
                                 //Convert YourOldString to lowercase, and then
                                 // convert the first character to uppercase:
-                                Obejt_traer.Autor += myTI.ToTitleCase(nombre);
-                                Obejt_traer.Autor += " ";
+                                Objeto_traer.Autor += myTI.ToTitleCase(nombre);
+                                Objeto_traer.Autor += " ";
                                 string nombre_comp = myTI.ToLower(dataset2.Tables[0].Rows[0]["APELLIDO_PATERNO"].ToString());
-                                Obejt_traer.Autor += myTI.ToTitleCase(nombre_comp);
-                                Obejt_traer.Autor += ", ";
+                                Objeto_traer.Autor += myTI.ToTitleCase(nombre_comp);
+                                Objeto_traer.Autor += ", ";
                             }
                             
                         }
                        
                     }
                     
-                    string id = Obejt_traer.Autor;
-                    Obejt_traer.Autor = Obejt_traer.Autor.Substring(0, id.Length-2);
+                    string id = Objeto_traer.Autor;
+                    Objeto_traer.Autor = Objeto_traer.Autor.Substring(0, id.Length-2);
                     
                     string date = dataset.Tables[0].Rows[i]["FECHA"].ToString();
                     string [] date_comp = date.Split('/');
                     string year = date_comp[2];
                     year = year.Substring(0, 4);
-                    Obejt_traer.Fecha = year;
+                    Objeto_traer.Fecha = year;
                     
-                    respuesta.Add(Obejt_traer);
+                    respuesta.Add(Objeto_traer);
                 }
 
                 TerminarConexion();

@@ -101,7 +101,7 @@ namespace Portal_Institucional.Class
 
         public List<Investigador> Obtener_Investigadores()
         {
-            Investigador Obejt_traer;
+            Investigador Objeto_traer;
             
             List<Investigador> respuesta = new List<Investigador>();
             string string_SQL = "";
@@ -139,29 +139,29 @@ namespace Portal_Institucional.Class
                 foreach (DataRow fila in dataset.Tables[0].Rows)
                 {
                        
-                            Obejt_traer = new Investigador();
-                            Obejt_traer.Docente = Convert.ToInt32(fila["DOCENTE"]);
-                            Obejt_traer.Nombre = fila["NOMBRE"].ToString();
-                            Obejt_traer.Nivel_Estudio = fila["GRADO"].ToString();
-                            Obejt_traer.Nivel_SNI = fila["NIVEL_SNI"].ToString();
-                            Obejt_traer.Instituto = fila["INST"].ToString();
+                            Objeto_traer = new Investigador();
+                            Objeto_traer.Docente = Convert.ToInt32(fila["DOCENTE"]);
+                            Objeto_traer.Nombre = fila["NOMBRE"].ToString();
+                            Objeto_traer.Nivel_Estudio = fila["GRADO"].ToString();
+                            Objeto_traer.Nivel_SNI = fila["NIVEL_SNI"].ToString();
+                            Objeto_traer.Instituto = fila["INST"].ToString();
                             string correo = fila["mail"].ToString();
                             string[] correo2 = correo.Split('@');
-                            if (Obejt_traer.Instituto.Contains("IIT"))
+                            if (Objeto_traer.Instituto.Contains("IIT"))
                             {
-                                Obejt_traer.Instituto = "INSTITUTO DE INGENIERÍA Y TECNOLOGÍA";
+                                Objeto_traer.Instituto = "INSTITUTO DE INGENIERÍA Y TECNOLOGÍA";
                             }
-                            if (Obejt_traer.Instituto.Contains("ICSA"))
+                            if (Objeto_traer.Instituto.Contains("ICSA"))
                             {
-                                Obejt_traer.Instituto = "INSTITUTO DE CIENCIAS SOCIALES Y ADMINISTRACIÓN";
+                                Objeto_traer.Instituto = "INSTITUTO DE CIENCIAS SOCIALES Y ADMINISTRACIÓN";
                             }
-                            if (Obejt_traer.Instituto.Contains("ICB"))
+                            if (Objeto_traer.Instituto.Contains("ICB"))
                             {
-                                Obejt_traer.Instituto = "INSTITUTO DE CIENCIAS BIOMÉDICAS";
+                                Objeto_traer.Instituto = "INSTITUTO DE CIENCIAS BIOMÉDICAS";
                             }
-                            if (Obejt_traer.Instituto.Contains("IADA"))
+                            if (Objeto_traer.Instituto.Contains("IADA"))
                             {
-                                Obejt_traer.Instituto = "INSTITUTO DE ARQUITECTURA, DISEÑO Y ARTE";
+                                Objeto_traer.Instituto = "INSTITUTO DE ARQUITECTURA, DISEÑO Y ARTE";
                             }
 
                         id = validar(fila["DOCENTE"].ToString());
@@ -172,13 +172,13 @@ namespace Portal_Institucional.Class
                         }
                         else
                         {
-                            Obejt_traer.Usuario = "<a href='https://www.portal-universidad.example/perfil.html?/" + correo2[0] + "' target='_blank'>Ver</a>";
+                            Objeto_traer.Usuario = "<a href='https://www.portal-universidad.example/perfil.html?/" + correo2[0] + "' target='_blank'>Ver</a>";
                         }
                            
                            
                             can = areas_de_interes(fila["DOCENTE"].ToString());
-                            Obejt_traer.Areas = can;
-                            respuesta.Add(Obejt_traer);
+                            Objeto_traer.Areas = can;
+                            respuesta.Add(Objeto_traer);
                        
                    
                 }
