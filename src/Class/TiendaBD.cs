@@ -22,29 +22,25 @@ namespace Portal_Institucional.Class
 
         public string Obtener_Productos(string ID)
         {
-            string aux = "";
+            string productos = "";
 
 
 
             if (ID.Contains("ROPA") && !ID.Contains(","))
             {
-                aux = consulta_tipos();
-                string pruebas = obtener_productos(aux);
-                string pruebas1 = getinfoproductos(pruebas);
-                aux = pruebas1;
+                productos = consulta_tipos();
+                productos = getinfoproductos(obtener_productos(productos));
             }
             else
             {
-                aux = ID+",";
-                string pruebas = obtener_productos(aux);
-                string pruebas1 = getinfoproductos(pruebas);
-                aux = pruebas1;
+                productos = ID+",";
+                productos = getinfoproductos(obtener_productos(productos));
             }
 
             
                
 
-            return aux;   
+            return productos;   
             
             
         }
@@ -156,7 +152,7 @@ namespace Portal_Institucional.Class
                             final += fila["nombre"].ToString();
                         }
                         final += ",";
-                        final += (fila["ID_INVENTARIO"].ToString());
+                        final += fila["ID_INVENTARIO"].ToString();
                         final += getrutaimagen(fila["ID_INVENTARIO"].ToString());
                         tmp += "*";
                         tmp += vector_info[i];
@@ -194,7 +190,7 @@ namespace Portal_Institucional.Class
                     {
                         foreach (DataRow fila in query.Tables[0].Rows)
                         {
-                            final = ("?" + fila["RUTA_IMAGEN"].ToString());
+                            final = "?" + fila["RUTA_IMAGEN"].ToString();
                                 final = final.Replace("8405", "8415");
                         }
                     }
