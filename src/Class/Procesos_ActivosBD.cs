@@ -26,25 +26,25 @@ namespace Portal_Institucional.Class
                 }
                 elTipo = new Procesos_Activos();
                     
-                    string[] char1 = jsontxt.Split('{');
-                    string[] char2= new string[0];
-                    string[] char3= new string[0];
-                    string char4 = "";
-                    string[] char5= new string[0];
-                    string char6 = "";
-                    for (int i = 2; i <= char1.Length - 1; i++)
+                    string[] objetos = jsontxt.Split('{');
+                    string[] campos= new string[0];
+                    string[] partes_nombre= new string[0];
+                    string nombres = "";
+                    string[] partes_url= new string[0];
+                    string urls = "";
+                    for (int i = 2; i <= objetos.Length - 1; i++)
                     {
-                     char2 = char1[i].Split(',');
-                     char3 = char2[1].Split('"');
-                     char5 = char2[2].Split('"');
-                        char4 += char3[3];
-                        char6 += char5[3];
-                        char4 += "&";
-                        char6 += "&";
+                     campos = objetos[i].Split(',');
+                     partes_nombre = campos[1].Split('"');
+                     partes_url = campos[2].Split('"');
+                        nombres += partes_nombre[3];
+                        urls += partes_url[3];
+                        nombres += "&";
+                        urls += "&";
                     }
                 elTipo.id = "";
-                    elTipo.Nombre = char4;
-                   elTipo.url = char6;
+                    elTipo.Nombre = nombres;
+                   elTipo.url = urls;
                     elTipo.publico = "proceso1";
                 elTipo.fecha_inicio = "proceso1";
                 elTipo.fecha_fin = "proceso1";
