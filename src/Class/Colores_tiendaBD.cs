@@ -16,10 +16,8 @@ namespace Portal_Institucional.Class
         #endregion
         public string Obtener_Productos(string ID)
         {
-            string k = "";
-            string st = ID;
             string id = "";
-            string[] etiquetas = st.Split(',');
+            string[] etiquetas = ID.Split(',');
             string consulta = "select top 1 ID_INVENTARIO from ING.V_INVENTARIO_TIENDA_PRIVORIX_ING WHERE CLAVE like '"+ValorSQL.Texto(etiquetas[0])+"%' and COLOR LIKE '"+ValorSQL.Texto(etiquetas[1])+"%' ";
             DataSet dt = new DataSet();
             try
@@ -38,12 +36,11 @@ namespace Portal_Institucional.Class
             {
                 this.TerminarConexion();
             }
-            k=get_img(id);
-                return k;            
+            return get_img(id);
         }
         public string get_img(string id)
         {
-            string k = "";
+            string ruta = "";
             string consulta = "select top 1 RUTA_IMAGEN FROM ing.IMAGENES_INV_CAJA_ESP_ING WHERE ID_INVENTARIO = " + ValorSQL.Numero(id) + " ORDER BY ID_IMAGEN_INVENTARIO DESC";
             DataSet dt = new DataSet();
             try
@@ -58,13 +55,13 @@ namespace Portal_Institucional.Class
                     {
                         foreach (DataRow row in dt.Tables[0].Rows)
                         {
-                            k = "?" + row["RUTA_IMAGEN"].ToString();
-                            k = k.Replace("8405", "8415");
+                            ruta = "?" + row["RUTA_IMAGEN"].ToString();
+                            ruta = ruta.Replace("8405", "8415");
                         }
                     }
                     else
                     {
-                        k = "?no encontrado";
+                        ruta = "?no encontrado";
                     }
                 }
 
@@ -75,7 +72,7 @@ namespace Portal_Institucional.Class
             {
                 this.TerminarConexion();
             }
-            return k;
+            return ruta;
         }
     }
 }

@@ -28,8 +28,8 @@ namespace Portal_Institucional.Class
                                 " INNER JOIN cesc.ENCABEZADO_DISENO_CURRICULAR_CE ON cesc.ENCABEZADO_DISENO_CURRICULAR_CE.ID_PROGRAMA = cesc.PROGRAMAS_CE.ID_PROGRAMA" +
                                 " WHERE CVE_PROGRAMA = @clave and PUBLICADO_OFERTA_EDUCATIVA = 1";
             dataSet = ObtenerDatosConParametro(sentencia, "@clave", clave, this.ConexionActiva, this.TransaccionActiva);
-            int filasFDD = dataSet.Tables[0].Rows.Count;
-            if (filasFDD > 0)
+            int filas = dataSet.Tables[0].Rows.Count;
+            if (filas > 0)
             {
                 publicado += dataSet.Tables[0].Rows[0]["PUBLICADO_OFERTA_EDUCATIVA"].ToString();
             }
@@ -46,8 +46,8 @@ namespace Portal_Institucional.Class
                                 " INNER JOIN cesc.ENCABEZADO_DISENO_CURRICULAR_CE ON cesc.ENCABEZADO_DISENO_CURRICULAR_CE.ID_PROGRAMA = cesc.PROGRAMAS_CE.ID_PROGRAMA" +
                                 " WHERE CVE_PROGRAMA = @clave and PUBLICADO_OFERTA_EDUCATIVA = 1";
             dataSet = ObtenerDatosConParametro(sentencia, "@clave", clave, this.ConexionActiva, this.TransaccionActiva);
-            int filasFDD = dataSet.Tables[0].Rows.Count;
-            if (filasFDD > 0)
+            int filas = dataSet.Tables[0].Rows.Count;
+            if (filas > 0)
             {
                 publicado += dataSet.Tables[0].Rows[0]["ID_PROGRAMA"].ToString();
             }
@@ -57,7 +57,7 @@ namespace Portal_Institucional.Class
         public List<Vinculacion> Obtener_Vinculacion(string ID,string tipo,string clave)
         {
             Vinculacion vinculacion;
-            List<Vinculacion> vinculacionesG = new List<Vinculacion>();
+            List<Vinculacion> vinculaciones = new List<Vinculacion>();
             string query = "";
             
             if(tipo == "0")
@@ -71,7 +71,7 @@ namespace Portal_Institucional.Class
 
             if (string.IsNullOrWhiteSpace(ID))
             {
-                return vinculacionesG;
+                return vinculaciones;
             }
     
             DataSet informacion = new DataSet();
@@ -82,7 +82,7 @@ namespace Portal_Institucional.Class
                 informacion = ObtenerDatosConParametro(query, "@id", ID, this.ConexionActiva, null);
                 if (informacion.Tables[0].Rows.Count == 0)
                 {
-                    return vinculacionesG;
+                    return vinculaciones;
                 }
                 vinculacion = new Vinculacion();
 
@@ -102,18 +102,18 @@ namespace Portal_Institucional.Class
                 {
                     vinculacion.Descripcion = informacion.Tables[0].Rows[0]["vinc"].ToString();
                 }
-                vinculacionesG.Add(vinculacion);
+                vinculaciones.Add(vinculacion);
             }
             catch (SqlException e)
             {
                 this.TerminarConexion();
-                vinculacionesG = new List<Vinculacion>();
+                vinculaciones = new List<Vinculacion>();
             }
             finally
             {
                 this.TerminarConexion();
             }
-            return vinculacionesG;
+            return vinculaciones;
         }
 
         private DataSet ObtenerDatosConParametro(string sentencia, string parametro, string valor, SqlConnection conexion, SqlTransaction transaccion)
