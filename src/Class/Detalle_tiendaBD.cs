@@ -33,20 +33,16 @@ namespace Portal_Institucional.Class
         }
         public string Obtener_Productos(string ID)
         {
-            string caso = ID;
-            if (caso.Contains("_"))
+            string clave = ID;
+            if (clave.Contains("_"))
             {
-                caso = caso.Replace("_", "/");
+                clave = clave.Replace("_", "/");
             }
-            string s = "";
-
-
-
-            s = get_info(caso);
+            string s = get_info(clave);
             string[] obt_color_talla = s.Split(',');
-            s += get_color(caso);
-            s += get_talla(caso, obt_color_talla.Length > 3 ? obt_color_talla[3] : "");
-            s += get_genero(caso);
+            s += get_color(clave);
+            s += get_talla(clave, obt_color_talla.Length > 3 ? obt_color_talla[3] : "");
+            s += get_genero(clave);
 
 
 
@@ -61,9 +57,9 @@ namespace Portal_Institucional.Class
             SqlParameter[] ParametrosSQL;
             if (clave.Contains(","))
             {
-                string[] Palabra = clave.Split(',');
-                string det2 = Palabra[1];
-                if (det2.Contains("MUJER") || det2.Contains("HOMBRE") || det2.Contains("UNISEX"))
+                string[] partes = clave.Split(',');
+                string detalle = partes[1];
+                if (detalle.Contains("MUJER") || detalle.Contains("HOMBRE") || detalle.Contains("UNISEX"))
                 {
                     SQL = " SELECT top 1 ID_INVENTARIO, NOMBRE, COSTO_CAJA, COLOR, SEXO\r\n" +
                           "                                  FROM ING.V_INVENTARIO_TIENDA_PRIVORIX_ING\r\n" +
@@ -77,8 +73,8 @@ namespace Portal_Institucional.Class
                                WHERE CLAVE LIKE @CLAVE + '%' and COLOR = @DETALLE";
                 }
                 ParametrosSQL = new SqlParameter[2];
-                ParametrosSQL[0] = new SqlParameter("CLAVE", Palabra[0]);
-                ParametrosSQL[1] = new SqlParameter("DETALLE", Palabra[1]);
+                ParametrosSQL[0] = new SqlParameter("CLAVE", partes[0]);
+                ParametrosSQL[1] = new SqlParameter("DETALLE", partes[1]);
             }
             else
             {
