@@ -35,7 +35,7 @@ namespace Portal_Institucional.Class
         }
         public string ciudad(string ext)
         {
-            string Consulta2 = "";
+            string id_pbx = "";
             DataSet datos2 = new DataSet();
             ObtenerDatosSQL obtenerDatos2 = new ObtenerDatosSQL(ConexionActiva, TransaccionActiva);
             string Consulta = "select ID_PBX from SIANA.EXTENSIONES_SIANA where ID_EXTENSION = "+ValorSQL.Numero(ext)+" ";
@@ -43,10 +43,10 @@ namespace Portal_Institucional.Class
             int cantidad = datos2.Tables[0].Rows.Count;
             if (cantidad > 0)
             {
-                Consulta2 = datos2.Tables[0].Rows[0]["ID_PBX"].ToString();
+                id_pbx = datos2.Tables[0].Rows[0]["ID_PBX"].ToString();
             }
                 
-            return Consulta2;
+            return id_pbx;
         }
 
         //Metodo para obtener todos los registros que tenemos de la Ur Y Nombre de Persona
@@ -55,8 +55,7 @@ namespace Portal_Institucional.Class
 
             Contacto_nombre datos;
             List<Contacto_nombre> lista = new List<Contacto_nombre>();
-            string consultauno = "";
-            consultauno = "select ID_PROGRAMA from cesc.PROGRAMAS_CE where CVE_PROGRAMA = " + ValorSQL.Numero(nombre) + "";
+            string consultauno = "select ID_PROGRAMA from cesc.PROGRAMAS_CE where CVE_PROGRAMA = " + ValorSQL.Numero(nombre) + "";
             DataSet datoss = new DataSet();
             DataSet datoss2 = new DataSet();
             DataSet datoss3 = new DataSet();
