@@ -155,9 +155,9 @@ namespace Portal_Institucional.Class
                             }
                             else
                             {
-                                string comp_nombre = busca_nombre(dataset.Tables[0].Rows[n]["NUM_EMPLEADO"].ToString());
+                                string consulta_nombre = busca_nombre(dataset.Tables[0].Rows[n]["NUM_EMPLEADO"].ToString());
 
-                                dataset2 = _ObtenerDatosSQL2.ObtenerDatosDS(comp_nombre);
+                                dataset2 = _ObtenerDatosSQL2.ObtenerDatosDS(consulta_nombre);
                                 if (dataset2.Tables[0].Rows.Count == 0)
                                 {
                                     Objeto_traer.Autor += myTI.ToTitleCase(myTI.ToLower(dataset.Tables[0].Rows[n]["NOMBRE_EXTERNO"].ToString())) + ", ";

@@ -132,7 +132,6 @@ namespace Portal_Institucional.Class
                 IniciarConexion();
 
                 ObtenerDatosSQL _ObtenerDatosSQL = new ObtenerDatosSQL(ConexionActiva, TransaccionActiva);
-                string can = "";
                 string id = "";
 
                 dataset = _ObtenerDatosSQL.ObtenerDatosDS(string_SQL);
@@ -176,8 +175,7 @@ namespace Portal_Institucional.Class
                         }
                            
                            
-                            can = areas_de_interes(fila["DOCENTE"].ToString());
-                            Objeto_traer.Areas = can;
+                            Objeto_traer.Areas = areas_de_interes(fila["DOCENTE"].ToString());
                             respuesta.Add(Objeto_traer);
                        
                    
