@@ -41,8 +41,8 @@ namespace Portal_Institucional.Class
 
         public List<Numero_proyectos> Obtener_Productos()
         {
-            Numero_proyectos objetivo;
-            List<Numero_proyectos> objetivos = new List<Numero_proyectos> { };
+            Numero_proyectos conteo;
+            List<Numero_proyectos> conteos = new List<Numero_proyectos> { };
             string consulta = @"select DISTINCT NOMBRE_PROYECTO_PINV, FECHA_INICIO,FECHA_FIN,AREA_CONOCIMIENTO,TIPO_FINANCIAMIENTO, NOMBRE,APELLIDO_PATERNO,APELLIDO_MATERNO,ESTATUS_RPI FROM  pinv.PROYECTOS_PINV INNER JOIN rhum.V_RHUM_NOMBRE_EMPLEADO ON pinv.PROYECTOS_PINV.NUM_EMP_RESPONSABLE_PINV = rhum.V_RHUM_NOMBRE_EMPLEADO.NUM_EMPLEADO
                               WHERE  ESTATUS_RPI = 'En Proceso' and TIPO_FINANCIAMIENTO = 'Financiamiento Externo' ORDER by NOMBRE_PROYECTO_PINV";
 
@@ -60,18 +60,18 @@ DataSet ds = new DataSet();
                 ds2 = oDatos2.ObtenerDatosDS(consulta2);
                 string rowCount = ds.Tables[0].Rows.Count.ToString();
                 string rowCount2 = ds2.Tables[0].Rows.Count.ToString();
-                objetivo = new Numero_proyectos();
-                objetivo.proyectos_financiados = rowCount;
-                objetivo.proyectos_sin_financiamiento = rowCount2;
-                objetivos.Add(objetivo);
+                conteo = new Numero_proyectos();
+                conteo.proyectos_financiados = rowCount;
+                conteo.proyectos_sin_financiamiento = rowCount2;
+                conteos.Add(conteo);
             }
             catch (SqlException ex)
             {
                 TerminarConexion();
-                objetivos = new List<Numero_proyectos>();
+                conteos = new List<Numero_proyectos>();
             }
 
-            return objetivos;
+            return conteos;
         }
     }
 
