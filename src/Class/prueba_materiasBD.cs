@@ -31,8 +31,8 @@ namespace Portal_Institucional.Class
         public List<prueba_materias> Obtener_prueba_materias()
         {
 
-            prueba_materias proyecto;
-            List<prueba_materias> listaproyecto = new List<prueba_materias>();
+            prueba_materias materia;
+            List<prueba_materias> lista_materias = new List<prueba_materias>();
 
             
             string sql = "select ID_DISENO_CURRICULAR, ID_CARTA_DESCRIPTIVA, TIPO_MATERIA, NIVEL FROM cesc.DET_DISENO_CURRICULAR_MATERIAS_CE WHERE ID_DISENO_CURRICULAR = 259";
@@ -46,17 +46,17 @@ namespace Portal_Institucional.Class
                 foreach (DataRow fila in CONSULTA.Tables[0].Rows)
                 {
 
-                    proyecto = new prueba_materias();
+                    materia = new prueba_materias();
 
 
-                    proyecto.id_disenio += (fila["ID_DISENO_CURRICULAR"].ToString());
-                    proyecto.id_carta_descriptiva+=(fila["ID_CARTA_DESCRIPTIVA"].ToString());
-                    proyecto.Nivel += (fila["NIVEL"].ToString());
-                    proyecto.Tipo_Materia+=(fila["TIPO_MATERIA"].ToString());
+                    materia.id_disenio += fila["ID_DISENO_CURRICULAR"].ToString();
+                    materia.id_carta_descriptiva+= fila["ID_CARTA_DESCRIPTIVA"].ToString();
+                    materia.Nivel += fila["NIVEL"].ToString();
+                    materia.Tipo_Materia+= fila["TIPO_MATERIA"].ToString();
 
                     
 
-                    listaproyecto.Add(proyecto);
+                    lista_materias.Add(materia);
                 }
 
                 
@@ -64,7 +64,7 @@ namespace Portal_Institucional.Class
             catch (SqlException)
             {
                 TerminarConexion();
-                listaproyecto = new List<prueba_materias>();
+                lista_materias = new List<prueba_materias>();
             }
             finally
             {
@@ -72,7 +72,7 @@ namespace Portal_Institucional.Class
             }
 
 
-            return listaproyecto;
+            return lista_materias;
         }
     }
 }
