@@ -27,21 +27,21 @@ namespace Portal_Institucional
             var datenow = DateTime.Now;
             var subt = "";
 
-            var context2 = new Microsoft.SharePoint.Client.ClientContext("https://campus.sharepoint.example/sites/Conecta/");
-            context2.AuthenticationMode = Microsoft.SharePoint.Client.ClientAuthenticationMode.Default;
+            var contexto = new Microsoft.SharePoint.Client.ClientContext("https://campus.sharepoint.example/sites/Conecta/");
+            contexto.AuthenticationMode = Microsoft.SharePoint.Client.ClientAuthenticationMode.Default;
             var secureString = new SecureString();
             foreach (var ch in "<password>")
             {
                 secureString.AppendChar(ch);
             }
-            context2.Credentials = new Microsoft.SharePoint.Client.SharePointOnlineCredentials("service.account@campus.example", secureString);
+            contexto.Credentials = new Microsoft.SharePoint.Client.SharePointOnlineCredentials("service.account@campus.example", secureString);
 
 
-            var lista = context2.Web.Lists.GetByTitle("AgendaPRIVORIX");
-            var camlQuery2 = new Microsoft.SharePoint.Client.CamlQuery();
-            var elementos = lista.GetItems(camlQuery2);
-            context2.Load(elementos);
-            context2.ExecuteQuery();
+            var lista = contexto.Web.Lists.GetByTitle("AgendaPRIVORIX");
+            var camlQuery = new Microsoft.SharePoint.Client.CamlQuery();
+            var elementos = lista.GetItems(camlQuery);
+            contexto.Load(elementos);
+            contexto.ExecuteQuery();
 
             foreach (var item in elementos)
             {
@@ -155,8 +155,8 @@ namespace Portal_Institucional
         {
             
 
-            var context2 = new Microsoft.SharePoint.Client.ClientContext("https://campus.sharepoint.example/sites/Conecta/");
-            context2.AuthenticationMode = Microsoft.SharePoint.Client.ClientAuthenticationMode.Default;
+            var contexto = new Microsoft.SharePoint.Client.ClientContext("https://campus.sharepoint.example/sites/Conecta/");
+            contexto.AuthenticationMode = Microsoft.SharePoint.Client.ClientAuthenticationMode.Default;
 
 
             var secureString = new SecureString();
@@ -164,18 +164,18 @@ namespace Portal_Institucional
             {
                 secureString.AppendChar(ch);
             }
-            context2.Credentials = new Microsoft.SharePoint.Client.SharePointOnlineCredentials("service.account@campus.example", secureString);
+            contexto.Credentials = new Microsoft.SharePoint.Client.SharePointOnlineCredentials("service.account@campus.example", secureString);
 
-            var lista = context2.Web.Lists.GetByTitle("AgendaPRIVORIX");
+            var lista = contexto.Web.Lists.GetByTitle("AgendaPRIVORIX");
 
             var targetItem = lista.GetItemById(id);
 
-            context2.Load(targetItem, i => i.AttachmentFiles);
+            contexto.Load(targetItem, i => i.AttachmentFiles);
 
             Microsoft.SharePoint.Client.AttachmentCollection attachments = targetItem.AttachmentFiles;
 
-            context2.Load(attachments);
-            context2.ExecuteQuery();
+            contexto.Load(attachments);
+            contexto.ExecuteQuery();
 
             var imagenes = "";
 
@@ -190,7 +190,7 @@ namespace Portal_Institucional
                     string nom = c.FileName;
                     var imgurl = c.ServerRelativeUrl;
 
-                    Microsoft.SharePoint.Client.FileInformation attas = Microsoft.SharePoint.Client.File.OpenBinaryDirect(context2, imgurl);
+                    Microsoft.SharePoint.Client.FileInformation attas = Microsoft.SharePoint.Client.File.OpenBinaryDirect(contexto, imgurl);
                     byte[] imagen;
                     using (System.IO.MemoryStream imgm = new System.IO.MemoryStream())
                     {
@@ -232,8 +232,8 @@ namespace Portal_Institucional
 
         public string GetAdjuntosAgendaPRIVORIX(string id)
         {
-            var context2 = new Microsoft.SharePoint.Client.ClientContext("https://campus.sharepoint.example/sites/Conecta/");
-            context2.AuthenticationMode = Microsoft.SharePoint.Client.ClientAuthenticationMode.Default;
+            var contexto = new Microsoft.SharePoint.Client.ClientContext("https://campus.sharepoint.example/sites/Conecta/");
+            contexto.AuthenticationMode = Microsoft.SharePoint.Client.ClientAuthenticationMode.Default;
 
 
             var secureString = new SecureString();
@@ -241,18 +241,18 @@ namespace Portal_Institucional
             {
                 secureString.AppendChar(ch);
             }
-            context2.Credentials = new Microsoft.SharePoint.Client.SharePointOnlineCredentials("service.account@campus.example", secureString);
+            contexto.Credentials = new Microsoft.SharePoint.Client.SharePointOnlineCredentials("service.account@campus.example", secureString);
 
-            var lista = context2.Web.Lists.GetByTitle("AgendaPRIVORIX");
+            var lista = contexto.Web.Lists.GetByTitle("AgendaPRIVORIX");
 
             var targetItem = lista.GetItemById(id);
 
-            context2.Load(targetItem, i => i.AttachmentFiles);
+            contexto.Load(targetItem, i => i.AttachmentFiles);
 
             Microsoft.SharePoint.Client.AttachmentCollection attachments = targetItem.AttachmentFiles;
 
-            context2.Load(attachments);
-            context2.ExecuteQuery();
+            contexto.Load(attachments);
+            contexto.ExecuteQuery();
 
             var ligas = "";
 
@@ -281,21 +281,21 @@ namespace Portal_Institucional
             var datenow = DateTime.Now;
             var subt = "";
 
-            var context2 = new Microsoft.SharePoint.Client.ClientContext("https://campus.sharepoint.example/sites/Conecta/");
-            context2.AuthenticationMode = Microsoft.SharePoint.Client.ClientAuthenticationMode.Default;
+            var contexto = new Microsoft.SharePoint.Client.ClientContext("https://campus.sharepoint.example/sites/Conecta/");
+            contexto.AuthenticationMode = Microsoft.SharePoint.Client.ClientAuthenticationMode.Default;
             var secureString = new SecureString();
             foreach (var ch in "<password>")
             {
                 secureString.AppendChar(ch);
             }
-            context2.Credentials = new Microsoft.SharePoint.Client.SharePointOnlineCredentials("service.account@campus.example", secureString);
+            contexto.Credentials = new Microsoft.SharePoint.Client.SharePointOnlineCredentials("service.account@campus.example", secureString);
 
 
-            var lista = context2.Web.Lists.GetByTitle("ConvocatoriasPRIVORIX");
-            var camlQuery2 = new Microsoft.SharePoint.Client.CamlQuery();
-            var elementos = lista.GetItems(camlQuery2);
-            context2.Load(elementos);
-            context2.ExecuteQuery();
+            var lista = contexto.Web.Lists.GetByTitle("ConvocatoriasPRIVORIX");
+            var camlQuery = new Microsoft.SharePoint.Client.CamlQuery();
+            var elementos = lista.GetItems(camlQuery);
+            contexto.Load(elementos);
+            contexto.ExecuteQuery();
 
             foreach (var item in elementos)
             {
@@ -410,23 +410,23 @@ namespace Portal_Institucional
 
             var datenow = DateTime.Now;
 
-            var context2 = new Microsoft.SharePoint.Client.ClientContext("https://campus.sharepoint.example/sites/Conecta/");
-            context2.AuthenticationMode = Microsoft.SharePoint.Client.ClientAuthenticationMode.Default;
+            var contexto = new Microsoft.SharePoint.Client.ClientContext("https://campus.sharepoint.example/sites/Conecta/");
+            contexto.AuthenticationMode = Microsoft.SharePoint.Client.ClientAuthenticationMode.Default;
             var secureString = new SecureString();
             foreach (var ch in "<password>")
             {
                 secureString.AppendChar(ch);
             }
-            context2.Credentials = new Microsoft.SharePoint.Client.SharePointOnlineCredentials("service.account@campus.example", secureString);
+            contexto.Credentials = new Microsoft.SharePoint.Client.SharePointOnlineCredentials("service.account@campus.example", secureString);
 
 
-            var lista = context2.Web.Lists.GetByTitle("AgendaPRIVORIX");
-            var camlQuery2 = new Microsoft.SharePoint.Client.CamlQuery();
-            var elementos = lista.GetItems(camlQuery2);
-            context2.Load(elementos);
-            context2.ExecuteQuery();
+            var lista = contexto.Web.Lists.GetByTitle("AgendaPRIVORIX");
+            var camlQuery = new Microsoft.SharePoint.Client.CamlQuery();
+            var elementos = lista.GetItems(camlQuery);
+            contexto.Load(elementos);
+            contexto.ExecuteQuery();
 
-            var datos_convocatorias = "";
+            var salida = "";
             int contadcarrusel, a = 0;
             contadcarrusel = 1;
 
@@ -458,60 +458,60 @@ namespace Portal_Institucional
                     {
                         if (tipos == "todos")
                         {
-                            datos_convocatorias += "<div id='aa";
-                            datos_convocatorias += contadcarrusel;
-                            datos_convocatorias += "' class='ver' style='width: 100%;'>";
+                            salida += "<div id='aa";
+                            salida += contadcarrusel;
+                            salida += "' class='ver' style='width: 100%;'>";
 
-                            datos_convocatorias += "<div id='popagendadiv' style='overflow: hidden; height: 210px;'>";
-                            datos_convocatorias += "<label id='popagendalabel' style='cursor: pointer;height: 210px; width: 100%;'>";
+                            salida += "<div id='popagendadiv' style='overflow: hidden; height: 210px;'>";
+                            salida += "<label id='popagendalabel' style='cursor: pointer;height: 210px; width: 100%;'>";
 
-                            datos_convocatorias += "<a href='https://www.campus.example/agenda/detalle.html?id=" + item.Id + "' target='_blank' data-interception='off'>";
-                            datos_convocatorias += "<img src='" + imagen + "' width='100%' style='height: 150%;'>";
-                            datos_convocatorias += "</a>";
+                            salida += "<a href='https://www.campus.example/agenda/detalle.html?id=" + item.Id + "' target='_blank' data-interception='off'>";
+                            salida += "<img src='" + imagen + "' width='100%' style='height: 150%;'>";
+                            salida += "</a>";
 
-                            datos_convocatorias += "</label>";
-                            datos_convocatorias += "</div>";
+                            salida += "</label>";
+                            salida += "</div>";
 
-                            datos_convocatorias += "<div style='width: 100%;'>";
-                            datos_convocatorias += "<div class='row row_de_la_agenda' style='width: 100%;margin: 0;'>";
+                            salida += "<div style='width: 100%;'>";
+                            salida += "<div class='row row_de_la_agenda' style='width: 100%;margin: 0;'>";
 
 
-                            datos_convocatorias += "<div class='col-md-1 col-sm-1 col-1' style='padding:0%;'><i class='fa fa-angle-left' style='font-size:40px; color: #c6c6c6; cursor: pointer;margin-left: 15%;margin-top: 8%;' onclick='cambiareversa2_agenda()'></i></div>";
-                            datos_convocatorias += "<div class='col-md-10 col-sm-10 col-10' style='padding:0%;'><label class='texto_carrusel truncated' style='margin:0 !important;margin-top:1% !important;'>" + titulo + "</label></div>";
-                            datos_convocatorias += "<div class='col-md-1 col-sm-1 col-1' style='padding:0%;'><i class='fa fa-angle-right' style='font-size:40px; cursor: pointer; color: #c6c6c6;float: right;margin-top: 8%;margin-right: 15%;'onclick='cambia2_agenda()'></i></div>";
-                            datos_convocatorias += "</div>";
-                            datos_convocatorias += "</div>";
-                            datos_convocatorias += "</div>";
+                            salida += "<div class='col-md-1 col-sm-1 col-1' style='padding:0%;'><i class='fa fa-angle-left' style='font-size:40px; color: #c6c6c6; cursor: pointer;margin-left: 15%;margin-top: 8%;' onclick='cambiareversa2_agenda()'></i></div>";
+                            salida += "<div class='col-md-10 col-sm-10 col-10' style='padding:0%;'><label class='texto_carrusel truncated' style='margin:0 !important;margin-top:1% !important;'>" + titulo + "</label></div>";
+                            salida += "<div class='col-md-1 col-sm-1 col-1' style='padding:0%;'><i class='fa fa-angle-right' style='font-size:40px; cursor: pointer; color: #c6c6c6;float: right;margin-top: 8%;margin-right: 15%;'onclick='cambia2_agenda()'></i></div>";
+                            salida += "</div>";
+                            salida += "</div>";
+                            salida += "</div>";
                         }
                         else
                         {
 
                             if (subt.Contains(tipos))
                             {
-                                datos_convocatorias += "<div id='aa";
-                                datos_convocatorias += contadcarrusel;
-                                datos_convocatorias += "' class='ocultar' style='width: 100%;'>";
+                                salida += "<div id='aa";
+                                salida += contadcarrusel;
+                                salida += "' class='ocultar' style='width: 100%;'>";
 
-                                datos_convocatorias += "<div id='popagendadiv' style='overflow: hidden; height: 210px;'>";
-                                datos_convocatorias += "<label id='popagendalabel' style='cursor: pointer;height: 210px; width: 100%;'>";
+                                salida += "<div id='popagendadiv' style='overflow: hidden; height: 210px;'>";
+                                salida += "<label id='popagendalabel' style='cursor: pointer;height: 210px; width: 100%;'>";
 
-                                datos_convocatorias += "<a href='https://www.campus.example/agenda/detalle.html?id=" + item.Id + "' target='_blank' data-interception='off'>";
-                                datos_convocatorias += "<img src='" + imagen + "' width='100%' style='height: 150%;'>";
-                                datos_convocatorias += "</a>";
+                                salida += "<a href='https://www.campus.example/agenda/detalle.html?id=" + item.Id + "' target='_blank' data-interception='off'>";
+                                salida += "<img src='" + imagen + "' width='100%' style='height: 150%;'>";
+                                salida += "</a>";
 
-                                datos_convocatorias += "</label>";
-                                datos_convocatorias += "</div>";
+                                salida += "</label>";
+                                salida += "</div>";
 
-                                datos_convocatorias += "<div style='width: 100%;'>";
-                                datos_convocatorias += "<div class='row row_de_la_agenda' style='width: 100%;margin: 0;'>";
+                                salida += "<div style='width: 100%;'>";
+                                salida += "<div class='row row_de_la_agenda' style='width: 100%;margin: 0;'>";
 
 
-                                datos_convocatorias += "<div class='col-md-1 col-sm-1 col-1' style='padding:0%;'><i class='fa fa-angle-left' style='font-size:40px; color: #c6c6c6; cursor: pointer;margin-left: 15%;margin-top: 8%;' onclick='cambiareversa2_agenda()'></i></div>";
-                                datos_convocatorias += "<div class='col-md-10 col-sm-10 col-10' style='padding:0%;'><label class='texto_carrusel truncated' style='margin:0 !important;margin-top:1% !important;'>" + titulo + "</label></div>";
-                                datos_convocatorias += "<div class='col-md-1 col-sm-1 col-1' style='padding:0%;'><i class='fa fa-angle-right' style='font-size:40px; cursor: pointer; color: #c6c6c6;float: right;margin-top: 8%;margin-right: 15%;'onclick='cambia2_agenda()'></i></div>";
-                                datos_convocatorias += "</div>";
-                                datos_convocatorias += "</div>";
-                                datos_convocatorias += "</div>";
+                                salida += "<div class='col-md-1 col-sm-1 col-1' style='padding:0%;'><i class='fa fa-angle-left' style='font-size:40px; color: #c6c6c6; cursor: pointer;margin-left: 15%;margin-top: 8%;' onclick='cambiareversa2_agenda()'></i></div>";
+                                salida += "<div class='col-md-10 col-sm-10 col-10' style='padding:0%;'><label class='texto_carrusel truncated' style='margin:0 !important;margin-top:1% !important;'>" + titulo + "</label></div>";
+                                salida += "<div class='col-md-1 col-sm-1 col-1' style='padding:0%;'><i class='fa fa-angle-right' style='font-size:40px; cursor: pointer; color: #c6c6c6;float: right;margin-top: 8%;margin-right: 15%;'onclick='cambia2_agenda()'></i></div>";
+                                salida += "</div>";
+                                salida += "</div>";
+                                salida += "</div>";
                             }
                         }
                     }
@@ -519,60 +519,60 @@ namespace Portal_Institucional
                     {
                         if (tipos == "todos")
                         {
-                            datos_convocatorias += "<div id='aa";
-                            datos_convocatorias += contadcarrusel;
-                            datos_convocatorias += "' class='ver' style='width: 100%;'>";
+                            salida += "<div id='aa";
+                            salida += contadcarrusel;
+                            salida += "' class='ver' style='width: 100%;'>";
 
-                            datos_convocatorias += "<div id='popagendadiv' style='overflow: hidden; height: 210px;'>";
-                            datos_convocatorias += "<label id='popagendalabel' style='cursor: pointer;height: 210px; width: 100%;'>";
+                            salida += "<div id='popagendadiv' style='overflow: hidden; height: 210px;'>";
+                            salida += "<label id='popagendalabel' style='cursor: pointer;height: 210px; width: 100%;'>";
 
-                            datos_convocatorias += "<a href='https://www.campus.example/agenda/detalle.html?id=" + item.Id + "' target='_blank' data-interception='off'>";
-                            datos_convocatorias += "<img src='" + imagen + "' width='100%' style='height: 150%;'>";
-                            datos_convocatorias += "</a>";
+                            salida += "<a href='https://www.campus.example/agenda/detalle.html?id=" + item.Id + "' target='_blank' data-interception='off'>";
+                            salida += "<img src='" + imagen + "' width='100%' style='height: 150%;'>";
+                            salida += "</a>";
 
-                            datos_convocatorias += "</label>";
-                            datos_convocatorias += "</div>";
+                            salida += "</label>";
+                            salida += "</div>";
 
-                            datos_convocatorias += "<div style='width: 100%;'>";
-                            datos_convocatorias += "<div class='row row_de_la_agenda' style='width: 100%;margin: 0;'>";
+                            salida += "<div style='width: 100%;'>";
+                            salida += "<div class='row row_de_la_agenda' style='width: 100%;margin: 0;'>";
 
 
-                            datos_convocatorias += "<div class='col-md-1 col-sm-1 col-1' style='padding:0%;'><i class='fa fa-angle-left' style='font-size:40px; color: #c6c6c6; cursor: pointer;margin-left: 15%;margin-top: 8%;' onclick='cambiareversa2_agenda()'></i></div>";
-                            datos_convocatorias += "<div class='col-md-10 col-sm-10 col-10' style='padding:0%;'><label class='texto_carrusel truncated' style='margin:0 !important;margin-top:1% !important;'>" + titulo + "</label></div>";
-                            datos_convocatorias += "<div class='col-md-1 col-sm-1 col-1' style='padding:0%;'><i class='fa fa-angle-right' style='font-size:40px; cursor: pointer; color: #c6c6c6;float: right;margin-top: 8%;margin-right: 15%;'onclick='cambia2_agenda()'></i></div>";
-                            datos_convocatorias += "</div>";
-                            datos_convocatorias += "</div>";
-                            datos_convocatorias += "</div>";
+                            salida += "<div class='col-md-1 col-sm-1 col-1' style='padding:0%;'><i class='fa fa-angle-left' style='font-size:40px; color: #c6c6c6; cursor: pointer;margin-left: 15%;margin-top: 8%;' onclick='cambiareversa2_agenda()'></i></div>";
+                            salida += "<div class='col-md-10 col-sm-10 col-10' style='padding:0%;'><label class='texto_carrusel truncated' style='margin:0 !important;margin-top:1% !important;'>" + titulo + "</label></div>";
+                            salida += "<div class='col-md-1 col-sm-1 col-1' style='padding:0%;'><i class='fa fa-angle-right' style='font-size:40px; cursor: pointer; color: #c6c6c6;float: right;margin-top: 8%;margin-right: 15%;'onclick='cambia2_agenda()'></i></div>";
+                            salida += "</div>";
+                            salida += "</div>";
+                            salida += "</div>";
                         }
                         else
                         {
 
                             if (subt.Contains(tipos))
                             {
-                                datos_convocatorias += "<div id='aa";
-                                datos_convocatorias += contadcarrusel;
-                                datos_convocatorias += "' class='ocultar' style='width: 100%;'>";
+                                salida += "<div id='aa";
+                                salida += contadcarrusel;
+                                salida += "' class='ocultar' style='width: 100%;'>";
 
-                                datos_convocatorias += "<div id='popagendadiv' style='overflow: hidden; height: 210px;'>";
-                                datos_convocatorias += "<label id='popagendalabel' style='cursor: pointer;height: 210px; width: 100%;'>";
+                                salida += "<div id='popagendadiv' style='overflow: hidden; height: 210px;'>";
+                                salida += "<label id='popagendalabel' style='cursor: pointer;height: 210px; width: 100%;'>";
 
-                                datos_convocatorias += "<a href='https://www.campus.example/agenda/detalle.html?id=" + item.Id + "' target='_blank' data-interception='off'>";
-                                datos_convocatorias += "<img src='" + imagen + "' width='100%' style='height: 150%;'>";
-                                datos_convocatorias += "</a>";
+                                salida += "<a href='https://www.campus.example/agenda/detalle.html?id=" + item.Id + "' target='_blank' data-interception='off'>";
+                                salida += "<img src='" + imagen + "' width='100%' style='height: 150%;'>";
+                                salida += "</a>";
 
-                                datos_convocatorias += "</label>";
-                                datos_convocatorias += "</div>";
+                                salida += "</label>";
+                                salida += "</div>";
 
-                                datos_convocatorias += "<div style='width: 100%;'>";
-                                datos_convocatorias += "<div class='row row_de_la_agenda' style='width: 100%;margin: 0;'>";
+                                salida += "<div style='width: 100%;'>";
+                                salida += "<div class='row row_de_la_agenda' style='width: 100%;margin: 0;'>";
 
 
-                                datos_convocatorias += "<div class='col-md-1 col-sm-1 col-1' style='padding:0%;'><i class='fa fa-angle-left' style='font-size:40px; color: #c6c6c6; cursor: pointer;margin-left: 15%;margin-top: 8%;' onclick='cambiareversa2_agenda()'></i></div>";
-                                datos_convocatorias += "<div class='col-md-10 col-sm-10 col-10' style='padding:0%;'><label class='texto_carrusel truncated' style='margin:0 !important;margin-top:1% !important;'>" + titulo + "</label></div>";
-                                datos_convocatorias += "<div class='col-md-1 col-sm-1 col-1' style='padding:0%;'><i class='fa fa-angle-right' style='font-size:40px; cursor: pointer; color: #c6c6c6;float: right;margin-top: 8%;margin-right: 15%;'onclick='cambia2_agenda()'></i></div>";
-                                datos_convocatorias += "</div>";
-                                datos_convocatorias += "</div>";
-                                datos_convocatorias += "</div>";
+                                salida += "<div class='col-md-1 col-sm-1 col-1' style='padding:0%;'><i class='fa fa-angle-left' style='font-size:40px; color: #c6c6c6; cursor: pointer;margin-left: 15%;margin-top: 8%;' onclick='cambiareversa2_agenda()'></i></div>";
+                                salida += "<div class='col-md-10 col-sm-10 col-10' style='padding:0%;'><label class='texto_carrusel truncated' style='margin:0 !important;margin-top:1% !important;'>" + titulo + "</label></div>";
+                                salida += "<div class='col-md-1 col-sm-1 col-1' style='padding:0%;'><i class='fa fa-angle-right' style='font-size:40px; cursor: pointer; color: #c6c6c6;float: right;margin-top: 8%;margin-right: 15%;'onclick='cambia2_agenda()'></i></div>";
+                                salida += "</div>";
+                                salida += "</div>";
+                                salida += "</div>";
                             }
                         }
                     }
@@ -586,7 +586,7 @@ namespace Portal_Institucional
 
             }
 
-            return datos_convocatorias;
+            return salida;
         }
 
         public string AgendaPRIVORIXConectaTitulos()
@@ -595,23 +595,23 @@ namespace Portal_Institucional
 
             var datenow = DateTime.Now;
 
-            var context2 = new Microsoft.SharePoint.Client.ClientContext("https://campus.sharepoint.example/sites/Conecta/");
-            context2.AuthenticationMode = Microsoft.SharePoint.Client.ClientAuthenticationMode.Default;
+            var contexto = new Microsoft.SharePoint.Client.ClientContext("https://campus.sharepoint.example/sites/Conecta/");
+            contexto.AuthenticationMode = Microsoft.SharePoint.Client.ClientAuthenticationMode.Default;
             var secureString = new SecureString();
             foreach (var ch in "<password>")
             {
                 secureString.AppendChar(ch);
             }
-            context2.Credentials = new Microsoft.SharePoint.Client.SharePointOnlineCredentials("service.account@campus.example", secureString);
+            contexto.Credentials = new Microsoft.SharePoint.Client.SharePointOnlineCredentials("service.account@campus.example", secureString);
 
 
-            var lista = context2.Web.Lists.GetByTitle("AgendaPRIVORIX");
-            var camlQuery2 = new Microsoft.SharePoint.Client.CamlQuery();
-            var elementos = lista.GetItems(camlQuery2);
-            context2.Load(elementos);
-            context2.ExecuteQuery();
+            var lista = contexto.Web.Lists.GetByTitle("AgendaPRIVORIX");
+            var camlQuery = new Microsoft.SharePoint.Client.CamlQuery();
+            var elementos = lista.GetItems(camlQuery);
+            contexto.Load(elementos);
+            contexto.ExecuteQuery();
 
-            var datos_convocatorias = "";
+            var salida = "";
             int contadrespo2;
             contadrespo2 = 1;
 
@@ -637,22 +637,22 @@ namespace Portal_Institucional
                     }
                     
 
-                        datos_convocatorias += "<a href='#titulo_encabezado_agenda' id='agenda_responsive_";
-                        datos_convocatorias += contadrespo2;
-                        datos_convocatorias += "' class='color_liga' style='cursor: pointer;text-decoration: none;' onclick='setdatosagenda(";
-                        datos_convocatorias += item.Id;
-                        datos_convocatorias += ", ";
-                        datos_convocatorias += contadrespo2;
-                        datos_convocatorias += ")'>";
-                        datos_convocatorias += WebUtility.HtmlEncode(Convert.ToString(item["Title"]));
-                        datos_convocatorias += "</a><a href='#titulo_encabezado_agenda' id='cerrar_agenda_";
-                        datos_convocatorias += contadrespo2;
-                        datos_convocatorias += "' style='color: red;float: right;margin-top: -2%;cursor: pointer;display: none;border: solid #d9d9d9 1px;padding: 1%;border-radius: .25rem;' onclick='cerraragenda(";
-                        datos_convocatorias += contadrespo2;
-                        datos_convocatorias += ")'>Cerrar</a>";
-                        datos_convocatorias += "<br>";
+                        salida += "<a href='#titulo_encabezado_agenda' id='agenda_responsive_";
+                        salida += contadrespo2;
+                        salida += "' class='color_liga' style='cursor: pointer;text-decoration: none;' onclick='setdatosagenda(";
+                        salida += item.Id;
+                        salida += ", ";
+                        salida += contadrespo2;
+                        salida += ")'>";
+                        salida += WebUtility.HtmlEncode(Convert.ToString(item["Title"]));
+                        salida += "</a><a href='#titulo_encabezado_agenda' id='cerrar_agenda_";
+                        salida += contadrespo2;
+                        salida += "' style='color: red;float: right;margin-top: -2%;cursor: pointer;display: none;border: solid #d9d9d9 1px;padding: 1%;border-radius: .25rem;' onclick='cerraragenda(";
+                        salida += contadrespo2;
+                        salida += ")'>Cerrar</a>";
+                        salida += "<br>";
  
-                        datos_convocatorias += "<hr class='espacio_linea'>";
+                        salida += "<hr class='espacio_linea'>";
                     
 
 
@@ -661,7 +661,7 @@ namespace Portal_Institucional
 
             }
 
-            return datos_convocatorias;
+            return salida;
         }
 
         // '?' separa los campos y '#' los registros de la agenda y las convocatorias: en un texto van como referencias HTML.
