@@ -169,17 +169,17 @@ namespace Portal_Institucional.Class
             SqlParameter[] ParametrosSQL;
             if (clave.Contains(","))
             {
-                string[] Palabra = clave.Split(',');
-                string det2 = Palabra[1];
-                if (det2.Contains("MUJER") || det2.Contains("HOMBRE") || det2.Contains("UNISEX"))
+                string[] partes = clave.Split(',');
+                string detalle = partes[1];
+                if (detalle.Contains("MUJER") || detalle.Contains("HOMBRE") || detalle.Contains("UNISEX"))
                 {
 
                     SQL = "SELECT DISTINCT COLOR\r\n" +
                           "                                FROM ING.V_INVENTARIO_TIENDA_PRIVORIX_ING\r\n" +
                           "                                WHERE CLAVE LIKE @CLAVE + '%' and SEXO = @DETALLE";
                     ParametrosSQL = new SqlParameter[2];
-                    ParametrosSQL[0] = new SqlParameter("CLAVE", Palabra[0]);
-                    ParametrosSQL[1] = new SqlParameter("DETALLE", Palabra[1]);
+                    ParametrosSQL[0] = new SqlParameter("CLAVE", partes[0]);
+                    ParametrosSQL[1] = new SqlParameter("DETALLE", partes[1]);
 
                 }
                 else
@@ -189,7 +189,7 @@ namespace Portal_Institucional.Class
                                 FROM ING.V_INVENTARIO_TIENDA_PRIVORIX_ING
                                 WHERE CLAVE LIKE @CLAVE + '%'";
                     ParametrosSQL = new SqlParameter[1];
-                    ParametrosSQL[0] = new SqlParameter("CLAVE", Palabra[0]);
+                    ParametrosSQL[0] = new SqlParameter("CLAVE", partes[0]);
                 }
             }
             else {
@@ -226,17 +226,17 @@ namespace Portal_Institucional.Class
             SqlParameter[] ParametrosSQL;
             if (clave.Contains(","))
             {
-                string[] Palabra = clave.Split(',');
-                string det2 = Palabra[1];
-                if (det2.Contains("MUJER") || det2.Contains("HOMBRE") || det2.Contains("UNISEX"))
+                string[] partes = clave.Split(',');
+                string detalle = partes[1];
+                if (detalle.Contains("MUJER") || detalle.Contains("HOMBRE") || detalle.Contains("UNISEX"))
                 {
 
                     SQL = "SELECT DISTINCT TALLA\r\n" +
                           "                                FROM ING.V_INVENTARIO_TIENDA_PRIVORIX_ING\r\n" +
                           "                                WHERE CLAVE LIKE @CLAVE + '%' and SEXO = @DETALLE";
                     ParametrosSQL = new SqlParameter[2];
-                    ParametrosSQL[0] = new SqlParameter("CLAVE", Palabra[0]);
-                    ParametrosSQL[1] = new SqlParameter("DETALLE", Palabra[1]);
+                    ParametrosSQL[0] = new SqlParameter("CLAVE", partes[0]);
+                    ParametrosSQL[1] = new SqlParameter("DETALLE", partes[1]);
 
                 }
                 else
@@ -246,7 +246,7 @@ namespace Portal_Institucional.Class
                                 FROM ING.V_INVENTARIO_TIENDA_PRIVORIX_ING
                                 WHERE CLAVE LIKE @CLAVE + '%' and COLOR LIKE @COLOR + '%'";
                     ParametrosSQL = new SqlParameter[2];
-                    ParametrosSQL[0] = new SqlParameter("CLAVE", Palabra[0]);
+                    ParametrosSQL[0] = new SqlParameter("CLAVE", partes[0]);
                     ParametrosSQL[1] = new SqlParameter("COLOR", color ?? "");
                 }
             }
@@ -287,11 +287,11 @@ namespace Portal_Institucional.Class
             SqlParameter[] ParametrosSQL = new SqlParameter[1];
             if (clave.Contains(","))
             {
-                string[] Palabra = clave.Split(',');
+                string[] partes = clave.Split(',');
                 SQL = "SELECT distinct SEXO\r\n" +
                       "                         FROM ING.V_INVENTARIO_TIENDA_PRIVORIX_ING\r\n" +
                       "                         WHERE CLAVE LIKE @CLAVE + '%'";
-                ParametrosSQL[0] = new SqlParameter("CLAVE", Palabra[0]);
+                ParametrosSQL[0] = new SqlParameter("CLAVE", partes[0]);
 
 
             }
